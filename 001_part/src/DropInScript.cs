@@ -1,0 +1,22 @@
+using System;
+
+[System.Serializable]
+public class DropInScript : UnityEngine.MonoBehaviour
+{
+	public virtual void OnTriggerEnter(UnityEngine.Collider col) /* virtual */
+	{
+		UnityEngine.Debug.Log("Collided");
+		UnityEngine.Transform trans = col.transform.root;
+		// Aims the root of the object that entered at a point 10 units straight below it, tipping
+		// it over.
+		trans.LookAt((trans.position + (UnityEngine.Vector3.up * -10f)), (trans.position + (UnityEngine.Vector3.forward * 10f)));
+	}
+
+	public virtual void Update() /* virtual */
+	{
+	}
+
+	public virtual void Main() /* virtual */
+	{
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+
+[System.Serializable]
+public class Headshotscript : UnityEngine.MonoBehaviour
+{
+	public virtual void OnTriggerEnter(UnityEngine.Collider col) /* virtual */
+	{
+		if (col.name.Contains("GoHere")) return;
+		if (col.name.Contains("Tranny")) return;
+		PlayerScript sc = (PlayerScript)this.transform.root.GetComponent(typeof(PlayerScript));
+		// Only a speed above 1 makes the player fall; the trigger's root must carry a
+		// PlayerScript.
+		if (!(sc.Speed <= 1f))
+		{
+			StartCoroutine(sc.Fall(true));
+		}
+	}
+
+	public virtual void Main() /* virtual */
+	{
+	}
+}
