@@ -527,10 +527,17 @@ public partial class MenuScript : MonoBehaviour
             internal float floatValue2;
             internal float floatValue3;
             internal MenuScript self;
+            internal IEnumerator start;
 
             public MenuRoutineEnumerator(MenuScript self_)
             {
                 self = self_;
+                start = self_.Start();
+            }
+
+            public override bool MoveNext()
+            {
+                return start.MoveNext() && Yield(1, start.Current);
             }
         }
     }

@@ -9,6 +9,18 @@ public partial class PlayerScript : MonoBehaviour
 {
 	internal sealed partial class cp : GenericGenerator<object>
 	{
+		internal PlayerScript owner;
+
+		public cp(PlayerScript self_)
+		{
+			owner = self_;
+		}
+
+		public override IEnumerator<object> GetEnumerator()
+		{
+			return new cq(owner);
+		}
+
 		[Serializable]
 		internal sealed class cq : GenericGeneratorEnumerator<object>, IEnumerator
 		{

@@ -274,7 +274,7 @@ namespace CompleteProject{
             if (!MenuObj) {
                 MenuObj = GameObject.Find ("Main Camera");
             }
-            MenuObj.SendMessage ("IAPFailed", failureReason);
+            MenuObj.SendMessage ("IAPFailed", failureReason.ToString());
 
         }
 
