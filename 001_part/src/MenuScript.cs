@@ -193,6 +193,14 @@ public partial class MenuScript : MonoBehaviour
 
         CurrentCharSave = PlayerPrefs.GetInt("CurrentCharSave", 0);
         AmountOfSavedChars = SaveScript.Singleton.AmountOfSaves();
+        // A slot without a name is a new rider: it is reset, named after its slot and saved.
+        if (string.IsNullOrEmpty(SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Name))
+        {
+            EmptyCharacter(CurrentCharSave);
+            SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Name = "Rider " + (CurrentCharSave + 1);
+            SaveScript.Singleton.SaveFromTempData(true);
+            AmountOfSavedChars = SaveScript.Singleton.AmountOfSaves();
+        }
 
 
         // This must run before the settings below are read. The upgrade can write "Quality" and

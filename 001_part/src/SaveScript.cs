@@ -17,6 +17,7 @@ public class SaveScript : MonoBehaviour
         {
             DontDestroyOnLoad(gameObject);
             Singleton = this;
+            LoadToTempData();
         }
         else if (Singleton != this)
         {
