@@ -32,6 +32,8 @@ namespace UnityEngine
 
 		/// <summary>Screen pixels, y from the bottom. While fingers touch, it follows the first one, as Unity's mouse simulation with touches does.</summary>
 		public static Vector3 mousePosition { get; private set; }
+		/// <summary>The device tilt (gyroscope steering); set by the host.</summary>
+		public static Vector3 acceleration { get; set; }
 		public static int touchCount => frameTouches.Length;
 		public static Touch[] touches => (Touch[])frameTouches.Clone();
 		public static Touch GetTouch(int index) => frameTouches[index];

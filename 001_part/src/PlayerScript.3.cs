@@ -281,7 +281,7 @@ public partial class PlayerScript : MonoBehaviour
 
  }
 
- public IEnumerator SetupFalling(bool rag)
+ public IEnumerator Fall(bool rag)
  //Called when the player already in the parent script or when some other object needs it
  {
   // Falling guards against re-entry: a second call while the blink or ragdoll wait is running

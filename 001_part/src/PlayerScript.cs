@@ -4,6 +4,46 @@ using System.Collections;
 
 public partial class PlayerScript : MonoBehaviour{
 
+	//Inspector values (the rider prefab)
+	public Transform Model, LandAngleObj;
+	public float TopSpeed, Handling, SaltoSpeed, SlideDist, AcceptAngle;
+	public Vector3 CenterOfMass;
+	public LayerMask GroundMask, LandMask;
+	public GameObject ptsPrefab, TrickCamPfb;
+	public bool OnPC;
+	public Texture2D BackText, DropDownText, FlipBackTexture, FlipForwTexture, ForwText, JoyStickBack, JoyStickStick, JumpCircle1Text, JumpCircle2Text, JumpCircle3Text, LeftText, ManualTexture, RightText, SelectText, SpecialSelect, SpecialTexture, TrickPage1, TrickPage1Yel, TrickPage2, TrickPage2Yel;
+	//Animator states: Start hashes TrickStateNames into TrickStates, which ManualNumbers and SlideNumbers index; LastDoneTricks is the ring Variety checks
+	public string[] TrickStateNames;
+	public int[] TrickStates, ManualNumbers, SlideNumbers, LastDoneTricks;
+	public SkinnedMeshRenderer[] ActivePlayerRenderers;
+	public int FlyState = Animator.StringToHash("Base Layer.Fly"), RegularState = Animator.StringToHash("Base Layer.Regular"), Regular2State = Animator.StringToHash("Base Layer.Regular2"), StateDropLeft = Animator.StringToHash("Base Layer.DropLeft"), StateDropRight = Animator.StringToHash("Base Layer.DropRight");
+	//Set and read by MenuToMap, TutorialPlayer and Headshotscript
+	[HideInInspector] public Vector2[] GUIPositions, GUISizes;
+	[HideInInspector] public TutorialPlayer TutorialMaster;
+	[HideInInspector] public bool DoingTutorial, Grounded;
+	[HideInInspector] public float Speed;
+	[HideInInspector] public Transform PointsLabel, TrickCam;
+	//How fast the rider turns level in the air
+	public static float RetOpILuftFart = 2f;
+	
+	Animator Anim;
+	Rigidbody _rigidbody;
+	SoundScript Sounds;
+	GameObject CamFollowObj;
+	Transform _transform, SaltoObj, MainCam, MenToMap, BalanceMeter, BalanceFront, TrickCamSelected, TrickCamPage1, TrickCamPage2, TrickNameLabel;
+	//What the rider is on: a rail, a tranny, the lip of a vert
+	Transform Sliding, Trannying;
+	Vector3 VertPoint, SlidePos, LockWantedPos, StopVel;
+	bool Falling, GroundLastFrame, WallRiding, RunningFakie, DroppingDown, IsCalcLandingRunning, Stop, StopWasKin, StopManual, SideJump;
+	bool PressTrick, PressingSpecial, PressingFlipForw, PressingFlipBack, SaltoDouble;
+	int LockForMove, LockWantedRot, Manual, WallRideSide, CurrentTrick, PressingTrick, SaltoTimes, Doubler, JumpFrom, GlitchCount;
+	int ControlWith, FirstPerson, ToFlyOut, ToChangeTrickPage, ActiveTrickPage = 1, FingerOnTurn, FingerOnSpeed, DoneTricksCount, TricksInLine;
+	float _ScreenWidth, _ScreenHeight, HorInp, VerInp, FakeVerInp, JumpCharge = 1, JumpTime, InAirSince, FlyOutOverRampTime, LastVertTime, LastLandSpeedAdd, GlitchCount2, StopSpeed;
+	float Balance, BalanceSpeed = 0.4f, SaltoDir, SaltoRotated, FlippedThisJump, FlippedTmp, TrickPointsThisFly, LastTrickPoints, ChallengeSlidedFor, ChallengeManualedFor, ChallengeGrabbedFor;
+	//The save slot's skills, 0..1 (GetExtraSkills)
+	float JumpSkill, AirSkill, SpinSkill, BalanceSkill;
+	string CurTrickName = "", TricksInLineText;
+
 /////////////Checkpoints	  ////////////////////
 	
 
@@ -637,8 +677,10 @@ public partial class PlayerScript : MonoBehaviour{
 					// Height is ignored in the slide distance check.
 					SlidePos.y = _transform.position.y;
 					var distance = Vector3.Distance(_transform.position, SlidePos);
-					if(distance > SlideDist)
+					if(distance > SlideDist){
 						ForceStopSlide();
+						return;
+					}
 				
 					if(OnPC){
 						if(Sliding.gameObject.layer == 12 && Input.GetKeyDown(KeyCode.J)){
