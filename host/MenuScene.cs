@@ -62,7 +62,8 @@ public static partial class Scenes
 
 	/// <summary>The rider model: an Animator (Sit, Stand, Idle), "CamPos", the hidden "Hands", the "bmx" with the
 	/// bike's main materials, and every face, haircut, clothing item, accessory and bike part as a direct child
-	/// tagged "EnabledItem", hidden until worn (MenuToMap shows the worn ones by name under its own model).</summary>
+	/// tagged "EnabledItem", hidden until worn; their names go to RiderItemNames, the map's rider's items, under
+	/// which MenuToMap shows the worn ones by name.</summary>
 	public static GameObject RiderModel(string name)
 	{
 		var model = Obj(name);
@@ -70,7 +71,13 @@ public static partial class Scenes
 		Obj("CamPos", model.transform, new Vector3(0, 0.853f, 0));
 		Mesh(Obj("Hands", model.transform, new Vector3(0, 1.1f, 0.3f)), Mat("Hands Skin"), Mat("Hands Nails")).gameObject.SetActive(false);
 		Mesh(Obj("bmx", model.transform), BikeMainMats.Select(Mat).ToArray());
-		void Item(string obj, params Material[] mats) { var g = Obj(obj, model.transform, default, "EnabledItem"); Mesh(g, mats); g.SetActive(false); }
+		void Item(string obj, params Material[] mats)
+		{
+			var g = Obj(obj, model.transform, default, "EnabledItem");
+			Mesh(g, mats);
+			g.SetActive(false);
+			if (!RiderItemNames.Contains(obj)) RiderItemNames.Add(obj);
+		}
 		for (int i = 1; i <= 2; i++) Item("Head" + i, Mat("Body"), Mat("Face" + i));
 		for (int i = 1; i <= HairCuts.Length; i++) { Item("Hair" + i, Mat("Hair")); Item("HatHair" + i, Mat("Hair")); }
 		foreach (var it in Clothes.SelectMany(p => p.Kinds).Concat(Accessories).SelectMany(k => k.Types).Where(t => t != null))
@@ -117,12 +124,12 @@ public static partial class Scenes
 		Obj("ChallengesScript").AddComponent<ChallengesScript>().AllDifferentChallenges = new[]
 		{
 			new ChallengeClass { Text = "Finish xxx score rounds", Numbers = new[] { 5, 25, 100 }, Price = new[] { 100, 300, 1000 } },
-			new ChallengeClass { Text = "Win xxx S.K.A.T.E. games", Numbers = new[] { 1, 10, 50 }, Price = new[] { 200, 600, 2000 } },
+			new ChallengeClass { Text = "Win xxx S.K.A.T.E. games", Numbers = new[] { 3, 10, 50 }, Price = new[] { 200, 600, 2000 } },
 			new ChallengeClass { Text = "Land xxx tricks", Numbers = new[] { 50, 500, 5000 }, Price = new[] { 100, 500, 2000 } },
-			new ChallengeClass { Text = "Grab for xxx minutes", Numbers = new[] { 1, 10, 60 }, Price = new[] { 150, 500, 2000 } },
+			new ChallengeClass { Text = "Grab for xxx minutes", Numbers = new[] { 2, 10, 60 }, Price = new[] { 150, 500, 2000 } },
 			new ChallengeClass { Text = "Spend xxx minutes in the air", Numbers = new[] { 5, 30, 120 }, Price = new[] { 150, 500, 2000 } },
-			new ChallengeClass { Text = "Grind for xxx minutes", Numbers = new[] { 1, 10, 60 }, Price = new[] { 150, 500, 2000 } },
-			new ChallengeClass { Text = "Manual for xxx minutes", Numbers = new[] { 1, 10, 60 }, Price = new[] { 150, 500, 2000 } },
+			new ChallengeClass { Text = "Grind for xxx minutes", Numbers = new[] { 2, 10, 60 }, Price = new[] { 150, 500, 2000 } },
+			new ChallengeClass { Text = "Manual for xxx minutes", Numbers = new[] { 2, 10, 60 }, Price = new[] { 150, 500, 2000 } },
 			new ChallengeClass { Text = "Ride xxx miles", Numbers = new[] { 5, 50, 250 }, Price = new[] { 150, 500, 2000 } },
 			new ChallengeClass { Text = "Score xxx points", Numbers = new[] { 10000, 250000, 1000000 }, Price = new[] { 200, 1000, 3000 } },
 			new ChallengeClass { Text = "Earn xxx coins", Numbers = new[] { 1000, 10000, 100000 }, Price = new[] { 200, 1000, 3000 } },
@@ -149,6 +156,7 @@ public static partial class Scenes
 		cam.AddComponent<Camera>();
 		cam.AddComponent<AudioSource>();
 		var menu = cam.AddComponent<MenuScript>();
+		menu.MenuToMapPfb = MenuToMapPrefab();
 		store.MenuObj = cam;
 		SetTextures(menu);
 		menu.MapTextures = Texs("MapTexture", 6);

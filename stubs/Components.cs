@@ -50,7 +50,7 @@ namespace UnityEngine
 		AnimatorState current;
 		float _speed = 1f;
 
-		public float speed { get => _speed; set { _speed = value; Evaluate(); } }
+		public float speed { get => _speed; set => _speed = value; }
 
 		public int GetInteger(string name) => (int)Get(name);
 		public float GetFloat(string name) => Get(name);
@@ -91,7 +91,6 @@ namespace UnityEngine
 			int i = parameterNames.IndexOf(name);
 			if (i < 0) { parameterNames.Add(name); parameterValues.Add(value); }
 			else parameterValues[i] = value;
-			Evaluate();
 		}
 
 		AnimatorState State()
@@ -100,6 +99,9 @@ namespace UnityEngine
 				current = runtimeAnimatorController.states[0];
 			return current;
 		}
+
+		/// <summary>The frame's animation step, after Update as in Unity: parameters set since take effect there.</summary>
+		internal static void Step() { foreach (GameObject g in EngineLoop.Objects) if (g.activeInHierarchy) foreach (Animator a in g.GetComponents<Animator>()) if (a.enabled) a.Evaluate(); }
 
 		// The first state whose conditions all hold becomes current; with none, the state stays. A stopped animator (speed 0) keeps its state.
 		void Evaluate()

@@ -443,6 +443,7 @@ namespace UnityEngine
 			foreach (var t in timers.Where(t => t.at <= Time.time).ToList()) { timers.Remove(t); t.act(); }
 			foreach (var c in routines.ToList()) Step(c);
 			routines.RemoveAll(c => c.done);
+			Animator.Step();
 			foreach (var b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
 			foreach (var b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, "FixedUpdate");
 			Physics.Simulate(Time.deltaTime);

@@ -151,11 +151,12 @@ namespace UnityEngine.Purchasing
 			public ProductCollection products { get; }
 			public Store(IStoreListener listener, List<Product> all) { this.listener = listener; products = new ProductCollection(all); }
 
-			public void InitiatePurchase(Product product)
+			// The store answers on a later frame, as Unity's does.
+			public void InitiatePurchase(Product product) => EngineLoop.Later(0, () =>
 			{
 				if (TestPaysPurchases) listener.ProcessPurchase(new PurchaseEventArgs(product));
 				else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-			}
+			});
 
 			public T GetExtension<T>() where T : IStoreExtension => this is T t ? t : default;
 			// Nothing was ever bought, so there is nothing to restore.

@@ -12,6 +12,7 @@ public class PurchaserTests : EngineTest
 		new GameObject("IAP").AddComponent<Purchaser>();
 		Frames(2);
 		GameObject.Find("IAP").SendMessage("BuySmallGold");
+		Frames(1);
 		Assert.Equal("PaymentDeclined", menu.Reason);
 		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Error"));
 	}

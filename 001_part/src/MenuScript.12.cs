@@ -115,7 +115,7 @@ public partial class MenuScript : MonoBehaviour {
 		if(ShowBuy==999){
 					CantBuyBox("Error","Something went wrong. Make sure you are connected to the internet and try again.");
 				}else
-		if(SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money<AboutToBuyPrice){
+		if(ShowBuy<898 && SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money<AboutToBuyPrice){
 					CalculateMissingMoney(AboutToBuyPrice);
 					CantBuyBox("Not Enough Coins","You do not have enough <color=#F4ED07FF>coins</color> to buy this yet. Buy <color=#F4ED07FF>coins</color> with IAP, or watch a rewarded video ad to get 60 <color=#F4ED07FF>coins</color>.");
 				}else

@@ -77,7 +77,7 @@ public partial class MenuScript : MonoBehaviour {
 				// This retries random indices until it finds a skill under 100. It relies on the
 				// check above, which found at least one skill under 100.
 				while(!HaveSkill){
-					Rand=Random.Range(0,6);
+					Rand=Random.Range(0,5);
 					if(SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[Rand]!=100){
 						SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[Rand]+=1;
 						StartCoroutine(SaveTempData());

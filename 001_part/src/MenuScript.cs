@@ -288,6 +288,7 @@ public partial class MenuScript : MonoBehaviour
 
         ControlWith = PlayerPrefs.GetInt("ControlWith");
 
+        SetScreenWidthAndHeight();
         LoadGUI();
 
         float w = Screen.width;

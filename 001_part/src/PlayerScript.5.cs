@@ -126,17 +126,20 @@ public partial class PlayerScript : MonoBehaviour
  }
 
  public virtual bool IsGrounded()
- //Ground within 0.2 under the pivot (the wheels) along the rider's down. While riding on, the rider stands on it and follows its slope.
- //Leaving the top of a ramp nose up flies out over it (ToFlyOut 0: pressing back, 1: unless crouching) or goes up the vert from VertPoint
+ //Ground under the front wheel (0.4 ahead, as SuperAllignWithGround probes) or the pivot, along the rider's down: within 0.2 to land, 0.5 to ride on.
+ //Riding on, the rider stands on it and follows its slope. Leaving the top of a ramp nose up flies out over it (ToFlyOut 0: pressing back,
+ //1: unless crouching) or goes up the vert from VertPoint
  {
   if (Trannying || _rigidbody.velocity.y > 1f) return false;
   var hit = new RaycastHit();
-  if (Physics.Raycast(_transform.position+_transform.up*0.5f,-_transform.up,out hit,0.7f,GroundMask))
+  float reach = Grounded ? 1f : 0.7f;
+  if (Physics.Raycast(_transform.position+_transform.up*0.5f+_transform.forward*0.4f,-_transform.up,out hit,reach,GroundMask)
+   || Physics.Raycast(_transform.position+_transform.up*0.5f,-_transform.up,out hit,reach,GroundMask))
   {
    if (Grounded)
    {
+    _transform.position += _transform.up*(0.5f-hit.distance);
     _transform.rotation = Quaternion.FromToRotation(_transform.up,hit.normal)*_transform.rotation;
-    _transform.position = hit.point;
    }
    return true;
   }
