@@ -5,10 +5,10 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	public const int PlayerLayer = 8;
-	public const int GroundMask = 1 << 0;
+	const int PlayerLayer = 8;
+	const int GroundMask = 1 << 0;
 	/// <summary>The rider's trick wheel (Trick 1..16), then manuals, grinds (Slide 1..16), fakie manuals, a blank slot and wall rides (TrickStates 37..40, landable).</summary>
-	public static readonly string[] TrickNames =
+	static readonly string[] TrickNames =
 	{
 		"Tabletop", "X-Up", "Superman", "Can Can", "No Hander", "Barspin", "Tailwhip", "Nothing",
 		"Turndown", "One Hander", "Seat Grab", "Cliffhanger", "Superman Seat Grab", "Double Barspin", "Double Tailwhip", "Lookback",
@@ -209,7 +209,7 @@ public static partial class Scenes
 		return Solid(name, parent, center, new Vector3(width, thickness, (b - a).magnitude + extra), rot);
 	}
 
-	/// <summary>A quarter pipe of radius r rising from the ground at `start` toward `forward` (15 degree slabs), its lip r high, with a deck behind the lip a little lower (the coping stands over it).</summary>
+	/// <summary>A quarter pipe of radius r (15 degree slabs) rising from the ground at start, facing yaw; its lip r high, a deck behind the lip a little lower (the coping stands over it).</summary>
 	static GameObject QuarterPipe(Vector3 start, float yaw, float r, float width, float deck)
 	{
 		var q = Obj("QuarterPipe", null, start);
@@ -254,15 +254,16 @@ public static partial class Scenes
 		if (index == 7) { CustomMap(); return; }
 		// From SpawnPos: the rail straight ahead and the quarter pipe behind it, the kicker behind SpawnPos,
 		// a wall at 45 degrees to the right, the ground's edge 30 to the left (the fall-out zone under it).
+		// The skate spots face the open ground, the rail, the kicker and the quarter pipe.
 		Obj("SpawnPos");
 		Solid("Ground", null, new Vector3(0, -0.5f, 0), new Vector3(60, 1, 140));
 		Trigger("FallOut", null, new Vector3(0, -15, 0), new Vector3(400, 4, 400)).AddComponent<TriggerScript>();
-		Rail("Rail", new Vector3(0, 0.6f, 19), 10);
+		Rail("Rail", new Vector3(0, 0.6f, 18), 8);
 		QuarterPipe(new Vector3(0, 0, 40), 0, 4, 10, 10);
 		Slab("Kicker", null, new Vector3(0, 0, -9), new Vector3(0, 1.4f, -12.8f), 4, 2);
 		Solid("Wall", null, new Vector3(14, 2, 0), new Vector3(0.5f, 4, 12), Quaternion.Euler(0, 45, 0));
 		var skate = Obj("SKATE-Parent");
-		var spots = new[] { (new Vector3(-12, 0, 10), 0f), (new Vector3(12, 0, 15), 0f), (new Vector3(0, 0, -4), 180f), (new Vector3(0, 0, 28), 0f) };
+		var spots = new[] { (new Vector3(-12, 0, 10), 0f), (new Vector3(0, 0, 2), 0f), (new Vector3(0, 0, -4), 180f), (new Vector3(0, 0, 28), 0f) };
 		skate.AddComponent<SkateParentScript>().SkateSpots = spots.Select((s, i) =>
 		{
 			var spot = Obj("SkateSpot" + i, skate.transform, s.Item1);

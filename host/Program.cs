@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	public const string Help = "commands: frames N | click TEXT | tap X Y | touch X Y FRAMES | key NAME FRAMES | drag X1 Y1 X2 Y2 | screen | quit";
+	public const string Help = "commands: frames N | click TEXT | tap X Y | touch X Y FRAMES | key NAME FRAMES | tilt X | drag X1 Y1 X2 Y2 | screen | quit";
 
 	public static void Main(string[] args)
 	{
@@ -50,6 +50,7 @@ public class Host
 				Input.SetKey(key, true); Program.Run(a.Length > 1 ? int.Parse(a[1]) : 1);
 				Input.SetKey(key, false); Program.Run(1);
 				break;
+			case "tilt": Input.acceleration = new Vector3(F(0), 0, 0); break;
 			case "drag":
 				Input.SetMousePosition(new Vector3(F(0), UnityEngine.Screen.height - F(1)));
 				Input.SetMouseButton(0, true); Program.Run(2);

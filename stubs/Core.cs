@@ -210,7 +210,13 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		// As Unity does, the angles last set are read back while the rotation is unchanged.
+		Vector3 eulerHint; Quaternion hintOf;
+		public Vector3 localEulerAngles
+		{
+			get { return localRotation.Equals(hintOf) ? eulerHint : localRotation.eulerAngles; }
+			set { localRotation = hintOf = Quaternion.Euler(value); eulerHint = value; }
+		}
 		public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }

@@ -165,19 +165,24 @@ public partial class PlayerScript : MonoBehaviour
  }
 
  public virtual bool IsSlope()
- //False when a wall blocks the way (behind when rolling back): on the ground a face more than 50 degrees off the rider's up, in the air a near-vertical one.
- //Flying at a wall 35 to 75 degrees off it starts a wall ride instead, the angles CalcLanding predicts one for
+ //False when a wall blocks the way within 0.8 (behind when rolling back): on the ground a face more than 50 degrees off the rider's up, in the air a near-vertical one.
+ //Flying at a wall 35 to 75 degrees off it, the angles CalcLanding predicts one for, starts a wall ride once it is within 0.9 aside
  {
   var hit = new RaycastHit();
-  if (!Physics.Raycast(_transform.position+_transform.up*0.3f,_transform.forward*(Speed < 0 ? -1f : 1f),out hit,Mathf.Abs(Speed)*Time.deltaTime+0.3f,GroundMask)) return true;
+  float reach = Mathf.Abs(Speed)*Time.deltaTime+0.8f;
+  if (!Physics.Raycast(_transform.position+_transform.up*0.3f,_transform.forward*(Speed < 0 ? -1f : 1f),out hit,Grounded ? reach : reach+3f,GroundMask)) return true;
   if (Grounded ? Vector3.Angle(hit.normal,_transform.up) < 50f : Mathf.Abs(hit.normal.y) > 0.2f) return true;
-  float ang = Vector3.Angle(new Vector3(hit.normal.x,0,hit.normal.z),_transform.forward);
-  if (Grounded || WallRiding || Sliding || Mathf.Abs(hit.normal.y) >= 0.005f || ang <= 105f || ang >= 145f) return false;
-  WallRiding = true;
-  WallRideSide = hit.normal.x*_transform.right.x+hit.normal.z*_transform.right.z < 0 ? 1 : -1;
-  _transform.right = hit.normal*-WallRideSide;
-  Anim.SetInteger("WallRide",WallRideSide);
-  return true;
+  var wall = new Vector3(hit.normal.x,0,hit.normal.z).normalized;
+  float facing = -(wall.x*_transform.forward.x+wall.z*_transform.forward.z);
+  if (!Grounded && !WallRiding && !Sliding && Mathf.Abs(hit.normal.y) < 0.005f && facing > 0.26f && facing < 0.82f && hit.distance*facing < 0.9f)
+  {
+   WallRiding = true;
+   WallRideSide = wall.x*_transform.right.x+wall.z*_transform.right.z < 0 ? 1 : -1;
+   _transform.right = hit.normal*-WallRideSide;
+   Anim.SetInteger("WallRide",WallRideSide);
+   return true;
+  }
+  return hit.distance > reach;
  }
 
  public virtual bool IsSlopeVert()
@@ -278,8 +283,9 @@ public partial class PlayerScript : MonoBehaviour
  //From a coping (layer 12) into its ramp, the side where the ground lies farther below; Update waits while DroppingDown
  {
   var hit = new RaycastHit();
-  float r = Physics.Raycast(_transform.position+_transform.right,Vector3.down,out hit,5f,GroundMask) ? hit.distance : 5f;
-  float l = Physics.Raycast(_transform.position-_transform.right,Vector3.down,out hit,5f,GroundMask) ? hit.distance : 5f;
+  var from = _transform.position+Vector3.up*0.5f;
+  float r = Physics.Raycast(from+_transform.right,Vector3.down,out hit,5f,GroundMask) ? hit.distance : 5f;
+  float l = Physics.Raycast(from-_transform.right,Vector3.down,out hit,5f,GroundMask) ? hit.distance : 5f;
   float side = r > l ? 1f : -1f;
   ForceStopSlide();
   DroppingDown = true;
@@ -288,7 +294,7 @@ public partial class PlayerScript : MonoBehaviour
  }
 
  IEnumerator DropIn(float side)
- //Half a second turning a quarter toward the ramp, then over the edge nose down, let go
+ //Half a second turning a quarter toward the ramp, then a step out over the edge (clear of the coping), nose down, let go
  {
   _rigidbody.isKinematic = true;
   Quaternion from = _transform.rotation;
@@ -299,7 +305,7 @@ public partial class PlayerScript : MonoBehaviour
    yield return null;
   }
   _transform.rotation = to;
-  _transform.Translate(Vector3.forward*0.5f);
+  _transform.Translate(Vector3.forward);
   _transform.Rotate(Vector3.right*60f);
   Speed = 2f;
   _rigidbody.isKinematic = false;
@@ -472,8 +478,8 @@ public partial class PlayerScript : MonoBehaviour
  }
 
  public void OnTriggerEnter(Collider col)
- //The maps' transitions are triggers named Tranny
+ //The maps' transitions are triggers named Tranny; StartTranny turns the rider to the tranny's heading, so only a rider already heading its way rolls in
  {
-  if (col.name.Contains("Tranny")) StartTranny(col.transform);
+  if (col.name.Contains("Tranny") && Vector3.Angle(_transform.forward,col.transform.forward) < 90f) StartTranny(col.transform);
  }
 }
