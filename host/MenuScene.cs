@@ -195,9 +195,9 @@ public static partial class Scenes
 		} };
 		look.AllBikeParts = new BikeClass { BikeParts = BikePartTypes.Select(t => new BikePartClass { TypeName = t, Prices = BikePartPrices, BikeObj = BikePartPrices.Select((p, i) => model.Find("bmx_" + t + (i + 1))).ToArray() }).ToArray() };
 		look.BikeMainMats = BikeMainMats.Select(Mat).ToArray();
-		look.AllColorTextures = Texs("Color", 10);
+		look.AllColorTextures = Swatches("Color", 10);
 		look.AllColorPrices = new[] { 0, 150, 150, 150, 200, 200, 200, 250, 250, 300 };
-		look.AllHairColorTextures = Texs("HairColor", 8);
+		look.AllHairColorTextures = Swatches("HairColor", 8);
 		look.HairColorPrices = new[] { 0, 200, 200, 200, 300, 300, 300, 400 };
 		look.ShirtLogoMiniatures = Texs("ShirtLogo", 6);
 		cam.AddComponent<SmoothFollow>().enabled = false;

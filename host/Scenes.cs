@@ -18,6 +18,14 @@ public static partial class Scenes
 
 	public static Texture2D Tex(string name) { return new Texture2D(4, 4) { name = name }; }
 	public static Texture2D[] Texs(string name, int count) { return Enumerable.Range(0, count).Select(i => Tex(name + i)).ToArray(); }
+	/// <summary>Colour swatches: placeholder textures each of one colour of its own.</summary>
+	public static Texture2D[] Swatches(string name, int count)
+	{
+		var texs = Texs(name, count);
+		for (int i = 0; i < count; i++)
+			for (int p = 0; p < 16; p++) texs[i].SetPixel(p % 4, p / 4, new Color((i + 1f) / count, 1f - (float)i / count, i % 2, 1f));
+		return texs;
+	}
 	public static AudioClip Clip(string name, float length) { return new AudioClip { name = name, length = length }; }
 	public static GUISkin Skin(string name) { return new GUISkin { name = name }; }
 

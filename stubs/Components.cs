@@ -1,19 +1,18 @@
 // Stands in for Unity's Animator, audio, Camera, Renderer/Material and RuntimePlatform: values kept, nothing played or rendered; the Animator's current state comes from controller data the host gives.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+	public enum ShadowCastingMode { On = 1, ShadowsOnly = 3 }
 }
 
 namespace UnityEngine
 {
 	using UnityEngine.Rendering;
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, IPhonePlayer = 8 }
 
-	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2, DeferredShading = 3 }
+	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1 }
 
 	/// <summary>Host data: the states of an animator, each with the parameter values that select it.</summary>
 	public class AnimatorController : Object
@@ -36,10 +35,8 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal string name, shortName;
+		internal string name;
 		public int fullPathHash => Animator.StringToHash(name ?? "");
-		public int shortNameHash => Animator.StringToHash(shortName ?? "");
-		public bool IsName(string name) => name == this.name || name == shortName;
 	}
 
 	public class Animator : Behaviour
@@ -53,8 +50,6 @@ namespace UnityEngine
 		public float speed { get => _speed; set => _speed = value; }
 
 		public int GetInteger(string name) => (int)Get(name);
-		public float GetFloat(string name) => Get(name);
-		public bool GetBool(string name) => Get(name) != 0f;
 		public void SetInteger(string name, int value) => Set(name, value);
 		public void SetFloat(string name, float value) => Set(name, value);
 		public void SetBool(string name, bool value) => Set(name, value ? 1f : 0f);
@@ -69,7 +64,7 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			AnimatorState s = State();
-			return new AnimatorStateInfo { name = s?.name, shortName = s?.shortName };
+			return new AnimatorStateInfo { name = s?.name };
 		}
 
 		/// <summary>Unity's id for a name; here a fixed 32-bit FNV-1a hash of the string.</summary>
@@ -132,8 +127,6 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public float volume { get => _volume; set => _volume = Mathf.Clamp(value, 0f, 1f); }
 		public bool isPlaying { get { Advance(); return playing && !paused && isActiveAndEnabled; } }
-		/// <summary>Seconds into the clip.</summary>
-		public float time { get { Advance(); return _time; } set { Advance(); _time = value; } }
 
 		public void Play()
 		{
@@ -183,34 +176,17 @@ namespace UnityEngine
 	{
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
-		public Material() { }
-		public Material(Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; }
 	}
 
 	public class Renderer : Component
 	{
 		Material[] shared = new Material[0];
-		bool instanced;
 
 		public bool enabled { get; set; } = true;
 		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
 		// As in Unity, the arrays handed out are copies; the materials in them are the renderer's own.
 		public Material[] sharedMaterials { get => (Material[])shared.Clone(); set => shared = (Material[])value.Clone(); }
-		public Material sharedMaterial { get => shared.Length > 0 ? shared[0] : null; set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; } }
-		/// <summary>This renderer's own copies of its materials, made on first use ("name (Instance)").</summary>
-		public Material[] materials
-		{
-			get
-			{
-				if (!instanced) { instanced = true; shared = Array.ConvertAll(shared, m => m == null ? null : new Material(m) { name = m.name + " (Instance)" }); }
-				return (Material[])shared.Clone();
-			}
-			set { sharedMaterials = value; instanced = true; }
-		}
-		public Material material { get { Material[] m = materials; return m.Length > 0 ? m[0] : null; } set { sharedMaterial = value; instanced = true; } }
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	public class SkinnedMeshRenderer : Renderer { }
 }

@@ -28,18 +28,12 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		public static void Destroy(Object obj) { if (!IsNull(obj)) EngineLoop.toDestroy.Add(obj); }
-		public static void Destroy(Object obj, float t) { if (t <= 0) Destroy(obj); else EngineLoop.Later(t, () => Destroy(obj)); }
-		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.keep = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return EngineLoop.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault(); }
 
-		public static Object Instantiate(Object original) { return EngineLoop.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineLoop.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)EngineLoop.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)EngineLoop.Clone(original, position, rotation); }
 	}
 
@@ -60,12 +54,9 @@ namespace UnityEngine
 			asset = EngineLoop.buildingAssets;
 			if (!asset) EngineLoop.objects.Add(this);
 		}
-		public GameObject(string name, params Type[] types) : this(name) { foreach (var t in types) AddComponent(t); }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return _active; } }
 		public bool activeInHierarchy { get { return _active && !asset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool CompareTag(string t) { return tag == t; }
+		public bool active { get { return activeInHierarchy; } }
 		public void SetActive(bool value)
 		{
 			if (_active == value) return;
@@ -86,9 +77,7 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 		public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
@@ -124,16 +113,9 @@ namespace UnityEngine
 		internal GameObject go;
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go?.transform; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public bool CompareTag(string t) { return go.tag == t; }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -156,13 +138,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartRoutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)EngineLoop.Call(this, methodName)); }
-		public Coroutine StartCoroutine(string methodName, object value) { return StartCoroutine((IEnumerator)EngineLoop.Call(this, methodName, value)); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopCoroutine(string methodName) { foreach (var c in EngineLoop.routines) if (c.owner == this && c.method == methodName) c.done = true; }
-		public void StopAllCoroutines() { foreach (var c in EngineLoop.routines) if (c.owner == this) c.done = true; }
-		public void Invoke(string methodName, float time) { EngineLoop.Later(time, () => { if (this) EngineLoop.Call(this, methodName); }); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -174,7 +149,6 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			Vector3 pos = position; Quaternion rot = rotation;
@@ -185,7 +159,6 @@ namespace UnityEngine
 		}
 		public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public Transform Find(string n)
 		{
@@ -197,7 +170,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) { return Find(n); }
 
 		public Vector3 position
 		{
@@ -235,12 +207,9 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
 		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -252,13 +221,10 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal bool done;
 		internal float resumeAt;
 		internal Coroutine waitFor;
@@ -267,13 +233,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
 	public static class Time
 	{
 		public static float time, deltaTime, unscaledTime, unscaledDeltaTime, realtimeSinceStartup;
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount;
 	}
 
@@ -282,9 +246,7 @@ namespace UnityEngine
 		public static int targetFrameRate = -1;
 		public static string persistentDataPath { get { return EngineLoop.DataPath; } }
 		public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
-		public static int loadedLevel { get { return SceneManagement.SceneManager.GetActiveScene().buildIndex; } }
 		public static RuntimePlatform platform { get { return EngineLoop.Platform; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void Quit() { EngineLoop.QuitRequested = true; Debug.Log("Application.Quit"); }
 	}
@@ -294,39 +256,30 @@ namespace UnityEngine
 		public static int width { get { return EngineLoop.ScreenWidth; } }
 		public static int height { get { return EngineLoop.ScreenHeight; } }
 		public static int sleepTimeout;
-		public static float dpi = 160;
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class SystemInfo
 	{
 		public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
-		public static string deviceModel { get { return "host"; } }
 	}
 
 	public static class QualitySettings
 	{
 		static int level = 2;
-		public static string[] names = { "Low", "Medium", "High" };
 		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
-		public static int GetQualityLevel() { return level; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { EngineLoop.Write("Log: " + message); }
 		public static void LogWarning(object message) { EngineLoop.Write("Warning: " + message); }
-		public static void LogError(object message) { EngineLoop.Write("Error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 	}
 
 	public static class Resources
 	{
 		public static Object Load(string path) { return EngineLoop.Resources.TryGetValue(path, out var o) ? o : null; }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
 	public static class PlayerPrefs
@@ -363,9 +316,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue) { return S.floats.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return S.strings.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); Save(); }
-		public static void DeleteAll() { store = new Store(); Save(); }
 	}
 
 	namespace SceneManagement
@@ -379,7 +329,6 @@ namespace UnityEngine
 		{
 			public static Scene GetActiveScene() { return new Scene { buildIndex = EngineLoop.ActiveScene }; }
 			public static void LoadScene(int sceneBuildIndex) { EngineLoop.PendingScene = sceneBuildIndex; }
-			public static void LoadScene(string sceneName) { EngineLoop.PendingScene = EngineLoop.SceneNames.First(p => p.Value == sceneName).Key; }
 		}
 	}
 

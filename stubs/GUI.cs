@@ -5,7 +5,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, LowerCenter = 7 }
 
 	public class GUIStyle
 	{
@@ -18,13 +18,13 @@ namespace UnityEngine
 
 	public class GUISkin : Object
 	{
-		public GUIStyle box { get; set; } = new GUIStyle();
-		public GUIStyle button { get; set; } = new GUIStyle();
-		public GUIStyle horizontalSlider { get; set; } = new GUIStyle();
-		public GUIStyle horizontalSliderThumb { get; set; } = new GUIStyle();
-		public GUIStyle label { get; set; } = new GUIStyle();
-		public GUIStyle verticalScrollbar { get; set; } = new GUIStyle();
-		public GUIStyle verticalScrollbarThumb { get; set; } = new GUIStyle();
+		public GUIStyle box { get; } = new GUIStyle();
+		public GUIStyle button { get; } = new GUIStyle();
+		public GUIStyle horizontalSlider { get; } = new GUIStyle();
+		public GUIStyle horizontalSliderThumb { get; } = new GUIStyle();
+		public GUIStyle label { get; } = new GUIStyle();
+		public GUIStyle verticalScrollbar { get; } = new GUIStyle();
+		public GUIStyle verticalScrollbarThumb { get; } = new GUIStyle();
 	}
 
 	public class Texture : Object
@@ -49,7 +49,7 @@ namespace UnityEngine
 		public int fontSize { get; set; }
 		public string text { get; set; }
 		// Unity hands out the font's material when none is set; here a fresh one is made on first use.
-		public Material material { get => _material ??= new Material(); set => _material = value; }
+		public Material material => _material ??= new Material();
 	}
 
 	public static class GUI
@@ -94,7 +94,7 @@ namespace UnityEngine
 			if (d.Enabled && _clickAt.HasValue && position.Contains(_clickAt.Value))
 			{
 				value = leftValue + (_clickAt.Value.x - position.x) / position.width * (rightValue - leftValue);
-				Consume();
+				ClearClick();
 			}
 			d.Value = value.ToString("0.###", CultureInfo.InvariantCulture);
 			return value;
@@ -118,8 +118,6 @@ namespace UnityEngine
 
 		/// <summary>The controls of the last finished OnGUI pass, in drawing order.</summary>
 		public static IReadOnlyList<Drawn> Records { get; private set; } = new List<Drawn>();
-		/// <summary>Whether the click given for the last finished pass hit a control.</summary>
-		public static bool LastClickMatched { get; private set; }
 
 		/// <summary>The first enabled Button, RepeatButton or Toggle with this text answers true in the next pass.</summary>
 		public static void ClickText(string text) { ClearClick(); _clickText = text; }
@@ -135,7 +133,6 @@ namespace UnityEngine
 			color = Color.white;
 			depth = 0;
 			_skin = null;
-			LastClickMatched = false;
 		}
 
 		public static void EndPass()
@@ -145,7 +142,6 @@ namespace UnityEngine
 		}
 
 		static void ClearClick() { _clickText = _clickTexture = null; _clickAt = null; }
-		static void Consume() { ClearClick(); LastClickMatched = true; }
 
 		static Drawn Record(string kind, Rect position, string text, Texture image)
 		{
@@ -160,7 +156,7 @@ namespace UnityEngine
 			bool hit = (_clickText != null && text != null && string.Equals(_clickText, text, StringComparison.OrdinalIgnoreCase))
 				|| (_clickTexture != null && image != null && _clickTexture == image.name)
 				|| (_clickAt.HasValue && d.Rect.Contains(_clickAt.Value));
-			if (hit) Consume();
+			if (hit) ClearClick();
 			return hit;
 		}
 	}

@@ -6,13 +6,13 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Escape = 27, Space = 32,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		A = 97, D = 100, E, H = 104, J = 106, N = 110, P = 112, Q, S = 115, W = 119,
 		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch
 	{
@@ -35,7 +35,6 @@ namespace UnityEngine
 		/// <summary>The device tilt (gyroscope steering); set by the host.</summary>
 		public static Vector3 acceleration { get; set; }
 		public static int touchCount => frameTouches.Length;
-		public static Touch[] touches => (Touch[])frameTouches.Clone();
 		public static Touch GetTouch(int index) => frameTouches[index];
 
 		public static bool GetKey(KeyCode key) => frameHeld.Contains(key);
@@ -73,7 +72,7 @@ namespace UnityEngine
 			frameHeld.Clear(); frameHeld.UnionWith(held);
 
 			var last = new Dictionary<int, Touch>();
-			foreach (Touch t in frameTouches) if (t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled) last[t.fingerId] = t;
+			foreach (Touch t in frameTouches) if (t.phase != TouchPhase.Ended) last[t.fingerId] = t;
 			var now = new List<Touch>();
 			foreach (Touch t in hostTouches)
 			{

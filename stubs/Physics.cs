@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1 }
 
 	public class Rigidbody : Component
 	{
@@ -14,8 +14,8 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get; set; }
 		public float drag { get; set; }
 		public float angularDrag { get; set; } = 0.05f;
-		public float mass { get; set; } = 1f;
-		public bool useGravity { get; set; } = true;
+		public float mass { get; } = 1f;
+		public bool useGravity { get; } = true;
 		public bool isKinematic { get; set; }
 		public Vector3 centerOfMass { get; set; }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -27,14 +27,13 @@ namespace UnityEngine
 				case ForceMode.Force: accel += force / mass; break;
 				case ForceMode.Acceleration: accel += force; break;
 				case ForceMode.Impulse: kick += force / mass; break;
-				default: kick += force; break;
 			}
 		}
 	}
 
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
+		public bool enabled { get; } = true;
 		public bool isTrigger { get; set; }
 		/// <summary>The nearest Rigidbody on this object or a parent: the body this collider moves with.</summary>
 		internal Rigidbody attachedRigidbody
@@ -62,12 +61,7 @@ namespace UnityEngine
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	public class Collision
-	{
-		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-	}
+	public class Collision { }
 
 	public struct LayerMask
 	{
@@ -78,7 +72,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+		public static Vector3 gravity { get; } = new Vector3(0f, -9.81f, 0f);
 		const float Skin = 0.01f; // boxes this close count as touching, so a resting body stays in contact
 		static HashSet<(Collider, Collider)> triggers = new HashSet<(Collider, Collider)>(), contacts = new HashSet<(Collider, Collider)>();
 
@@ -213,7 +207,7 @@ namespace UnityEngine
 			triggers = nowTriggers; contacts = nowContacts;
 			foreach (var (to, other, message) in sends)
 			{
-				object arg = message == "OnCollisionEnter" ? new Collision { collider = other } : (object)other;
+				object arg = message == "OnCollisionEnter" ? new Collision() : (object)other;
 				foreach (var g in Receivers(to)) EngineLoop.SendToScripts(g, message, arg);
 			}
 		}

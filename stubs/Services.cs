@@ -58,14 +58,13 @@ namespace UnityEngine.Purchasing
 {
 	public enum ProductType { Consumable, NonConsumable }
 	public enum PurchaseProcessingResult { Complete }
-	public enum InitializationFailureReason { PurchasingUnavailable }
+	public enum InitializationFailureReason { }
 	public enum PurchaseFailureReason { PaymentDeclined }
 
 	public class ProductDefinition
 	{
 		public string id { get; }
-		public ProductType type { get; }
-		internal ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+		internal ProductDefinition(string id) => this.id = id;
 	}
 
 	public class ProductMetadata
@@ -99,7 +98,6 @@ namespace UnityEngine.Purchasing
 	public interface IStoreListener
 	{
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-		void OnInitializeFailed(InitializationFailureReason error);
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(Product i, PurchaseFailureReason p);
 	}
@@ -129,7 +127,7 @@ namespace UnityEngine.Purchasing
 	{
 		internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
 		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest) => new ConfigurationBuilder();
-		public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id, type)); return this; }
+		public ConfigurationBuilder AddProduct(string id, ProductType type) { products.Add(new ProductDefinition(id)); return this; }
 	}
 
 	public static class UnityPurchasing
