@@ -208,7 +208,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random rng = new System.Random();
+		static System.Random rng = new System.Random();
+		public static void InitState(int seed) { rng = new System.Random(seed); }
 		// max is excluded.
 		public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
 	}

@@ -11,6 +11,7 @@ public abstract class EngineTest
 		EngineLoop.EchoLog = false;
 		EngineLoop.Log.Clear();
 		EngineLoop.DataPath = Directory.CreateTempSubdirectory("bmx-test").FullName;
+		UnityEngine.Random.InitState(7);
 		EngineLoop.Boot(-1);
 	}
 
