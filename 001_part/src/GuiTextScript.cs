@@ -37,7 +37,7 @@ public class GuiTextScript : UnityEngine.MonoBehaviour
 
 	public virtual void SizeUp() /* virtual */
 	{
-		this.Do = 1;
+		this.Do = 2;
 	}
 
 	public virtual void Update() /* virtual */
