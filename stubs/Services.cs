@@ -23,9 +23,9 @@ namespace UnityEngine.Advertisements
 		public static bool IsReady(string placementId) => isInitialized;
 		public static void Show() => Show(null, null);
 		public static void Show(string placementId) => Show(placementId, null);
-		// The ad is watched to the end at once.
-		public static void Show(string placementId, ShowOptions showOptions) =>
-			showOptions?.resultCallback?.Invoke(isInitialized ? ShowResult.Finished : ShowResult.Failed);
+		// The ad is watched to the end; its result comes on a later frame, as a real ad's does.
+		public static void Show(string placementId, ShowOptions showOptions) => EngineLoop.Later(0, () =>
+			showOptions?.resultCallback?.Invoke(isInitialized ? ShowResult.Finished : ShowResult.Failed));
 	}
 }
 

@@ -143,6 +143,10 @@ public class MapTests : EngineTest, IDisposable
 		Assert.NotNull(GameObject.Find("bmxPlayerRag(Clone)"));
 		Do("frames 120");
 		Assert.Null(GameObject.Find("bmxPlayerRag(Clone)"));
+		// A trick held through a bad landing: letting go does not make the fallen rider jump.
+		Jump();
+		Trick(5, 100);
+		Assert.DoesNotContain("FlipForwTexture", Do("frames 1"));
 	}
 
 	class Vector3Comparer : IEqualityComparer<Vector3>
@@ -175,6 +179,7 @@ public class MapTests : EngineTest, IDisposable
 		var screen = Do("frames 250");
 		foreach (var s in new[] { "Label \"Times Up\"", "Label \"" + points + "\"", "New Highscore!", "Label \"" + (50 + points / 60) + "\"", " <b>2x Coins</b>" }) Assert.Contains(s, screen);
 		Assert.Equal(50 + points / 60, Saved.Money);
+		Assert.Contains("disabled", Do("tap 448 641", "frames 5").Split('\n').Single(l => l.Contains("2x Coins")));
 		Do("tap 448 641", "frames 300");
 		Assert.Equal(0, EngineLoop.ActiveScene);
 		Assert.Equal(2 * (50 + points / 60), Saved.Money);

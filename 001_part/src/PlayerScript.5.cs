@@ -71,7 +71,7 @@ public partial class PlayerScript : MonoBehaviour
  public virtual void CheckForJump()
  //Holding the jump slot (0, or space on PC) crouches: JumpCharge sinks from 1 to 0 in about 0.7 s. Letting go jumps, higher the deeper the crouch
  {
-  if (!Grounded && !Sliding && !WallRiding) return;
+  if (Falling || !Grounded && !Sliding && !WallRiding) return;
   if (DoingTutorial && !TutorialMaster.ShowJumpButton) return;
   if (OnPC ? Input.GetKey(KeyCode.Space) : Touching(SlotRect(0)))
   {
