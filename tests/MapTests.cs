@@ -239,12 +239,27 @@ public class MapTests : EngineTest, IDisposable
 		Assert.Equal(("Song1", "Song Two"), (music.clip.name, Label("MusicNameBG/SongTitle")));
 		Do("click MusicPrevious", "click MusicPrevious");
 		Assert.Equal("Song2", music.clip.name);
+		Do("click MusicNext");
+		Assert.Equal("Song0", music.clip.name);
 		var screen = Do("click MusicPause");
 		Assert.Contains("UIButton MusicPlay", screen);
 		Assert.DoesNotContain("UIButton MusicPause", screen);
 		Assert.False(music.isPlaying);
 		Assert.Contains("UIButton MusicPause", Do("click MusicPlay"));
 		Assert.True(music.isPlaying);
+	}
+
+	[Fact]
+	public void MusicTurnedOnInAMapThatStartedWithoutItGetsWorkingButtons()
+	{
+		PlayerPrefs.SetInt("IsMusicOff", 1);
+		Play();
+		Assert.DoesNotContain("UIButton MusicNext", Do("frames 1"));
+		Do("click Exit", "click Music Options", "click On", "click BlackClose", "click BlackClose");
+		var music = GameObject.Find("MenuToMapPfb(Clone)").GetComponent<AudioSource>();
+		var song = music.clip.name;
+		Do("click MusicNext");
+		Assert.NotEqual(song, music.clip.name);
 	}
 
 	[Fact]

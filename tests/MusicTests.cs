@@ -16,18 +16,6 @@ public class MusicTests : EngineTest
 	static string Playing(MusicScript music) { return music.GetComponent<AudioSource>().clip.name; }
 
 	[Fact]
-	public void NextAndPreviousWrapAround()
-	{
-		var music = NewMusic(100, 100, 100);
-		music.PlaySong(0);
-		music.PlayNextOrPrev(-1);
-		Assert.Equal("Song2", Playing(music));
-		music.PlayNextOrPrev(1);
-		Assert.Equal("Song0", Playing(music));
-		Assert.Equal("Song 0", music.ShowName());
-	}
-
-	[Fact]
 	public void PauseAndResumeKeepTheRemainingTime()
 	{
 		var music = NewMusic(100, 100);

@@ -211,16 +211,13 @@ public class MenuToMap : MonoBehaviour
 
 		this.MenuToMapCanvas = (GameObject) GameObject.Instantiate(this.MenuToMapCanvasPfb, transform.position, transform.rotation);
 		this.SongNameLabel = this.MenuToMapCanvas.transform.Find("MusicNameBG/SongTitle").transform;
-		// With music off, the four music buttons are hidden and get no listeners; turning music on
-		// later from the pause menu only shows them again.
-		if (!IsMusicOff)
-		{
-			((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPrevious")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PrevSongBtn);
-			((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicNext")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.NextSongBtn);
-			((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPause")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PlayPauseBtn);
-			((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPlay")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PlayPauseBtn);
-		}
-		else
+		// The four music buttons are joined to their handlers whatever the setting; with music off they
+		// start hidden, and turning music on from the pause menu shows them again.
+		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPrevious")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PrevSongBtn);
+		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicNext")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.NextSongBtn);
+		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPause")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PlayPauseBtn);
+		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPlay")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PlayPauseBtn);
+		if (IsMusicOff)
 			DisableOrEnableMusicButtons(false);
 		
 		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("Exit")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.ExitBtn);
