@@ -281,9 +281,13 @@ public class MapTests : EngineTest, IDisposable
 	[Fact]
 	public void TheTutorialFromTheFirstPlayGoesStepByStepToItsEnd()
 	{
+		// The menu saved the Buttons layout; Gyroscope is chosen there, then Buttons in the tutorial's picker.
+		var buttons = PlayerPrefs.GetString("GUIPositions");
+		Do("click SettingsButton", "click Controls", "click Gyroscope", "click BlackClose", "click BlackClose");
 		Do("click Play", "click Yes", "frames 10");
 		Assert.Contains("Label \"Welcome to the tutorial\"", Do("frames 1"));
 		Do("click Continue", "tap 1050 400", "frames 5");
+		Assert.Equal(buttons, PlayerPrefs.GetString("GUIPositions"));
 		Assert.Contains("Label \"Movement (1/8)\"", Do("frames 1"));
 		string Next(string title) { var s = Do("frames 300"); Assert.Contains("Label \"" + title + "\"", s); return Do("click Continue"); }
 		Next("Movement (1/8)");

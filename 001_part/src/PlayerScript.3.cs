@@ -48,6 +48,18 @@ public partial class PlayerScript : MonoBehaviour
    GUIPos[4] = new Vector2 (0.75f,0.43f);
    GUIPos[5] = new Vector2 (0.75f,0.77f);
   }
+  // Changing the trick page with its own button (ToChangeTrickPage 1) moves slots 2 and 3, and in layout 1 slot 1 too, as the menu's default layout does.
+  if (ToChangeTrickPage == 1 && ControlWith == 0)
+  {
+   GUIPos[2] = new Vector2 (0.75f,0.2f);
+   GUIPos[3] = new Vector2 (0.75f,0.6f);
+  }
+  if (ToChangeTrickPage == 1 && ControlWith == 1)
+  {
+   GUIPos[1] = new Vector2 (0.8f,0.28f);
+   GUIPos[2] = new Vector2 (0.7f,0.28f);
+   GUIPos[3] = new Vector2 (0.9f,0.28f);
+  }
   GUIPositions = GUIPos;
  }
  

@@ -463,10 +463,13 @@ public partial class PlayerScript : MonoBehaviour
  }
 
  public virtual void PlayerControlChanged(int controlWith)
- //The tutorial's control picker: the new scheme with its default HUD
+ //The tutorial's control picker: the new scheme with its default HUD, saved as the menu's Options > Controls saves it (MenuScript.SaveGUI)
  {
   ControlWith = controlWith;
   LoadDefaultGUI();
+  string saved = null;
+  for (int i=0;i<GUIPositions.Length;i++) saved += (i != 0 ? "-" : "")+GUIPositions[i].x+","+GUIPositions[i].y;
+  PlayerPrefs.SetString("GUIPositions",saved);
  }
 
  public virtual void SwitchDir(bool val)
