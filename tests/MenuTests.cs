@@ -47,15 +47,16 @@ public class MenuTests : EngineTest, IDisposable
 	public void SaveSlotsMakeSwitchAndDeleteRiders()
 	{
 		Assert.Contains("Label \"Rider 2\"", Do("click IconChange", "click New +"));
-		Assert.Equal(2, SaveScript.Singleton.AmountOfSaves());
-		Assert.Contains("Label \"Rider 1\"", Do("click IconChange", "click Rider 1"));
-		Assert.Contains("delete the character 'Rider 2'?", Do("click IconChange", "click DeleteIcon"));
+		Assert.Contains("Label \"Rider 3\"", Do("click IconChange", "click New +"));
+		Assert.Contains("Label \"Rider 2\"", Do("click IconChange", "click Rider 2"));
+		Assert.Contains("delete the character 'Rider 1'?", Do("click IconChange", "click DeleteIcon"));
 		Do("click Cancel");
-		Assert.Equal(2, SaveScript.Singleton.AmountOfSaves());
+		Assert.Equal(3, SaveScript.Singleton.AmountOfSaves());
 		var screen = Do("click DeleteIcon", "click Delete", "click IconChange");
-		Assert.Equal(1, SaveScript.Singleton.AmountOfSaves());
-		Assert.DoesNotContain("Rider 2", screen);
-		Assert.Contains("Button \"New +\"", screen);
+		Assert.Equal(2, SaveScript.Singleton.AmountOfSaves());
+		Assert.DoesNotContain("Rider 1", screen);
+		// The new rider takes the first name that no other slot holds.
+		Assert.Contains("Label \"Rider 1\"", Do("click New +"));
 	}
 
 	[Fact]

@@ -193,11 +193,14 @@ public partial class MenuScript : MonoBehaviour
 
         CurrentCharSave = PlayerPrefs.GetInt("CurrentCharSave", 0);
         AmountOfSavedChars = SaveScript.Singleton.AmountOfSaves();
-        // A slot without a name is a new rider: it is reset, named after its slot and saved.
+        // A slot without a name is a new rider: it is reset, given the first "Rider N" that no other slot holds, and saved.
         if (string.IsNullOrEmpty(SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Name))
         {
             EmptyCharacter(CurrentCharSave);
-            SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Name = "Rider " + (CurrentCharSave + 1);
+            int riderNumber = 1;
+            while (Array.Exists(SaveScript.Singleton.TempData.AllSavedCharacters, c => c.Name == "Rider " + riderNumber))
+                riderNumber++;
+            SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Name = "Rider " + riderNumber;
             SaveScript.Singleton.SaveFromTempData(true);
             AmountOfSavedChars = SaveScript.Singleton.AmountOfSaves();
         }
