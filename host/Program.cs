@@ -92,6 +92,10 @@ public class Host
 		var s = new System.Text.StringBuilder();
 		s.AppendLine("-- scene " + EngineLoop.ActiveScene + ", time " + Time.time.ToString("0.00") + " --");
 		foreach (var d in GUI.Records) s.AppendLine(d.ToString());
+		// The renderer's part: where the main camera stands and looks, and on a map where the rider is.
+		if (Camera.main) s.AppendLine("Camera " + Point(Camera.main.transform.position) + " looking " + Point(Camera.main.transform.forward));
+		var rider = EngineLoop.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<PlayerScript>()).FirstOrDefault(p => p);
+		if (rider) s.AppendLine("Rider " + Point(rider.transform.position));
 		foreach (var g in EngineLoop.Objects.Where(g => g.activeInHierarchy))
 		{
 			foreach (var t in g.GetComponents<Text>()) if (t.enabled && !string.IsNullOrEmpty(t.text)) s.AppendLine("Text \"" + t.text + "\" on " + g.name);
@@ -102,4 +106,7 @@ public class Host
 		logShown = EngineLoop.Log.Count;
 		return s.ToString();
 	}
+
+	// Rounded to two decimals, a rounded -0 shown as 0.
+	static string Point(Vector3 v) => "(" + string.Join(", ", new[] { v.x, v.y, v.z }.Select(f => (Math.Round(f, 2) + 0).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture))) + ")";
 }

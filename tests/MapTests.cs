@@ -266,16 +266,25 @@ public class MapTests : EngineTest, IDisposable
 	public void TheCameraFollowsBehindOrRidesAtTheHeadWhenChosenInTheMenu()
 	{
 		Play();
-		Touch("ForwText", 120);
+		var screen = Touch("ForwText", 120);
 		var cam = Camera.main.transform;
 		Assert.True(Camera.main.GetComponent<SmoothFollow>().enabled);
 		Assert.Equal(Rider.transform.position.z - 2.9f, cam.position.z, 1);
+		// The host prints where the camera stands and looks, and where the rider is.
+		foreach (var (printed, real) in new[] { (Printed(screen, "Camera", 1), cam.position), (Printed(screen, "Camera", 3), cam.forward), (Printed(screen, "Rider", 1), Rider.transform.position) })
+			Assert.True((printed - real).magnitude < 0.01f, printed + " " + real);
 		Do("click Exit", "click Main Menu", "click Yes", "frames 5");
 		Play(0, "click SettingsButton", "click Camera Options", "click 1st Person", "click Accept", "click BlackClose");
 		Touch("ForwText", 120);
 		Assert.True(Camera.main.GetComponent<FirstPersonCamera>().enabled);
 		Assert.False(Camera.main.GetComponent<SmoothFollow>().enabled);
 		Assert.True((Camera.main.transform.position - Rider.transform.position - new Vector3(0, 1.5f, 0)).magnitude < 0.5f);
+	}
+
+	static Vector3 Printed(string screen, string what, int part)
+	{
+		var n = screen.Split('\n').Single(l => l.StartsWith(what + " (")).Split('(', ')')[part].Split(", ").Select(f => float.Parse(f, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+		return new Vector3(n[0], n[1], n[2]);
 	}
 
 	[Fact]
