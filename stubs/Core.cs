@@ -236,9 +236,8 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledTime, unscaledDeltaTime, realtimeSinceStartup;
+		public static float time, deltaTime, unscaledTime;
 		public static float timeScale = 1f;
-		public static int frameCount;
 	}
 
 	public static class Application
@@ -368,7 +367,7 @@ namespace UnityEngine
 		{
 			foreach (var g in objects.ToList()) DestroyNow(g);
 			objects.Clear(); routines.Clear(); timers.Clear(); toDestroy.Clear();
-			Time.time = Time.unscaledTime = Time.realtimeSinceStartup = 0; Time.timeScale = 1; Time.frameCount = 0;
+			Time.time = Time.unscaledTime = 0; Time.timeScale = 1;
 			QuitRequested = false; PendingScene = null;
 			Load(scene);
 		}
@@ -388,10 +387,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.deltaTime = FrameTime * Time.timeScale;
-			Time.unscaledDeltaTime = FrameTime;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += FrameTime; Time.realtimeSinceStartup += FrameTime;
-			Time.frameCount++;
+			Time.unscaledTime += FrameTime;
 			Input.BeginFrame();
 			foreach (var b in Live()) if (!b.started && b.enabled && b.go.activeInHierarchy) { b.started = true; var r = Call(b, "Start"); if (r is IEnumerator e) StartRoutine((MonoBehaviour)b, e); }
 			foreach (var b in Live()) if (b.started && b.isActiveAndEnabled) Call(b, "Update");

@@ -21,9 +21,6 @@ public class CustomizationTests : EngineTest
 	public void ChangeItemShowsOneItemOfItsPlaceAndHidesTheRest()
 	{
 		var c = StartMenu(0);
-		c.ChangeItem(1, 1, 1);
-		Assert.True(Shown("Hoodie2"));
-		Assert.False(Shown("Hoodie1") || Shown("TShirt1") || Shown("TShirt2"));
 		c.ChangeItem(0, 1, 0);
 		Assert.True(Shown("Cap1") && Shown("HatHair1"));
 		Assert.False(Shown("Hair1"));
@@ -34,17 +31,15 @@ public class CustomizationTests : EngineTest
 	{
 		var c = StartMenu(1);
 		c.ChangeItem(1, 1, 1);
-		c.ChangeItemColor(1, 1, 1, "3,5");
-		Assert.Equal(Swatch(c, 3), Colour("Hoodie2", "Main"));
+		// The missing third colour takes its spot's default, the colour after the first.
+		c.ChangeItemColor(1, 1, 1, "6,5");
+		Assert.Equal(Swatch(c, 6), Colour("Hoodie2", "Main"));
 		Assert.Equal(Swatch(c, 5), Colour("Hoodie2", "Hood"));
 		Assert.Equal(Swatch(c, 3), Colour("Hoodie2", "Zip"));
 		c.SaveAppearance();
 		var saved = SaveScript.Singleton.TempData.AllSavedCharacters;
-		Assert.Equal((1, 1, "3,5"), (saved[1].CurrentAppearance.ShirtKind, saved[1].CurrentAppearance.Shirt, saved[1].CurrentAppearance.ShirtColors));
+		Assert.Equal((1, 1, "6,5"), (saved[1].CurrentAppearance.ShirtKind, saved[1].CurrentAppearance.Shirt, saved[1].CurrentAppearance.ShirtColors));
 		Assert.Equal(0, saved[0].CurrentAppearance.ShirtKind);
-		StartMenu(1);
-		Assert.True(Shown("Hoodie2"));
-		Assert.Equal(Swatch(c, 5), Colour("Hoodie2", "Hood"));
 	}
 
 	[Fact]

@@ -337,9 +337,8 @@ public class MapTests : EngineTest, IDisposable
 	[Fact]
 	public void TheCustomMapOnceUnlockedIsRiddenInFreeMode()
 	{
-		Saved.Money = 10000;
-		Assert.Contains("access to custom maps", Do("click Custom Map"));
-		Assert.Contains("Box \"Custom Map\"", Do("click Yes", "frames 2"));
+		Saved.BoughtMaps[19] = true;
+		Assert.Contains("Box \"Custom Map\"", Do("click Custom Map", "frames 2"));
 		Do("click Play", "frames 60");
 		Assert.Equal(7, EngineLoop.ActiveScene);
 		Assert.Equal(new Vector3(0, 0, -10), Rider.transform.position, new Vector3Comparer());

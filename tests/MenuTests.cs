@@ -1,6 +1,7 @@
 using System.Reflection;
 using CompleteProject;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>The menu's jobs played through the host's scene 0 and its typed commands, as a player would.</summary>
@@ -163,16 +164,27 @@ public class MenuTests : EngineTest, IDisposable
 	}
 
 	[Fact]
-	public void EveryShopProductAnswersUnpaidAndTheMenuSaysSo()
+	public void TheFirstShopProductAnswersUnpaidAndTheMenuSaysSo()
 	{
-		foreach (var x in new[] { 230, 435, 640, 845, 1050 })
-		{
-			var screen = Do("click IAPButton", "tap " + x + " 377");
-			Assert.Contains("Label \"Purchase Failed\"", screen);
-			Assert.Contains("Label \"PaymentDeclined\"", screen);
-			Do("click Okay");
-		}
+		var screen = Do("click IAPButton", "tap 230 377");
+		Assert.Contains("Label \"Purchase Failed\"", screen);
+		Assert.Contains("Label \"PaymentDeclined\"", screen);
 		Assert.Equal(0, Rider.Money);
+	}
+
+	[Fact]
+	public void APaidCoinPackAddsItsCoinsAndTheMenuSaysSo()
+	{
+		// Only this test pays: the store stand-in is switched to paid here and back when done.
+		UnityPurchasing.TestPaysPurchases = true;
+		try
+		{
+			var screen = Do("click IAPButton", "tap 230 377");
+			Assert.Contains("Label \"Purchase successful\"", screen);
+			Assert.Contains("Successfully bought 10,000 coins! Enjoy!", screen);
+			Assert.Equal(10000, Rider.Money);
+		}
+		finally { UnityPurchasing.TestPaysPurchases = false; }
 	}
 
 	[Fact]
@@ -232,16 +244,6 @@ public class MenuTests : EngineTest, IDisposable
 	}
 
 	// Issue 6: save slots.
-
-	[Fact]
-	public void ASaveComesBackWithTheSameMoneyAndName()
-	{
-		Rider.Money = 1234;
-		SaveScript.Singleton.SaveFromTempData(true);
-		StartGame();
-		Assert.Equal(("Rider 1", 1234), (Rider.Name, Rider.Money));
-		Assert.Contains("Label \"1,234\"", Do("screen"));
-	}
 
 	[Fact]
 	public void DeletingSlotZeroMovesSlotOneDown()

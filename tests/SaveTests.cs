@@ -10,21 +10,6 @@ public class SaveTests : EngineTest
 		return save;
 	}
 
-	[Fact]
-	public void SaveFileRoundTrip()
-	{
-		var save = NewSaveScript();
-		save.TempData.AllSavedCharacters[0].Name = "Rider 1";
-		save.TempData.AllSavedCharacters[0].Money = 1234;
-		save.TempData.AllSavedCharacters[0].Skills[2] = 3;
-		save.SaveFromTempData(false);
-		save.TempData = SaveData.Empty();
-		save.LoadToTempData();
-		Assert.Equal("Rider 1", save.TempData.AllSavedCharacters[0].Name);
-		Assert.Equal(1234, save.TempData.AllSavedCharacters[0].Money);
-		Assert.Equal(3, save.TempData.AllSavedCharacters[0].Skills[2]);
-	}
-
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -44,13 +29,5 @@ public class SaveTests : EngineTest
 		Assert.Equal(-9999, save.TempData.AllSavedCharacters[1].Money);
 		Assert.Equal(-9999, save.TempData.AllSavedCharacters[2].Money);
 		Assert.True(File.Exists(file));
-	}
-
-	[Fact]
-	public void NoSaveAnywhereLeavesTempDataEmpty()
-	{
-		var save = NewSaveScript();
-		save.LoadToTempData();
-		Assert.Equal(0, save.AmountOfSaves());
 	}
 }

@@ -436,7 +436,6 @@ public partial class PlayerScript : MonoBehaviour
  //The ragdoll ("bmxPlayerRag", removed by Fall) takes the rider's place and motion and the cameras; the rider hides until Fall shows it again
  {
   var pfb = Resources.Load("bmxPlayerRag") as GameObject;
-  if (!pfb) return;
   var rag = Instantiate<GameObject>(pfb,Model.position,Model.rotation);
   foreach (Rigidbody rb in rag.GetComponentsInChildren<Rigidbody>()) rb.velocity = _rigidbody.velocity+_transform.forward*Speed;
   SetActivePlayerRenderers(false);
@@ -452,7 +451,6 @@ public partial class PlayerScript : MonoBehaviour
  public virtual void GetExtraSkills()
  //The save slot's skills (0..100): Jump, Air, Spin, Speed (TopSpeed up to a quarter more), Balance
  {
-  if (!SaveScript.Singleton) return;
   int[] skills = SaveScript.Singleton.TempData.AllSavedCharacters[PlayerPrefs.GetInt("CurrentCharSave",0)].Skills;
   JumpSkill = skills[0]/100f;
   AirSkill = skills[1]/100f;
