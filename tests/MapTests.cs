@@ -51,10 +51,12 @@ public class MapTests : EngineTest, IDisposable
 	string Touch(string texture, int frames, float dy = 0) { return Touch(Middle(texture) + new Vector2(0, dy), frames); }
 
 	/// <summary>Trick k of the wheel: 5 at the bottom, 4, 3, 2 up the left side, 6, 7, 8 up the right, 1 at the top.</summary>
-	string Trick(int k, int frames)
+	string Trick(int k, int frames) { return Touch(TrickPoint(k), frames); }
+
+	Vector2 TrickPoint(int k)
 	{
 		float a = (k <= 5 ? 5 - k : k - 5) * Mathf.PI / 4;
-		return Touch(wheel + new Vector2((k <= 5 ? -1 : 1) * Mathf.Sin(a), Mathf.Cos(a)) * Screen.width * 0.11f, frames);
+		return wheel + new Vector2((k <= 5 ? -1 : 1) * Mathf.Sin(a), Mathf.Cos(a)) * Screen.width * 0.11f;
 	}
 
 	/// <summary>Crouches on the jump circle and lets go; the rider is in the air after.</summary>
@@ -99,6 +101,15 @@ public class MapTests : EngineTest, IDisposable
 		Assert.Contains("Manual\" on ptsPrefab", Touch("ManualTexture", 5, 40));
 		Touch("ForwText", 40);
 		Assert.True(Score > 450);
+		// A finger held on the manual button does not keep the trick wheel's finger from being read.
+		Jump();
+		var fingers = new List<Vector2> { Middle("ManualTexture") + new Vector2(0, 40) };
+		void Hold(int frames) { Input.SetTouches(fingers.Select((p, i) => new UnityEngine.Touch { fingerId = i, position = new Vector2(p.x, Screen.height - p.y) })); Frames(frames); }
+		Hold(5);
+		fingers.Add(TrickPoint(2));
+		Hold(30);
+		Assert.Contains("GUIText \"X-Up\"", Do("frames 1"));
+		Input.SetTouches(new UnityEngine.Touch[0]);
 	}
 
 	[Fact]
@@ -117,6 +128,14 @@ public class MapTests : EngineTest, IDisposable
 		Touch("ForwText", 100);
 		for (int i = 0; i < 120; i++) { Do("frames 1"); top = Mathf.Max(top, Rider.transform.position.y); }
 		Assert.True(top > 4.1f, "up the quarter pipe and over its 4 m lip: " + top);
+		// Off the deck's far edge, away from the middle, the rider drops in nose down with its top ahead.
+		Rider.transform.position = new Vector3(3, 4, 49);
+		Rider.transform.rotation = Quaternion.identity;
+		var forward = Middle("ForwText");
+		Input.SetTouches(new[] { new UnityEngine.Touch { position = new Vector2(forward.x, Screen.height - forward.y) } });
+		for (int i = 0; i < 150 && !EngineLoop.Log.Contains("Log: Collided"); i++) Frames(1);
+		Input.SetTouches(new UnityEngine.Touch[0]);
+		Assert.True(Mathf.Abs(Rider.transform.up.x) < 0.01f && Rider.transform.up.z > 0.99f, "top ahead: " + Rider.transform.up.x + ", " + Rider.transform.up.z);
 	}
 
 	[Fact]
@@ -170,6 +189,11 @@ public class MapTests : EngineTest, IDisposable
 	public void TimedModeCountsDownToGameOverWithScoreCoinsAndDoubleCoinsBackInTheMenu()
 	{
 		Play();
+		Assert.Equal("02:29", Label("TimeLabel"));
+		// A round restarted on the same map counts down again from the start.
+		Do("frames 120");
+		GameObject.Find("MenuToMapPfb(Clone)").GetComponent<MenuToMap>().InitializeThis();
+		Do("frames 60");
 		Assert.Equal("02:29", Label("TimeLabel"));
 		Jump();
 		Trick(2, 30);

@@ -150,17 +150,26 @@ public class MenuTests : EngineTest, IDisposable
 	[Fact]
 	public void OptionsAreSetAndTheHudLayoutDragged()
 	{
-		Do("click SettingsButton", "click Graphics Quality", "click Low", "click On - 30 FPS", "click BlackClose");
-		Do("click Controls", "click Joystick", "click Star Button", "click BlackClose");
-		// Music volume at three quarters of its slider, music off, then all sound off.
-		Do("click Sound Options", "tap 716 610", "tap 700 460", "click Off", "click BlackClose");
-		Do("click Camera Options", "click 1st Person", "click Accept");
-		Do("click Custom GUI", "drag 100 450 400 450", "click Accept");
-		Assert.Equal((2, 1, 1, 1, 1, 1, 1), (PlayerPrefs.GetInt("Quality"), PlayerPrefs.GetInt("BatterySaver"), PlayerPrefs.GetInt("ControlWith"), PlayerPrefs.GetInt("ToChangeTrickPage"), PlayerPrefs.GetInt("IsMusicOff"), PlayerPrefs.GetInt("Mute"), PlayerPrefs.GetInt("FirstPersonCameraEnabled")));
-		Assert.Equal(30, Application.targetFrameRate);
-		Assert.Equal(0.75f, PlayerPrefs.GetFloat("MusicVolume"), 0.01f);
-		Assert.False(GameObject.Find("MenuMusic").GetComponent<AudioSource>().enabled);
-		Assert.StartsWith("0.25", PlayerPrefs.GetString("GUIPositions"));
+		// On a device whose language writes a decimal comma.
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			Do("click SettingsButton", "click Graphics Quality", "click Low", "click On - 30 FPS", "click BlackClose");
+			Do("click Controls", "click Joystick", "click Star Button", "click BlackClose");
+			// Music volume at three quarters of its slider, music off, then all sound off.
+			Do("click Sound Options", "tap 716 610", "tap 700 460", "click Off", "click BlackClose");
+			Do("click Camera Options", "click 1st Person", "click Accept");
+			Do("click Custom GUI", "drag 100 450 400 450", "click Accept");
+			Assert.Equal((2, 1, 1, 1, 1, 1, 1), (PlayerPrefs.GetInt("Quality"), PlayerPrefs.GetInt("BatterySaver"), PlayerPrefs.GetInt("ControlWith"), PlayerPrefs.GetInt("ToChangeTrickPage"), PlayerPrefs.GetInt("IsMusicOff"), PlayerPrefs.GetInt("Mute"), PlayerPrefs.GetInt("FirstPersonCameraEnabled")));
+			Assert.Equal(30, Application.targetFrameRate);
+			Assert.Equal(0.75f, PlayerPrefs.GetFloat("MusicVolume"), 0.01f);
+			Assert.False(GameObject.Find("MenuMusic").GetComponent<AudioSource>().enabled);
+			Assert.StartsWith("0.25", PlayerPrefs.GetString("GUIPositions"));
+			StartGame();
+			Assert.Contains("Texture [PlayGUITexture0] (326,324 384x384)", Do("click SettingsButton", "click Custom GUI"));
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
@@ -190,6 +199,8 @@ public class MenuTests : EngineTest, IDisposable
 	[Fact]
 	public void RewardAdsGiveARandomRewardThatIsApplied()
 	{
+		// Only the last of the five skills can still go up.
+		for (int k = 0; k < 4; k++) Rider.Skills[k] = 100;
 		var kinds = new HashSet<string>();
 		for (int i = 0; i < 20; i++)
 		{
@@ -198,7 +209,7 @@ public class MenuTests : EngineTest, IDisposable
 			var screen = Do("click Yes");
 			var coins = System.Text.RegularExpressions.Regex.Match(screen, "won <color=#F4ED07FF>(\\d+)</color> coins");
 			if (coins.Success) Assert.Equal(money + int.Parse(coins.Groups[1].Value), Rider.Money);
-			if (screen.Contains("skill point")) Assert.Equal(skills + 1, Rider.Skills.Sum());
+			if (screen.Contains("skill point")) Assert.Equal((skills + 1, 400), (Rider.Skills.Sum(), Rider.Skills.Take(4).Sum()));
 			// The free item is taken after a colour change (the worn kind is shown as worn, with its button greyed).
 			if (screen.Contains("free customizable")) Do("click Yes", "tap 1059 283", "click Free");
 			Assert.Equal(screen.Contains("free customizable"), string.Concat(Rider.BoughtClothing).Length > clothes);

@@ -47,7 +47,7 @@ public partial class MenuScript : MonoBehaviour
                 LastChangeTime = Time.time;
                 CurrentShownItem += 1;
                 if (CurrentShownItem >= ((CustomizationScript) GetComponent(typeof(CustomizationScript)))
-                        .AllHairColorTextures.Length) CurrentShownItem = 1;
+                        .AllHairColorTextures.Length) CurrentShownItem = 0;
                 ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeHairColor(CurrentShownItem);
             }
 

@@ -456,11 +456,11 @@ public partial class MenuScript : MonoBehaviour
         GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[((int)(14))].x, _ScreenHeight * PlayGUIPositions[((int)(14))].y, _ScreenWidth * PlayGUISizes[((int)(14))].x, _ScreenHeight * PlayGUISizes[((int)(14))].y), "<color=#0076FFFF>Trick Line</color>");
         GUI.skin.label.fontSize = UnityBuiltins.parseInt((_ScreenWidth * 0.03f));
 
+        GUI.skin.label.alignment = ta;
         ta = GUI.skin.label.alignment;
         GUI.skin.label.alignment = TextAnchor.UpperCenter;
         GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[((int)(15))].x, _ScreenHeight * PlayGUIPositions[((int)(15))].y, _ScreenWidth * PlayGUISizes[((int)(15))].x, _ScreenHeight * PlayGUISizes[((int)(15))].y), "Bonuses");
         // The label alignment, colour and font size are put back because GUI.skin is shared.
-        GUI.skin.label.alignment = ta;
 
         GUI.skin.label.alignment = ta;
         GUI.color = cc;

@@ -376,6 +376,8 @@ public partial class MenuScript : MonoBehaviour
 					ChangeSkin(GUIScript.Singleton.MyGUISkin3, 0.025f);
 				if (GUI.Button(new Rect(Screen.width * 0.40f, Screen.height * 0.65f, Screen.width * 0.20f, Screen.height * 0.08f), SaveScript.Singleton.TempData.AllSavedCharacters[2].Name))
 				{
+					if (CurrentCharSave == 2)
+						return;
 					PlayerPrefs.SetInt("CurrentCharSave", 2);
 					UnityEngine.SceneManagement.SceneManager.LoadScene(0);
 				}

@@ -202,11 +202,11 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                 Model.position = MenuPosition.position;
                 Model.rotation = MenuPosition.rotation;
                 ((UnityEngine.Animator) ((UnityEngine.Component) Model).GetComponent(typeof(UnityEngine.Animator))).Play("Sit");
-                UpgradeMenu = 0;
                 if (((UpgradeMenu == 3) && (SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money == -9999)))
                 {
                     SaveScript.Singleton.SaveFromTempData(true);
                 }
+                UpgradeMenu = 0;
             }
             else if ((((UpgradeMenu == 11) || (UpgradeMenu == 12)) || (UpgradeMenu == 13)))
             {

@@ -414,9 +414,9 @@ public partial class MenuScript : MonoBehaviour
             if (i != 0)
                 saveGUIString += "-";
 
-            // The format is "x,y-x,y-..." with one pair per slot, in slot order. For example, slot
-            // 0 at (0.02, 0.45) is written "0.02,0.45".
-            saveGUIString += PlayGUIPositions[i].x + "," + PlayGUIPositions[i].y;
+            // The format is "x,y-x,y-..." with one pair per slot, in slot order, with a decimal point
+            // whatever the device's language. For example, slot 0 at (0.02, 0.45) is written "0.02,0.45".
+            saveGUIString += PlayGUIPositions[i].x.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + PlayGUIPositions[i].y.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         PlayerPrefs.SetString("GUIPositions", saveGUIString);
@@ -508,8 +508,8 @@ public partial class MenuScript : MonoBehaviour
             for (int aa = 0; aa < lines.Length; aa++)
             {
                 string[] splt = lines[aa].Split(","[0]);
-                ListLoadInto[aa].x = float.Parse(splt[0]);
-                ListLoadInto[aa].y = float.Parse(splt[1]);
+                ListLoadInto[aa].x = float.Parse(splt[0], System.Globalization.CultureInfo.InvariantCulture);
+                ListLoadInto[aa].y = float.Parse(splt[1], System.Globalization.CultureInfo.InvariantCulture);
             }
 
             for (int aa = 0; aa < lines.Length; aa++)
@@ -659,10 +659,10 @@ public partial class MenuScript : MonoBehaviour
                 {
                     //if is android
                     string[] splits = sysinfo.Split("-"[0]);
-                    // The part after the first '-' in the OS string is read as the Android API
-                    // level. API 22 or lower gets the lowest quality and API below 24 gets quality
+                    // The number after the first '-' in the OS string, up to the next space, is read as
+                    // the Android API level. API 22 or lower gets the lowest quality and API below 24 gets quality
                     // 2.
-                    int androidVer = int.Parse(splits[1]);
+                    int androidVer = int.Parse(splits[1].Split(" "[0])[0]);
 
                     if (androidVer <= 22)
                         PlayerPrefs.SetInt("Quality", 3);
@@ -677,7 +677,7 @@ public partial class MenuScript : MonoBehaviour
                     string[] splits = sysinfo.Split(" "[0]);
                     string iOSVer = splits[2];
                     // The third space-separated word is read as the iOS version.
-                    float iOSVerFl = float.Parse(iOSVer);
+                    float iOSVerFl = float.Parse(iOSVer, System.Globalization.CultureInfo.InvariantCulture);
 
                     if (iOSVerFl < 8)
                         PlayerPrefs.SetInt("Quality", 2);
@@ -732,26 +732,26 @@ public partial class MenuScript : MonoBehaviour
                 {
                     LoadDefaultGUI();
 
-                    Vector2[] vec = PlayGUIPositions;//Save to remove jump button if already standard
+                    Vector2[] vec = (Vector2[]) PlayGUIPositions.Clone();//Save to remove jump button if already standard
 
 
                     LoadGUI();
 
                     if (PlayGUIPositions[0] == vec[0] &&
-                        PlayGUIPositions[1] == vec[0] &&
-                        PlayGUIPositions[4] == vec[0] &&
-                        PlayGUIPositions[5] == vec[0] &&
-                        PlayGUIPositions[6] == vec[0] &&
-                        PlayGUIPositions[7] == vec[0] &&
-                        PlayGUIPositions[8] == vec[0] &&
-                        PlayGUIPositions[9] == vec[0] &&
-                        PlayGUIPositions[10] == vec[0] &&
-                        PlayGUIPositions[11] == vec[0] &&
-                        PlayGUIPositions[12] == vec[0] &&
-                        PlayGUIPositions[13] == vec[0] &&
-                        PlayGUIPositions[14] == vec[0] &&
-                        PlayGUIPositions[15] == vec[0] &&
-                        PlayGUIPositions[16] == vec[0])
+                        PlayGUIPositions[1] == vec[1] &&
+                        PlayGUIPositions[4] == vec[4] &&
+                        PlayGUIPositions[5] == vec[5] &&
+                        PlayGUIPositions[6] == vec[6] &&
+                        PlayGUIPositions[7] == vec[7] &&
+                        PlayGUIPositions[8] == vec[8] &&
+                        PlayGUIPositions[9] == vec[9] &&
+                        PlayGUIPositions[10] == vec[10] &&
+                        PlayGUIPositions[11] == vec[11] &&
+                        PlayGUIPositions[12] == vec[12] &&
+                        PlayGUIPositions[13] == vec[13] &&
+                        PlayGUIPositions[14] == vec[14] &&
+                        PlayGUIPositions[15] == vec[15] &&
+                        PlayGUIPositions[16] == vec[16])
                     {
                         LoadDefaultGUI();
                         SaveGUI();

@@ -333,7 +333,8 @@ public class MenuToMap : MonoBehaviour
 	{
 		int dont = 0;
 		this.TimeUp = false;
-		this.RightPlace = false;
+		// The rider stays on the map, so Update and OnGUI go on as after Start.
+		this.RightPlace = (bool) this.player;
 		this.ShowQuit = false;
 		this.TimeLeft = 150;
 		// Points restart from zero.

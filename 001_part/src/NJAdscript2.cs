@@ -131,7 +131,9 @@ public class NJAdscript2 : MonoBehaviour
 		}
 		catch (Exception)
 		{
-			((MenuScript)gameObject.GetComponent(typeof(MenuScript))).RewardAdFailed();
+			// With the menu gone there is no one left to tell.
+			if ((bool) gameObject)
+				((MenuScript)gameObject.GetComponent(typeof(MenuScript))).RewardAdFailed();
 		}
 	}
 
@@ -193,7 +195,8 @@ public class NJAdscript2 : MonoBehaviour
 		}
 		catch (Exception)
 		{
-			((MenuToMap)gameObject.GetComponent(typeof(MenuToMap))).RewardAdFailed();
+			if ((bool) gameObject)
+				((MenuToMap)gameObject.GetComponent(typeof(MenuToMap))).RewardAdFailed();
 		}
 	}
 

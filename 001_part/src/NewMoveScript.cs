@@ -57,9 +57,8 @@ public class NewMoveScript : MonoBehaviour
 			return;
 		}
 		GetComponent<Rigidbody>().AddForce(dir.forward * power * verinp);
-		// Steering changes velocity directly each frame, so its strength depends on the frame
-		// rate.
-		GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity + dir.right * turnspeed * horinp;
+		// Steering changes velocity directly, by turnspeed per second.
+		GetComponent<Rigidbody>().velocity = GetComponent<Rigidbody>().velocity + dir.right * turnspeed * horinp * Time.deltaTime;
 		if (Input.GetKeyDown(KeyCode.Space))
 		{
 			GetComponent<Rigidbody>().AddForce(Vector3.up * jumppower, ForceMode.Impulse);

@@ -653,9 +653,9 @@ public partial class PlayerScript : MonoBehaviour
 					if (new Rect (_ScreenWidth * GUIPositions [9].x, _ScreenHeight * GUIPositions [9].y, _ScreenWidth * GUISizes [9].x, _ScreenWidth * GUISizes [9].y).Contains (touch)) {
 						if (touch.y <= _ScreenHeight * GUIPositions [9].y + _ScreenWidth * GUISizes [9].y * 0.5f) {
 							if (Falling || Sliding != null || Manual != 0 || StopManual) {
-								// break leaves the whole touch loop, so later touches are not read
-								// this frame.
-								break;
+								// This touch starts no manual; the later touches are still read.
+								i++;
+								continue;
 							}
 							if (DoingTutorial) {
 								StartCoroutine (TutorialMaster.PressingManual ());
@@ -665,7 +665,8 @@ public partial class PlayerScript : MonoBehaviour
 							Anim.SetInteger ("Manual", 2);
 						} else {
 							if (Falling || Sliding != null || Manual != 0 || StopManual) {
-								break;
+								i++;
+								continue;
 							}
 							if (DoingTutorial) {
 								StartCoroutine (TutorialMaster.PressingManual ());

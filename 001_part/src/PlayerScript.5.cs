@@ -466,7 +466,7 @@ public partial class PlayerScript : MonoBehaviour
   ControlWith = controlWith;
   LoadDefaultGUI();
   string saved = null;
-  for (int i=0;i<GUIPositions.Length;i++) saved += (i != 0 ? "-" : "")+GUIPositions[i].x+","+GUIPositions[i].y;
+  for (int i=0;i<GUIPositions.Length;i++) saved += (i != 0 ? "-" : "")+GUIPositions[i].x.ToString(System.Globalization.CultureInfo.InvariantCulture)+","+GUIPositions[i].y.ToString(System.Globalization.CultureInfo.InvariantCulture);
   PlayerPrefs.SetString("GUIPositions",saved);
  }
 

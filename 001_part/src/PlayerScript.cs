@@ -866,7 +866,9 @@ public partial class PlayerScript : MonoBehaviour{
 			if(_rigidbody.isKinematic == false)
 				_rigidbody.angularVelocity = Vector3.zero;
 			
-			MenToMap.GetComponent<MenuToMap>().NewChalVals[4] += Time.deltaTime/60f;
+			// Air on vert was counted above.
+			if(VertPoint == Vector3.zero)
+				MenToMap.GetComponent<MenuToMap>().NewChalVals[4] += Time.deltaTime/60f;
 
 			
 			SpeedWhenFlying();

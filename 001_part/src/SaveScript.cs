@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
+using System.Runtime.Serialization;
 using Boo.Lang.Runtime;
 
 [Serializable()]
@@ -33,6 +34,7 @@ public class SaveScript : MonoBehaviour
             if (File.Exists(RuntimeServices.op_Addition(Application.persistentDataPath, "/PlayerData.dat")))
             {
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
+                binaryFormatter.Binder = new SaveBinder();
                 fileStream = File.Open(RuntimeServices.op_Addition(Application.persistentDataPath, "/PlayerData.dat"), FileMode.Open);
                 AllSaved allSaved = new AllSaved();
                 allSaved = binaryFormatter.Deserialize(fileStream) as AllSaved;
@@ -387,6 +389,25 @@ public class SaveScript : MonoBehaviour
         for (int i = 0; i < TempData.AllSavedCharacters[CurrentCharacter].CurrentBike.BikeMainMatsColors.Length; i++)
         {
             TempData.AllSavedCharacters[CurrentCharacter].CurrentBike.BikeMainMatsColors[i] = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition(curch, "BikeMainMatsColors"), i.ToString()));
+        }
+    }
+
+    /// <summary>
+    /// Lets the save file name only the save's own classes; any other type in it fails the load,
+    /// which then falls back to PlayerPrefs.
+    /// </summary>
+    private sealed class SaveBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            foreach (Type type in new Type[] { typeof(AllSaved), typeof(SavedCharacter), typeof(SavedAppearance), typeof(SavedBike) })
+            {
+                if (type.FullName == typeName && type.Assembly.GetName().Name == new System.Reflection.AssemblyName(assemblyName).Name)
+                {
+                    return type;
+                }
+            }
+            throw new SerializationException("Not part of a save: " + typeName);
         }
     }
 }

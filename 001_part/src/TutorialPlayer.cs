@@ -594,7 +594,7 @@ public class TutorialPlayer : MonoBehaviour  {
 	/// </summary>
 	public virtual IEnumerator StoppedPressingTrick() {
 		if(CurrentTutorial == 3 && CurrentStep == 4) {
-			
+			CurrentStep = 5;
 			ShowFinger = false;
 			playerScript.StopPlayer(false);
 			yield return new WaitForSeconds(0.9f);
