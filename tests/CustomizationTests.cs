@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the menu's model and the rider's sounds carry (issues 3 and 4), on the host's scenes.</summary>
+/// <summary>The rules the menu's model and the rider's sounds carry, on the host's scenes.</summary>
 public class CustomizationTests : EngineTest
 {
 	static CustomizationScript StartMenu(int slot)

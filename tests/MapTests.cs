@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The map jobs (issue 8) and the rider's (issue 5), played from the menu through the host's typed commands:
+/// <summary>The map jobs and the rider's, played from the menu through the host's typed commands:
 /// the menu's Buttons controls, fingers on the HUD textures as they are drawn.</summary>
 public class MapTests : EngineTest, IDisposable
 {

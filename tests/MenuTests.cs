@@ -254,7 +254,7 @@ public class MenuTests : EngineTest, IDisposable
 		Assert.Equal(1.16f, SaveScript.Singleton.TempData.SaveVersion);
 	}
 
-	// Issue 6: save slots.
+	// Save slots.
 
 	[Fact]
 	public void DeletingSlotZeroMovesSlotOneDown()
