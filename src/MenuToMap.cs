@@ -24,19 +24,19 @@ public class MenuToMap : MonoBehaviour
 	public GameObject MainCamPfb;
 	[NonSerialized]
 	private static string ModelName = "LandAngleObj/SaltoObj/bmxPlayerModel";
-	private bool RightPlace = new bool();
-	private bool ShowQuit = new bool();
+	private bool RightPlace;
+	private bool ShowQuit;
 	public float TimeLeft = 150;
 	private string TimeString;
-	private int PointsEarned = new int();
-	private bool TimeUp = new bool();
+	private int PointsEarned;
+	private bool TimeUp;
 	private Transform player;
 	private SoundScript Sounds;
-	private int QuitTo = new int();
-	private int HighestTrick = new int();
-	private int FallenDownTimes = new int();
-	private int BestTrickLine = new int();
-	private bool Exitting = new bool();
+	private int QuitTo;
+	private int HighestTrick;
+	private int FallenDownTimes;
+	private int BestTrickLine;
+	private bool Exitting;
 	private int LastSecTime = 1000;
 	[HideInInspector]
 	public int GameMode;
@@ -53,8 +53,8 @@ public class MenuToMap : MonoBehaviour
 	private int SkateLetters;
 	private bool ShowTrickList;
 	private bool ShowGrindList;
-	private Texture2D TrickListText;
-	private Texture2D GrindListText;
+	private Texture2D TrickListTexture;
+	private Texture2D GrindListTexture;
 	[HideInInspector]
 	public Vector2[] GUIPositions = new Vector2[15];
 	[HideInInspector]
@@ -117,16 +117,16 @@ public class MenuToMap : MonoBehaviour
 		// is spawned into it.
 		if (BuildIndex == LastLevel)
 		{
-			GameObject tmp = GameObject.Find("CustomMap");
-			if ((bool) tmp)
+			GameObject customMap = GameObject.Find("CustomMap");
+			if (customMap)
 			{
-				StartCoroutine(((CreateCostumMapScript) tmp.GetComponent(typeof(CreateCostumMapScript))).Playable());
+				StartCoroutine(((CreateCostumMapScript) customMap.GetComponent(typeof(CreateCostumMapScript))).Playable());
 			}
 		}
 		Transform SpawnObj = GameObject.Find("SpawnPos").transform;
 		// Everything below needs a SpawnPos; without it RightPlace stays false, and Update and
 		// OnGUI do nothing.
-		if ((bool) SpawnObj)
+		if (SpawnObj)
 		{
 			// RightPlace gates Update and OnGUI, so it is set before any setup that could fail
 			// part way.
@@ -144,17 +144,17 @@ public class MenuToMap : MonoBehaviour
 				this.SkateParent = GameObject.Find("SKATE-Parent");
 				this.LoadSkateSpot();
 			}
-			GameObject iscam = GameObject.FindWithTag("MainCamera");
+			GameObject sceneCam = GameObject.FindWithTag("MainCamera");
 			Transform cam = null;
 			// Reuses a camera already in the scene when one is tagged MainCamera, so a second
 			// follow camera is never created.
-			if (!(bool) iscam)
+			if (!sceneCam)
 			{
 				cam = UnityEngine.Object.Instantiate<GameObject>(MainCamPfb, SpawnObj.position, SpawnObj.rotation).transform;
 			}
 			else
 			{
-				cam = iscam.transform;
+				cam = sceneCam.transform;
 			}
 			((SmoothFollow) cam.GetComponent(typeof(SmoothFollow))).target = this.player;
 			int Quality = PlayerPrefs.GetInt("Quality");
@@ -190,10 +190,10 @@ public class MenuToMap : MonoBehaviour
 		// Tutorial 1 shows the control selection; 2 spawns the tutorial without it.
 		if (this.Tutorial > 0)
 		{
-			GameObject ttpfb = (GameObject) UnityEngine.Object.Instantiate(this.TutorialPfb, Vector3.zero, Quaternion.identity);
+			GameObject tutorial = (GameObject) UnityEngine.Object.Instantiate(this.TutorialPfb, Vector3.zero, Quaternion.identity);
 			if (this.Tutorial == 2)
 			{
-				((TutorialPlayer) ttpfb.GetComponent(typeof(TutorialPlayer))).ShowControlSelect = false;
+				((TutorialPlayer) tutorial.GetComponent(typeof(TutorialPlayer))).ShowControlSelect = false;
 			}
 		}
 	}
@@ -331,14 +331,13 @@ public class MenuToMap : MonoBehaviour
 	/// </summary>
 	public virtual void InitializeThis()
 	{
-		int dont = 0;
 		this.TimeUp = false;
 		// The rider stays on the map, so Update and OnGUI go on as after Start.
-		this.RightPlace = (bool) this.player;
+		this.RightPlace = this.player;
 		this.ShowQuit = false;
 		this.TimeLeft = 150;
 		// Points restart from zero.
-		this.PointsEarned = ((int)dont);
+		this.PointsEarned = 0;
 		this.QuitTo = 0;
 		this.HighestTrick = 0;
 		this.FallenDownTimes = 0;
@@ -346,7 +345,7 @@ public class MenuToMap : MonoBehaviour
 		this.Exitting = false;
 		// Removes a ragdoll left over from a previous fall.
 		GameObject OldRagDoll = GameObject.Find("RagDollPfb(Clone)");
-		if ((bool) OldRagDoll)
+		if (OldRagDoll)
 		{
 			UnityEngine.Object.Destroy(OldRagDoll);
 		}
@@ -370,7 +369,7 @@ public class MenuToMap : MonoBehaviour
 		this.FallenDownTimes = this.FallenDownTimes + 1;
 		if (this.GameMode == 1)
 		{
-			float dist = Vector3.Distance(((Transform) ((Component) player).transform).position, ((SkateParentScript) SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].position);
+			float dist = Vector3.Distance(player.transform.position, ((SkateParentScript) SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].position);
 			// A rider more than 18 units from the current spot is put back on it; a nearer fall
 			// leaves the rider where they landed.
 			if (dist > 18)
@@ -380,12 +379,12 @@ public class MenuToMap : MonoBehaviour
 			// Clears the tricks done so far, so a retry has to perform the whole sequence again.
 			this.LastTricksText = string.Empty;
 			this.SkateLetters = this.SkateLetters + 1;
-			this.SkateTricksFailed = ((string) RuntimeServices.op_Addition(this.SkateTricksFailed, this.SkateCurrentTrickText));
+			this.SkateTricksFailed = RuntimeServices.op_Addition(this.SkateTricksFailed, this.SkateCurrentTrickText);
 			// Each failed trick is followed by a blank line in the failed list, except the fifth,
 			// which ends the game.
 			if (this.SkateLetters < 5)
 			{
-				this.SkateTricksFailed = ((string) RuntimeServices.op_Addition(this.SkateTricksFailed, RuntimeServices.op_Addition("\r\n", "\r\n")));
+				this.SkateTricksFailed = RuntimeServices.op_Addition(this.SkateTricksFailed, RuntimeServices.op_Addition("\r\n", "\r\n"));
 			}
 			// The fifth letter (E) ends the run at once, without showing the bailed window.
 			if (this.SkateLetters >= 5)
@@ -423,7 +422,7 @@ public class MenuToMap : MonoBehaviour
 		this.Sounds.GamePaused(true);
 		this.musicScript.FadeOutAndDie();
 		((Behaviour) (PlayerScript) this.player.GetComponent(typeof(PlayerScript))).enabled = false;
-		((Rigidbody) ((Component) this.player).GetComponent<Rigidbody>()).isKinematic = true;
+		this.player.GetComponent<Rigidbody>().isKinematic = true;
 		((Animator) ((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model).GetComponent(typeof(Animator))).speed = ((float)0);
 		((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).TrickCam).gameObject.SetActive(false);
 		yield return new WaitForSeconds(2.0f);
@@ -434,7 +433,7 @@ public class MenuToMap : MonoBehaviour
 		((Animator) ((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model).GetComponent(typeof(Animator))).speed = 1.0f;
 		this.Sounds.GamePaused(false);
 		((Behaviour) (PlayerScript) this.player.GetComponent(typeof(PlayerScript))).enabled = true;
-		((Rigidbody) ((Component) this.player).GetComponent<Rigidbody>()).isKinematic = false;
+		this.player.GetComponent<Rigidbody>().isKinematic = false;
 		((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).TrickCam).gameObject.SetActive(true);
 		this.musicScript.FadeBackIn();
 	}
@@ -459,7 +458,7 @@ public class MenuToMap : MonoBehaviour
 		if (SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money == -9999 || SaveScript.Singleton.TempData.AlwaysDoubleBought)
 			DoubleCoinButtonState = -1;
 		((Behaviour) (PlayerScript) this.player.GetComponent(typeof(PlayerScript))).enabled = false;
-		((Rigidbody) ((Component) this.player).GetComponent<Rigidbody>()).isKinematic = true;
+		this.player.GetComponent<Rigidbody>().isKinematic = true;
 		((Animator) ((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model).GetComponent(typeof(Animator))).speed = ((float)0);
 		string scoretag;
 		// High-score keys are the tag plus build index, with slot 0 using no number, e.g. slot 2
@@ -513,14 +512,14 @@ public class MenuToMap : MonoBehaviour
 					{
 						break;
 					}
-					this.SkateTricksFailedShow = ((string) RuntimeServices.op_Addition(this.SkateTricksFailedShow, array[i]));
+					this.SkateTricksFailedShow = RuntimeServices.op_Addition(this.SkateTricksFailedShow, array[i]);
 				}
 			}
 			else
 			{
 				// With no bails, the panel shows two blank lines and has a length of 1.
 				this.SkateTricksFailedLength = 1;
-				this.SkateTricksFailedShow = ((string) RuntimeServices.op_Addition(RuntimeServices.op_Addition(" ", "\r\n"), " "));
+				this.SkateTricksFailedShow = RuntimeServices.op_Addition(RuntimeServices.op_Addition(" ", "\r\n"), " ");
 			}
 		}
 		// Score mode pays 50 base coins plus points/60 up to 5000 points, then 83 plus
@@ -757,8 +756,8 @@ public class MenuToMap : MonoBehaviour
 			{
 				ShowTrickList = false;
 				ShowGrindList = false;
-				TrickListText = null;
-				GrindListText = null;
+				TrickListTexture = null;
+				GrindListTexture = null;
 				return;
 			}
 			else
@@ -772,7 +771,7 @@ public class MenuToMap : MonoBehaviour
 			// last trick's points are added before GameOver.
 			if (!(this.TimeLeft > 0))
 			{
-				if ((bool) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).PointsLabel)
+				if (((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).PointsLabel)
 				{
 					TimeLeft = 0;
 					TimeString = "00:00";
@@ -819,8 +818,8 @@ public class MenuToMap : MonoBehaviour
 	/// </summary>
 	public virtual void LoadSkatePlayerPos()
 	{
-		((Transform) this.player).position = ((Transform) ((SkateParentScript) this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt]).position;
-		((Transform) this.player).rotation = ((Transform) ((SkateParentScript) this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt]).rotation;
+		this.player.position = ((SkateParentScript) this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].position;
+		this.player.rotation = ((SkateParentScript) this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].rotation;
 		((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).ResetPlayer();
 		Transform Spawn = GameObject.Find("SpawnPos").transform;
 		Spawn.position = player.position;
@@ -848,7 +847,7 @@ public class MenuToMap : MonoBehaviour
 				this.SkateTrickLength = this.SkateTrickLength + 1;
 			}
 			this.SkateTrickLength = this.SkateTrickLength + 1;
-			this.SkateCurrentTrickText = ((string) RuntimeServices.op_Addition(this.SkateCurrentTrickText, RuntimeServices.op_Addition("\r\n", this.SkateCurrentTrickArray[1])));
+			this.SkateCurrentTrickText = RuntimeServices.op_Addition(this.SkateCurrentTrickText, RuntimeServices.op_Addition("\r\n", this.SkateCurrentTrickArray[1]));
 		}
 		if (this.SkateCurrentTrickArray[2] != string.Empty)
 		{
@@ -857,7 +856,7 @@ public class MenuToMap : MonoBehaviour
 				this.SkateTrickLength = this.SkateTrickLength + 1;
 			}
 			this.SkateTrickLength = this.SkateTrickLength + 1;
-			this.SkateCurrentTrickText = ((string) RuntimeServices.op_Addition(this.SkateCurrentTrickText, RuntimeServices.op_Addition("\r\n", this.SkateCurrentTrickArray[2])));
+			this.SkateCurrentTrickText = RuntimeServices.op_Addition(this.SkateCurrentTrickText, RuntimeServices.op_Addition("\r\n", this.SkateCurrentTrickArray[2]));
 		}
 	}
 
@@ -875,7 +874,7 @@ public class MenuToMap : MonoBehaviour
 			}
 			else
 			{
-				this.LastTricksText = ((string) RuntimeServices.op_Addition(this.LastTricksText, RuntimeServices.op_Addition("\r\n", txt)));
+				this.LastTricksText = RuntimeServices.op_Addition(this.LastTricksText, RuntimeServices.op_Addition("\r\n", txt));
 			}
 		}
 	}
@@ -1101,7 +1100,7 @@ public class MenuToMap : MonoBehaviour
 		GUI.DrawTexture(new Rect(Screen.width * 0.35f, Screen.height * (height-0.01f), Screen.width * 0.3f, Screen.height * 0.003f), GUIScript.Singleton.WhiteLine);
 		GUI.DrawTexture(new Rect(Screen.width * 0.35f, Screen.height * (height+0.13f), Screen.width * 0.3f, Screen.height * 0.003f), GUIScript.Singleton.WhiteLine);
 		ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.025f);
-		Color BG2 = GUI.color;
+		Color oldColor = GUI.color;
 		GUI.color = Color.red;
 		GUI.skin.label.fontSize = UnityBuiltins.parseInt(Screen.width * 0.06f);
 		if (this.SkateLetters < 1)
@@ -1129,7 +1128,7 @@ public class MenuToMap : MonoBehaviour
 			GUI.color = Color.yellow;
 		}
 		GUI.Label(new Rect(Screen.width * 0.56f, Screen.height * height, Screen.width * 0.04f, Screen.height * 0.15f), "E");
-		GUI.color = BG2;
+		GUI.color = oldColor;
 		GUI.skin.label.fontSize = UnityBuiltins.parseInt(Screen.width * 0.03f);
 	}
 	
@@ -1145,7 +1144,7 @@ public class MenuToMap : MonoBehaviour
 			ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.025f);
 			GUI.Label(new Rect(Screen.width * GUIPositions[16].x, Screen.height * GUIPositions[16].y, Screen.width * GUISizes[16].x, Screen.width * GUISizes[16].y), RuntimeServices.op_Addition(RuntimeServices.op_Addition("Trick To Do: ", "\r\n"), this.SkateCurrentTrickText));
 			ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.032f);
-			Color BG = GUI.color;
+			Color oldColor = GUI.color;
 			GUI.color = Color.red;
 			if (this.SkateLetters < 1)
 			{
@@ -1172,37 +1171,37 @@ public class MenuToMap : MonoBehaviour
 				GUI.color = Color.yellow;
 			}
 			GUI.Label(new Rect(Screen.width * 0.545f, Screen.height * 0.01f, Screen.width * 0.03f, Screen.height * 0.15f), "E");
-			GUI.color = BG;
+			GUI.color = oldColor;
 			if (this.SkateGUIShow)
 			{
 				ChangeSkin(GUIScript.Singleton.MyGUISkin5, 0.045f);
 				GUI.Box(new Rect(Screen.width * 0.28f, Screen.height * 0.1f, Screen.width * 0.44f, Screen.height * 0.85f), string.Empty);
-				string a = "Trick Landed!";
+				string label = "Trick Landed!";
 				if (this.FellInSkate)
 				{
-					a = "Bailed..";
+					label = "Bailed..";
 				}
-				GUI.Label(new Rect(Screen.width * 0.2f, Screen.height * 0.12f, Screen.width * 0.6f, Screen.height * 0.7f), a);
+				GUI.Label(new Rect(Screen.width * 0.2f, Screen.height * 0.12f, Screen.width * 0.6f, Screen.height * 0.7f), label);
 				ChangeSkin(GUIScript.Singleton.MyGUISkin6, 0.023f);
 				GUI.Label(new Rect(Screen.width * 0.4f, Screen.height * 0.42f, Screen.width * 0.2f, Screen.height * 0.1f), "Progress:");
-				a = "Next Trick:";
+				label = "Next Trick:";
 				if (this.FellInSkate)
 				{
-					a = "Current Trick:";
+					label = "Current Trick:";
 				}
-				GUI.Label(new Rect(Screen.width * 0.4f, Screen.height * 0.59f, Screen.width * 0.2f, Screen.height * 0.1f), a);
+				GUI.Label(new Rect(Screen.width * 0.4f, Screen.height * 0.59f, Screen.width * 0.2f, Screen.height * 0.1f), label);
 				ChangeSkin(GUIScript.Singleton.MyGUISkin3, 0.023f);
 				// Counters are shown from 1, out of 4 spots and 5 tricks.
 				GUI.Label(new Rect(Screen.width * 0.28f, Screen.height * 0.47f, Screen.width * 0.44f, Screen.height * 0.2f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Spot  (", this.SkateCurrentSpotInt + 1), "/4)"), "\r\n"), "Trick ("), this.SkateCurrentTrickInt + 1), "/5)"));
 				GUI.Label(new Rect(Screen.width * 0.28f, Screen.height * 0.64f, Screen.width * 0.44f, Screen.height * 0.4f), this.SkateCurrentTrickText);
 				this.ShowSkateLetters(0.25f);
 				ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.03f);
-				a = "Next";
+				label = "Next";
 				if (this.FellInSkate)
 				{
-					a = "Retry";
+					label = "Retry";
 				}
-				if (GUI.Button(new Rect(Screen.width * 0.4f, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), a))
+				if (GUI.Button(new Rect(Screen.width * 0.4f, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), label))
 				{
 					// The rider is enabled 0.2 seconds after being moved, so the button tap is not
 					// taken as riding input.
@@ -1439,18 +1438,16 @@ public class MenuToMap : MonoBehaviour
 		{
 			this.GameOverAlpha = this.GameOverAlpha + Time.deltaTime * 0.3f;
 			Color c = GUI.color;
-			Color c2 = GUI.color;
-			c2.a = GameOverAlpha;
-			GUI.color = c2;
+			Color fadeColor = GUI.color;
+			fadeColor.a = GameOverAlpha;
+			GUI.color = fadeColor;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin5, 0.035f);
 			GUI.Box(new Rect(Screen.width * -0.05f, Screen.height * -0.05f, Screen.width * 1.1f, Screen.height * 1.1f), string.Empty);
 			GUISkin gs = GUI.skin;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin5, 0.035f);
-			float valvary = 1.0f;
-			Color BG = GUI.color;
-			float altpha = valvary;
-			BG.a = altpha;
-			GUI.color = BG;
+			Color titleColor = GUI.color;
+			titleColor.a = 1.0f;
+			GUI.color = titleColor;
 			GUI.Label(new Rect(Screen.width * 0.3f, Screen.height * 0.07f, Screen.width * 0.4f, Screen.height * 0.1f), "Times Up");
 			GUI.skin = gs;
 		}
@@ -1523,12 +1520,12 @@ public class MenuToMap : MonoBehaviour
 				GUI.skin.label.alignment = TextAnchor.MiddleLeft;
 				GUI.Label(new Rect(Screen.width*0.26f+Screen.height*0.08f,Screen.height*0.85f,Screen.width*0.2f-Screen.height*0.08f,Screen.height*0.08f), " <b>2x Coins</b>");
 			}
-			float shb = Screen.width * 0.55f;
+			float backButtonX = Screen.width * 0.55f;
 			// With the double button hidden, Back moves to the centre.
 			if (DoubleCoinButtonState == -1)
-				shb = Screen.width * 0.4f;
+				backButtonX = Screen.width * 0.4f;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin2, 0.03f);
-			if (GUI.Button(new Rect(shb, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), string.Empty))
+			if (GUI.Button(new Rect(backButtonX, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), string.Empty))
 			{
 				// timeScale is restored before the ad and the scene change.
 				Time.timeScale = 1.0f;
@@ -1542,7 +1539,7 @@ public class MenuToMap : MonoBehaviour
 			}
 			ChangeSkin(GUIScript.Singleton.MyGUISkin4, 0.023f);
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-			GUI.Label(new Rect(shb, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), "<b>Back To Menu</b>");
+			GUI.Label(new Rect(backButtonX, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), "<b>Back To Menu</b>");
 			GUI.enabled = true;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.03f);
 			if (this.GameOverMessageBox != string.Empty)
@@ -1575,18 +1572,16 @@ public class MenuToMap : MonoBehaviour
 		{
 			this.GameOverAlpha = this.GameOverAlpha + Time.deltaTime * 0.3f;
 			Color BG2 = GUI.color;
-			Color c2 = GUI.color;
-			c2.a = GameOverAlpha;
-			GUI.color = c2;
+			Color fadeColor = GUI.color;
+			fadeColor.a = GameOverAlpha;
+			GUI.color = fadeColor;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin5, 0.035f);
 			GUI.Box(new Rect(Screen.width * -0.05f, Screen.height * -0.05f, Screen.width * 1.1f, Screen.height * 1.1f), string.Empty);
 			GUISkin gs = GUI.skin;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin5, 0.035f);
-			float valvary = 1.0f;
-			Color BG = GUI.color;
-			float altpha = valvary;
-			BG.a = altpha;
-			GUI.color = BG;
+			Color titleColor = GUI.color;
+			titleColor.a = 1.0f;
+			GUI.color = titleColor;
 			GUI.Label(new Rect(Screen.width * 0.3f, Screen.height * 0.07f, Screen.width * 0.4f, Screen.height * 0.1f), Title);
 			GUI.skin = gs;
 		}
@@ -1656,11 +1651,11 @@ public class MenuToMap : MonoBehaviour
 				GUI.skin.label.alignment = TextAnchor.MiddleLeft;
 				GUI.Label(new Rect(Screen.width*0.26f+Screen.height*0.08f,Screen.height*0.85f,Screen.width*0.2f-Screen.height*0.08f,Screen.height*0.08f), " <b>2x Coins</b>");
 			}
-			float shb = Screen.width * 0.55f;
+			float backButtonX = Screen.width * 0.55f;
 			if (DoubleCoinButtonState == -1)
-				shb = Screen.width * 0.4f;
+				backButtonX = Screen.width * 0.4f;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin2, 0.03f);
-			if (GUI.Button(new Rect(shb, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), string.Empty))
+			if (GUI.Button(new Rect(backButtonX, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), string.Empty))
 			{
 				Time.timeScale = 1.0f;
 				if (SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money != -9999)
@@ -1673,7 +1668,7 @@ public class MenuToMap : MonoBehaviour
 			}
 			ChangeSkin(GUIScript.Singleton.MyGUISkin4, 0.023f);
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-			GUI.Label(new Rect(shb, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), "<b>Back To Menu</b>");
+			GUI.Label(new Rect(backButtonX, Screen.height * 0.85f, Screen.width * 0.2f, Screen.height * 0.08f), "<b>Back To Menu</b>");
 			GUI.enabled = true;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.03f);
 			if (this.GameOverMessageBox != string.Empty)
@@ -1708,16 +1703,16 @@ public class MenuToMap : MonoBehaviour
 			{
 				return;
 			}
-			string tshow = this.SkateTricksFailedShow;
+			string shownBefore = this.SkateTricksFailedShow;
 			this.SkateTricksFailedShow = string.Empty;
 			this.SkateTricksShowLine = this.SkateTricksShowLine + dir;
 			int i = this.SkateTricksShowLine;
 			for (; i < this.SkateTricksShowLine + 8; i++)
 			{
-				this.SkateTricksFailedShow = ((string) RuntimeServices.op_Addition(this.SkateTricksFailedShow, array[i]));
+				this.SkateTricksFailedShow = RuntimeServices.op_Addition(this.SkateTricksFailedShow, array[i]);
 			}
 			this.SkateTricksFailedShow = this.SkateTricksFailedShow.Trim();
-			if (this.SkateTricksFailedShow == tshow)
+			if (this.SkateTricksFailedShow == shownBefore)
 			{
 				this.NextSkateTrickFailedLine(dir);
 			}
@@ -1791,20 +1786,20 @@ public class MenuToMap : MonoBehaviour
 			{
 				GUI.Box(new Rect(Screen.width * 0.05f, Screen.height * 0.1f, Screen.width * 0.9f, Screen.width * 0.45f), string.Empty, GUIScript.Singleton.MyGUISkin5.box);
 				if (!ShowGrindList)
-					GUI.DrawTexture(new Rect(Screen.width * 0.05f, Screen.height * 0.1f, Screen.width * 0.9f, Screen.width * 0.45f), TrickListText);
+					GUI.DrawTexture(new Rect(Screen.width * 0.05f, Screen.height * 0.1f, Screen.width * 0.9f, Screen.width * 0.45f), TrickListTexture);
 				else
-					GUI.DrawTexture(new Rect(Screen.width * 0.05f, Screen.height * 0.1f, Screen.width * 0.9f, Screen.width * 0.45f), GrindListText);
-				string bt = "Grind List";
+					GUI.DrawTexture(new Rect(Screen.width * 0.05f, Screen.height * 0.1f, Screen.width * 0.9f, Screen.width * 0.45f), GrindListTexture);
+				string listButtonLabel = "Grind List";
 				if (ShowGrindList)
-					bt = "Trick List";
-				if (GUI.Button(new Rect(Screen.width * 0.3f, Screen.height * 0.89f, Screen.width * 0.2f, Screen.height * 0.1f), bt))
+					listButtonLabel = "Trick List";
+				if (GUI.Button(new Rect(Screen.width * 0.3f, Screen.height * 0.89f, Screen.width * 0.2f, Screen.height * 0.1f), listButtonLabel))
 					ShowGrindList = !ShowGrindList;
 				if (GUI.Button(new Rect(Screen.width * 0.5f, Screen.height * 0.89f, Screen.width * 0.2f, Screen.height * 0.1f), "Back"))
 				{
 					ShowGrindList = false;
 					ShowTrickList = false;
-					TrickListText = null;
-					GrindListText = null;
+					TrickListTexture = null;
+					GrindListTexture = null;
 				}
 				return;
 			}
@@ -1815,11 +1810,11 @@ public class MenuToMap : MonoBehaviour
 			if (GUI.Button(new Rect(Screen.width * 0.36f, Screen.height * 0.25f, Screen.width * 0.28f, Screen.height * 0.08f), "Trick List"))
 			{
 				ShowTrickList = true;
-				if (TrickListText == null)
+				if (TrickListTexture == null)
 				{
 					// Trick list textures load on first open and are released on Back or Escape.
-					TrickListText = Resources.Load("Textures/HowToTrickList") as Texture2D;
-					GrindListText = Resources.Load("Textures/HowToGrindList") as Texture2D;
+					TrickListTexture = Resources.Load("Textures/HowToTrickList") as Texture2D;
+					GrindListTexture = Resources.Load("Textures/HowToGrindList") as Texture2D;
 				}
 			}
 			
@@ -1907,8 +1902,8 @@ public class MenuToMap : MonoBehaviour
 				{
 					this.QuitTo = 0;
 					Transform Spawn = GameObject.Find("SpawnPos").transform;
-					Spawn.position = ((Transform) ((Component) player).transform).position;
-					Spawn.rotation = ((Transform) ((Component) player).transform).rotation;
+					Spawn.position = player.transform.position;
+					Spawn.rotation = player.transform.rotation;
 					this.ShowQuit = false;
 					Time.timeScale = 1.0f;
 					Sounds.GamePaused(false);
@@ -1920,8 +1915,8 @@ public class MenuToMap : MonoBehaviour
 				{
 					this.QuitTo = 0;
 					Transform Spawn = GameObject.Find("SpawnPos").transform;
-					((Transform) this.player).position = ((Transform) Spawn).position;
-					((Transform) this.player).rotation = ((Transform) Spawn).rotation;
+					this.player.position = Spawn.position;
+					this.player.rotation = Spawn.rotation;
 					// Moving to the marker starts the player's Fall(false) routine, and the
 					// collected skate tricks are cleared.
 					this.StartCoroutine(((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Fall(false));
