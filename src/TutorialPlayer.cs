@@ -1362,10 +1362,10 @@ public class TutorialPlayer : MonoBehaviour  {
 	}
 	
 	/// <summary>
-	/// width and height are screen fractions of the shadow's fixed spot; the moving finger is drawn
+	/// x and y are screen fractions of the shadow's fixed spot; the moving finger is drawn
 	/// at the animated pixel position. lor 1 uses the left-hand textures.
 	/// </summary>
-	public virtual void ShowFingerGUI(float width, float height, int lor) {
+	public virtual void ShowFingerGUI(float x, float y, int lor) {
 		Texture2D FingerNormal = RightFinger;
 		Texture2D FingerShadow = RightFingerShadow;
 		
@@ -1385,7 +1385,7 @@ public class TutorialPlayer : MonoBehaviour  {
 		
 		
 		// The shadow is drawn first so the moving finger appears on top of it.
-		GUI.DrawTexture(new Rect(Screen.width * width, Screen.height * height, Screen.width * 0.1f, Screen.width * 0.1f), FingerShadow);
+		GUI.DrawTexture(new Rect(Screen.width * x, Screen.height * y, Screen.width * 0.1f, Screen.width * 0.1f), FingerShadow);
 		GUI.DrawTexture(new Rect(FingerPositionX, FingerPositionY, Screen.width * 0.1f, Screen.width * 0.1f), FingerNormal);
 	}
 	
