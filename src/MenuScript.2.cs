@@ -58,10 +58,10 @@ public partial class MenuScript : MonoBehaviour {
 		
 		// Cosmetic
 		if(GiveReward==6){
-			int rand=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllAppearanceGender[Gender].ClothesPlaces.Length;
-			RewardInfoInt=Random.Range(0,rand);
-			rand=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllAppearanceGender[Gender].ClothesPlaces[RewardInfoInt].ClothesKinds.Length;
-			RewardInfoInt2=Random.Range(0,rand);
+			int OptionCount=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllAppearanceGender[Gender].ClothesPlaces.Length;
+			RewardInfoInt=Random.Range(0,OptionCount);
+			OptionCount=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllAppearanceGender[Gender].ClothesPlaces[RewardInfoInt].ClothesKinds.Length;
+			RewardInfoInt2=Random.Range(0,OptionCount);
 			// Place 0 with kind 0 is never handed out. That pair is moved to kind 1.
 			if(RewardInfoInt==0 && RewardInfoInt2==0) RewardInfoInt2=1;
 			ShowReward=GiveReward;
@@ -134,7 +134,7 @@ public partial class MenuScript : MonoBehaviour {
 	/// </summary>
 	public virtual void RewardClothing(int clothesPlace,int ClothesKind){
 		InUpgradeMenu=true;
-		((Animator)((Component)Model).GetComponent(typeof(Animator))).Play("Stand");
+		((Animator)Model.GetComponent(typeof(Animator))).Play("Stand");
 		CurrentClothesPlace=clothesPlace;
 		if(CurrentClothesPlace == 0){
 			Model.position = HairPosition.position;
@@ -171,7 +171,6 @@ public partial class MenuScript : MonoBehaviour {
 	}
 	
 	public virtual void Update(){
-		bool ReverseValue=true;
 	    if (Input.GetKeyDown (KeyCode.Escape)){BackButton();}
 		// Rotate character while dragging
 		if(Input.GetMouseButtonDown(0) && ShowCustomizeGUI){
@@ -217,15 +216,14 @@ public partial class MenuScript : MonoBehaviour {
 				// Subtracting the y delta changes the screen's y up into the layout's y down.
 				NewPos=(PlayGUIPositions[DragTexture-1].y-DeltaPercent.y);
 				if(!(NewPos>=0))NewPos=0;
-				float Bigger = _ScreenWidth;
 				// The height is stored as a fraction of width, so it is changed into a fraction of
 				// height before clamping. For example, on 1920x1080 a size of 0.1 covers about
 				// 0.178 of the height.
-				if(!(NewPos+PlayGUISizes[DragTexture-1].y*(Bigger/_ScreenHeight)<=1))NewPos=1-PlayGUISizes[DragTexture-1].y*(Bigger/_ScreenHeight);
+				if(!(NewPos+PlayGUISizes[DragTexture-1].y*(_ScreenWidth/_ScreenHeight)<=1))NewPos=1-PlayGUISizes[DragTexture-1].y*(_ScreenWidth/_ScreenHeight);
 				PlayGUIPositions[DragTexture-1].y=NewPos;
 			}
 			// This rotation area is wider than the main menu one, 0.5 of the width against 0.35.
-			if(((UpgradeMenu > 0 && ShowBuy==0) || (InUpgradeMenu==ReverseValue && UpgradeMenu == 0))){
+			if(((UpgradeMenu > 0 && ShowBuy==0) || (InUpgradeMenu && UpgradeMenu == 0))){
 				if(new Rect(_ScreenWidth*0, _ScreenHeight*0.15f, _ScreenWidth*0.5f, _ScreenHeight*0.65f).Contains(Input.mousePosition)){
 					if(LastMousePos==new Vector2(0,0))LastMousePos = Input.mousePosition;
 					Vector3 DeltaMousePos = Input.mousePosition - (Vector3)LastMousePos;
@@ -244,11 +242,11 @@ public partial class MenuScript : MonoBehaviour {
 	/// width gives 0.05.
 	/// </summary>
 	public virtual Vector2 GetDeltaPercent(){// Almost the same as Get Delta
-		Vector2 Delt = new Vector2();
+		Vector2 DeltaPercent = new Vector2();
 		Vector2 Delta = this.GetDelta();
-		Delt.x = (float)Delta.x/_ScreenWidth;
-		Delt.y = (float)Delta.y/_ScreenHeight;
-		return Delt;
+		DeltaPercent.x = Delta.x/_ScreenWidth;
+		DeltaPercent.y = Delta.y/_ScreenHeight;
+		return DeltaPercent;
 	}
 	
 	public virtual Vector2 GetDelta(){
@@ -307,28 +305,27 @@ public partial class MenuScript : MonoBehaviour {
 	}
 	
 	public virtual void StartCamOptions(){
-		bool ReverseValue=true;
 		Model.eulerAngles=Vector3.zero;
-		((Animator)((Component)Model).GetComponent(typeof(Animator))).Play("Idle");
+		((Animator)Model.GetComponent(typeof(Animator))).Play("Idle");
 		if(FirstPersonCameraEnabled==0){
 			CamTargetX = PlayerPrefs.GetFloat("CamTargetX");
 			CamDistance = PlayerPrefs.GetFloat("CamDistance");
 			CamHeight = PlayerPrefs.GetFloat("CamHeight");
 			CamDamping = PlayerPrefs.GetFloat("CamDamping");
 			followobj=Model.Find("CamPos");
-			((SmoothFollow)((SmoothFollow)((Component)((Component)this).transform).GetComponent(typeof(SmoothFollow)))).enabled = true;
-			((FirstPersonCamera)((FirstPersonCamera)((Component)((Component)this).transform).GetComponent(typeof(FirstPersonCamera)))).enabled = false;
-			((SmoothFollow)((SmoothFollow)((Component)((Component)this).transform).GetComponent(typeof(SmoothFollow)))).target = followobj;
-			((SmoothFollow)((SmoothFollow)((Component)((Component)this).transform).GetComponent(typeof(SmoothFollow)))).distance = CamDistance;
-			((SmoothFollow)((SmoothFollow)((Component)((Component)this).transform).GetComponent(typeof(SmoothFollow)))).height = CamHeight;
-			((SmoothFollow)((SmoothFollow)((Component)((Component)this).transform).GetComponent(typeof(SmoothFollow)))).heightDamping = CamDamping;
-			((SmoothFollow)((SmoothFollow)((Component)((Component)this).transform).GetComponent(typeof(SmoothFollow)))).rotationDamping = CamDamping;
+			((SmoothFollow)transform.GetComponent(typeof(SmoothFollow))).enabled = true;
+			((FirstPersonCamera)transform.GetComponent(typeof(FirstPersonCamera))).enabled = false;
+			((SmoothFollow)transform.GetComponent(typeof(SmoothFollow))).target = followobj;
+			((SmoothFollow)transform.GetComponent(typeof(SmoothFollow))).distance = CamDistance;
+			((SmoothFollow)transform.GetComponent(typeof(SmoothFollow))).height = CamHeight;
+			((SmoothFollow)transform.GetComponent(typeof(SmoothFollow))).heightDamping = CamDamping;
+			((SmoothFollow)transform.GetComponent(typeof(SmoothFollow))).rotationDamping = CamDamping;
 			
 			foreach(Transform t in Model){
 				// Shoes, hands and bmx meshes are skipped, so their shadow setting is never
 				// changed here.
-				if(((SkinnedMeshRenderer)((Component)t).GetComponent(typeof(SkinnedMeshRenderer))) != null && !((Object)t).name.Contains("Shoe") && !((Object)t).name.Contains("Hands") && !((Object)t).name.Contains("bmx")){
-					((SkinnedMeshRenderer)((Component)t).GetComponent(typeof(SkinnedMeshRenderer))).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+				if(((SkinnedMeshRenderer)t.GetComponent(typeof(SkinnedMeshRenderer))) != null && !t.name.Contains("Shoe") && !t.name.Contains("Hands") && !t.name.Contains("bmx")){
+					((SkinnedMeshRenderer)t.GetComponent(typeof(SkinnedMeshRenderer))).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
 				}
 			}
 			Hands.SetActive(false);
@@ -342,28 +339,28 @@ public partial class MenuScript : MonoBehaviour {
 			// A CamAngle of 0 is taken as never set, as with CamDistance. The first-person
 			// defaults are applied before the values are pushed to the camera.
 			if(CamAngle==0)SetCamDefault();
-			((FirstPersonCamera)((FirstPersonCamera)((Component)((Component)this).transform).GetComponent(typeof(FirstPersonCamera)))).enabled = true;
-			((SmoothFollow)((SmoothFollow)((Component)((Component)this).transform).GetComponent(typeof(SmoothFollow)))).enabled = false;
-			((FirstPersonCamera)((FirstPersonCamera)((Component)((Component)this).transform).GetComponent(typeof(FirstPersonCamera)))).PositionOffsetX = CamOffsetX;
-			((FirstPersonCamera)((FirstPersonCamera)((Component)((Component)this).transform).GetComponent(typeof(FirstPersonCamera)))).PositionOffsetY = CamOffsetY;
-			((FirstPersonCamera)((FirstPersonCamera)((Component)((Component)this).transform).GetComponent(typeof(FirstPersonCamera)))).OffsetY = CamAngle;
+			((FirstPersonCamera)transform.GetComponent(typeof(FirstPersonCamera))).enabled = true;
+			((SmoothFollow)transform.GetComponent(typeof(SmoothFollow))).enabled = false;
+			((FirstPersonCamera)transform.GetComponent(typeof(FirstPersonCamera))).PositionOffsetX = CamOffsetX;
+			((FirstPersonCamera)transform.GetComponent(typeof(FirstPersonCamera))).PositionOffsetY = CamOffsetY;
+			((FirstPersonCamera)transform.GetComponent(typeof(FirstPersonCamera))).OffsetY = CamAngle;
 			
 			foreach(Transform t in Model){
 				// In first person the body only casts shadows and is not drawn, so it does not
 				// block the view.
-				if(((SkinnedMeshRenderer)((Component)t).GetComponent(typeof(SkinnedMeshRenderer))) != null && !((Object)t).name.Contains("Shoe") && !((Object)t).name.Contains("Hands") && !((Object)t).name.Contains("bmx")){
-					((SkinnedMeshRenderer)((Component)t).GetComponent(typeof(SkinnedMeshRenderer))).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.ShadowsOnly;
+				if(((SkinnedMeshRenderer)t.GetComponent(typeof(SkinnedMeshRenderer))) != null && !t.name.Contains("Shoe") && !t.name.Contains("Hands") && !t.name.Contains("bmx")){
+					((SkinnedMeshRenderer)t.GetComponent(typeof(SkinnedMeshRenderer))).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.ShadowsOnly;
 				}
 				// Only the active head is used. Its "Body" material colour is copied to both hand
 				// materials so the hands match the skin.
-				if(((Object)t).name.Contains("Head") && ((Component)t).gameObject.active==ReverseValue){
-					Debug.Log("found head "+((Object)t).name);
-					for(int i=0;i<((Renderer)((Component)t).GetComponent(typeof(Renderer))).sharedMaterials.Length;i++){
-						string MatName = ((Renderer)((Component)t).GetComponent(typeof(Renderer))).sharedMaterials[i].name;
+				if(t.name.Contains("Head") && t.gameObject.active){
+					Debug.Log("found head "+t.name);
+					for(int i=0;i<((Renderer)t.GetComponent(typeof(Renderer))).sharedMaterials.Length;i++){
+						string MatName = ((Renderer)t.GetComponent(typeof(Renderer))).sharedMaterials[i].name;
 						if(MatName.Contains("Body")){
 							Debug.Log("Found body material "+MatName);
-							((Renderer)Hands.GetComponent(typeof(Renderer))).sharedMaterials[0].color=((Renderer)((Component)t).GetComponent(typeof(Renderer))).sharedMaterials[i].color;
-							((Renderer)Hands.GetComponent(typeof(Renderer))).sharedMaterials[1].color=((Renderer)((Component)t).GetComponent(typeof(Renderer))).sharedMaterials[i].color;
+							((Renderer)Hands.GetComponent(typeof(Renderer))).sharedMaterials[0].color=((Renderer)t.GetComponent(typeof(Renderer))).sharedMaterials[i].color;
+							((Renderer)Hands.GetComponent(typeof(Renderer))).sharedMaterials[1].color=((Renderer)t.GetComponent(typeof(Renderer))).sharedMaterials[i].color;
 						}
 					}
 				}
@@ -376,7 +373,7 @@ public partial class MenuScript : MonoBehaviour {
 	public virtual void StopCamOptions(bool save){
 		CircleTrans.gameObject.SetActive(false);
 		BackgroundTrans.gameObject.SetActive(true);
-		((Animator)((Component)Model).GetComponent(typeof(Animator))).Play("Sit");
+		((Animator)Model.GetComponent(typeof(Animator))).Play("Sit");
 		// Without save, the edits stay in the fields for this session but are not written to
 		// PlayerPrefs.
 		if(save){
@@ -394,16 +391,16 @@ public partial class MenuScript : MonoBehaviour {
 				else PlayerPrefs.SetInt("NeverLookBack",0);
 			}
 		}
-		((SmoothFollow)((SmoothFollow)((Component)((Component)this).transform).GetComponent(typeof(SmoothFollow)))).enabled = false;
-		((Component)this).transform.position = CamStartPos;
-		((Component)this).transform.eulerAngles = CamStartRot;
-		((FirstPersonCamera)((FirstPersonCamera)((Component)((Component)this).transform).GetComponent(typeof(FirstPersonCamera)))).enabled = false;
+		((SmoothFollow)transform.GetComponent(typeof(SmoothFollow))).enabled = false;
+		transform.position = CamStartPos;
+		transform.eulerAngles = CamStartRot;
+		((FirstPersonCamera)transform.GetComponent(typeof(FirstPersonCamera))).enabled = false;
 		// The menu pose faces the model toward the camera.
 		Model.eulerAngles = new Vector3(0, 180,0);
 		
 		foreach(Transform t in Model){
-			if(((SkinnedMeshRenderer)((Component)t).GetComponent(typeof(SkinnedMeshRenderer))) != null && !((Object)t).name.Contains("Shoe") && !((Object)t).name.Contains("Hands") && !((Object)t).name.Contains("bmx")){
-				((SkinnedMeshRenderer)((Component)t).GetComponent(typeof(SkinnedMeshRenderer))).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+			if(((SkinnedMeshRenderer)t.GetComponent(typeof(SkinnedMeshRenderer))) != null && !t.name.Contains("Shoe") && !t.name.Contains("Hands") && !t.name.Contains("bmx")){
+				((SkinnedMeshRenderer)t.GetComponent(typeof(SkinnedMeshRenderer))).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
 			}
 		}
 		Hands.SetActive(false);

@@ -77,9 +77,9 @@ public partial class MenuScript : MonoBehaviour
             var itempieces = item.Split(new char[] { ":"[0] });
 
             // Entries are "kind:item:colors:logo", so a part count below four throws here.
-            CurrentShownItem = UnityBuiltins.parseInt((string)itempieces[1]);
-            CurrentColorString = (string)itempieces[2];
-            CurrentLogo = UnityBuiltins.parseInt((string)itempieces[3]);
+            CurrentShownItem = UnityBuiltins.parseInt(itempieces[1]);
+            CurrentColorString = itempieces[2];
+            CurrentLogo = UnityBuiltins.parseInt(itempieces[3]);
             GetAmountOfMaterials();
             ((CustomizationScript)GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
             ((CustomizationScript)GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
@@ -263,10 +263,10 @@ public partial class MenuScript : MonoBehaviour
         // with the count used in ChangeToNext.
         string item = wearables[OwnedShownNumber];
         var itempieces = item.Split(new char[] { ":"[0] });
-        CurrentClothesKind = UnityBuiltins.parseInt((string)itempieces[0]);
-        CurrentShownItem = UnityBuiltins.parseInt((string)itempieces[1]);
-        CurrentColorString = (string)itempieces[2];
-        CurrentLogo = UnityBuiltins.parseInt((string)itempieces[3]);
+        CurrentClothesKind = UnityBuiltins.parseInt(itempieces[0]);
+        CurrentShownItem = UnityBuiltins.parseInt(itempieces[1]);
+        CurrentColorString = itempieces[2];
+        CurrentLogo = UnityBuiltins.parseInt(itempieces[3]);
         ((CustomizationScript)GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
         ((CustomizationScript)GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
         ((CustomizationScript)GetComponent(typeof(CustomizationScript))).ChangeLogo(CurrentClothesPlace, CurrentLogo);
@@ -434,36 +434,36 @@ public partial class MenuScript : MonoBehaviour
         // Slots 0–10 are textures. Heights use screen width so they keep their aspect ratio. Slots
         // 12–15 are the text labels below; slot 11 is not drawn here.
         for (i = 0; i < 11; i++)
-            if (shown[((int)(i))])
-                GUI.DrawTexture(new Rect(_ScreenWidth * PlayGUIPositions[((int)(i))].x, _ScreenHeight * PlayGUIPositions[((int)(i))].y, _ScreenWidth * PlayGUISizes[((int)(i))].x, _ScreenWidth * PlayGUISizes[((int)(i))].y), PlayGUITextures[((int)(i))]);
+            if (shown[i])
+                GUI.DrawTexture(new Rect(_ScreenWidth * PlayGUIPositions[i].x, _ScreenHeight * PlayGUIPositions[i].y, _ScreenWidth * PlayGUISizes[i].x, _ScreenWidth * PlayGUISizes[i].y), PlayGUITextures[i]);
 
         int prev = GUI.skin.label.fontSize;
 
         GUI.skin.label.fontSize = UnityBuiltins.parseInt((_ScreenWidth * 0.03f));
 
-        Color cc = GUI.color;
+        Color prevColor = GUI.color;
 
         GUI.color = Color.green;
 
-        TextAnchor ta = GUI.skin.label.alignment;
+        TextAnchor prevAlignment = GUI.skin.label.alignment;
 
         GUI.skin.label.alignment = TextAnchor.UpperLeft;
 
-        GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[((int)(12))].x, _ScreenHeight * PlayGUIPositions[((int)(12))].y, _ScreenWidth * PlayGUISizes[((int)(12))].x, _ScreenHeight * PlayGUISizes[((int)(12))].y), "Current Points");
-        GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[((int)(13))].x, _ScreenHeight * PlayGUIPositions[((int)(13))].y, _ScreenWidth * PlayGUISizes[((int)(13))].x, _ScreenHeight * PlayGUISizes[((int)(13))].y), "<color=#0076FFFF>Trick Name</color>");
+        GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[12].x, _ScreenHeight * PlayGUIPositions[12].y, _ScreenWidth * PlayGUISizes[12].x, _ScreenHeight * PlayGUISizes[12].y), "Current Points");
+        GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[13].x, _ScreenHeight * PlayGUIPositions[13].y, _ScreenWidth * PlayGUISizes[13].x, _ScreenHeight * PlayGUISizes[13].y), "<color=#0076FFFF>Trick Name</color>");
 
         GUI.skin.label.fontSize = UnityBuiltins.parseInt((_ScreenWidth * 0.025f));
-        GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[((int)(14))].x, _ScreenHeight * PlayGUIPositions[((int)(14))].y, _ScreenWidth * PlayGUISizes[((int)(14))].x, _ScreenHeight * PlayGUISizes[((int)(14))].y), "<color=#0076FFFF>Trick Line</color>");
+        GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[14].x, _ScreenHeight * PlayGUIPositions[14].y, _ScreenWidth * PlayGUISizes[14].x, _ScreenHeight * PlayGUISizes[14].y), "<color=#0076FFFF>Trick Line</color>");
         GUI.skin.label.fontSize = UnityBuiltins.parseInt((_ScreenWidth * 0.03f));
 
-        GUI.skin.label.alignment = ta;
-        ta = GUI.skin.label.alignment;
+        GUI.skin.label.alignment = prevAlignment;
+        prevAlignment = GUI.skin.label.alignment;
         GUI.skin.label.alignment = TextAnchor.UpperCenter;
-        GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[((int)(15))].x, _ScreenHeight * PlayGUIPositions[((int)(15))].y, _ScreenWidth * PlayGUISizes[((int)(15))].x, _ScreenHeight * PlayGUISizes[((int)(15))].y), "Bonuses");
+        GUI.Label(new Rect(_ScreenWidth * PlayGUIPositions[15].x, _ScreenHeight * PlayGUIPositions[15].y, _ScreenWidth * PlayGUISizes[15].x, _ScreenHeight * PlayGUISizes[15].y), "Bonuses");
         // The label alignment, colour and font size are put back because GUI.skin is shared.
 
-        GUI.skin.label.alignment = ta;
-        GUI.color = cc;
+        GUI.skin.label.alignment = prevAlignment;
+        GUI.color = prevColor;
 
         GUI.skin.label.fontSize = prev;
 

@@ -90,7 +90,7 @@ public partial class MenuScript : MonoBehaviour
 		tScreenPart = _ScreenWidth * 0.3f;
 		float tScreenPart2 = _ScreenWidth * 0.1f;
 		float tScreenPart3 = _ScreenHeight * 0.1f;
-		float tScreenPart4;
+		float tSkillBarWidth;
 		// The skill bars are hidden while options or challenges are open, because those panels
 		// cover this area.
 		if (ShowOptions == 0 && !ShowChallenges)
@@ -120,22 +120,22 @@ public partial class MenuScript : MonoBehaviour
 			// Each bar fills a track that is 20% of the screen wide, scaled by a skill value on a
 			// 0–100 scale. For example, skill 50 on a 1000 px wide screen gives 1000 * 0.2 / 100 *
 			// 50 = 100 px, half the track.
-			tScreenPart4 = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[0];
+			tSkillBarWidth = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[0];
 			// A zero-width box is not drawn, so a skill of 0 leaves the track empty.
-			if (tScreenPart4 > 0)
-				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.31f, tScreenPart4, _ScreenHeight * 0.02f), NothingString); // 0
-			tScreenPart4 = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[1];
-			if (tScreenPart4 > 0)
-				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.39f, tScreenPart4, _ScreenHeight * 0.02f), NothingString); // 1
-			tScreenPart4 = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[2];
-			if (tScreenPart4 > 0)
-				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.47f, tScreenPart4, _ScreenHeight * 0.02f), NothingString); // 2
-			tScreenPart4 = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[3];
-			if (tScreenPart4 > 0)
-				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.55f, tScreenPart4, _ScreenHeight * 0.02f), NothingString); // 3
-			tScreenPart4 = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[4];
-			if (tScreenPart4 > 0)
-				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.63f, tScreenPart4, _ScreenHeight * 0.02f), NothingString); // 4
+			if (tSkillBarWidth > 0)
+				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.31f, tSkillBarWidth, _ScreenHeight * 0.02f), NothingString); // 0
+			tSkillBarWidth = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[1];
+			if (tSkillBarWidth > 0)
+				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.39f, tSkillBarWidth, _ScreenHeight * 0.02f), NothingString); // 1
+			tSkillBarWidth = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[2];
+			if (tSkillBarWidth > 0)
+				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.47f, tSkillBarWidth, _ScreenHeight * 0.02f), NothingString); // 2
+			tSkillBarWidth = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[3];
+			if (tSkillBarWidth > 0)
+				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.55f, tSkillBarWidth, _ScreenHeight * 0.02f), NothingString); // 3
+			tSkillBarWidth = _ScreenWidth * 0.2f / 100f * SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[4];
+			if (tSkillBarWidth > 0)
+				GUI.Box(new Rect(_ScreenWidth * 0.401f, _ScreenHeight * 0.63f, tSkillBarWidth, _ScreenHeight * 0.02f), NothingString); // 4
 			
 			ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.025f);
 			if (GUI.Button(new Rect(_ScreenWidth * 0.35f, tCenterY + _ScreenWidth * 0.245f * 0.5f + _ScreenHeight * 0.02f , _ScreenWidth * 0.25f, _ScreenHeight * 0.08f), "Upgrade character"))

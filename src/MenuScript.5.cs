@@ -187,8 +187,7 @@ public partial class MenuScript : MonoBehaviour
         // and close button always respond.
         GUI.enabled = true;
         ChangeSkin(GUIScript.Singleton.MyGUISkin5, 0.03f);
-        float num1 = _ScreenHeight * 0.66f;
-        GUI.Box(new Rect(_ScreenWidth * 0.1f, _ScreenHeight * 0.15f, _ScreenWidth * 0.8f, num1), NothingString);
+        GUI.Box(new Rect(_ScreenWidth * 0.1f, _ScreenHeight * 0.15f, _ScreenWidth * 0.8f, _ScreenHeight * 0.66f), NothingString);
         GUI.Label(new Rect(_ScreenWidth * 0.3f, _ScreenHeight * 0.17f, _ScreenWidth * 0.4f, _ScreenHeight * 0.12f), "In App Purchaces");
         ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.022f);
         GUI.skin.box.alignment = TextAnchor.MiddleCenter;

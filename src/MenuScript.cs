@@ -260,9 +260,7 @@ public partial class MenuScript : MonoBehaviour
         // this only happens on the first run.
         if (BatterySaver == 0)
         {
-            int tfr = Application.targetFrameRate;
-
-            if (tfr == 30)
+            if (Application.targetFrameRate == 30)
                 BatterySaver = 1;
             else
                 BatterySaver = 2;
@@ -732,26 +730,26 @@ public partial class MenuScript : MonoBehaviour
                 {
                     LoadDefaultGUI();
 
-                    Vector2[] vec = (Vector2[]) PlayGUIPositions.Clone();//Save to remove jump button if already standard
+                    Vector2[] defaultPositions = (Vector2[]) PlayGUIPositions.Clone();//Save to remove jump button if already standard
 
 
                     LoadGUI();
 
-                    if (PlayGUIPositions[0] == vec[0] &&
-                        PlayGUIPositions[1] == vec[1] &&
-                        PlayGUIPositions[4] == vec[4] &&
-                        PlayGUIPositions[5] == vec[5] &&
-                        PlayGUIPositions[6] == vec[6] &&
-                        PlayGUIPositions[7] == vec[7] &&
-                        PlayGUIPositions[8] == vec[8] &&
-                        PlayGUIPositions[9] == vec[9] &&
-                        PlayGUIPositions[10] == vec[10] &&
-                        PlayGUIPositions[11] == vec[11] &&
-                        PlayGUIPositions[12] == vec[12] &&
-                        PlayGUIPositions[13] == vec[13] &&
-                        PlayGUIPositions[14] == vec[14] &&
-                        PlayGUIPositions[15] == vec[15] &&
-                        PlayGUIPositions[16] == vec[16])
+                    if (PlayGUIPositions[0] == defaultPositions[0] &&
+                        PlayGUIPositions[1] == defaultPositions[1] &&
+                        PlayGUIPositions[4] == defaultPositions[4] &&
+                        PlayGUIPositions[5] == defaultPositions[5] &&
+                        PlayGUIPositions[6] == defaultPositions[6] &&
+                        PlayGUIPositions[7] == defaultPositions[7] &&
+                        PlayGUIPositions[8] == defaultPositions[8] &&
+                        PlayGUIPositions[9] == defaultPositions[9] &&
+                        PlayGUIPositions[10] == defaultPositions[10] &&
+                        PlayGUIPositions[11] == defaultPositions[11] &&
+                        PlayGUIPositions[12] == defaultPositions[12] &&
+                        PlayGUIPositions[13] == defaultPositions[13] &&
+                        PlayGUIPositions[14] == defaultPositions[14] &&
+                        PlayGUIPositions[15] == defaultPositions[15] &&
+                        PlayGUIPositions[16] == defaultPositions[16])
                     {
                         LoadDefaultGUI();
                         SaveGUI();
