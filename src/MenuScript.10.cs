@@ -216,11 +216,11 @@ public partial class MenuScript : MonoBehaviour{
 			ChangeSkin(GUIScript.Singleton.MyGUISkin5,0.025f);
 			float StartYPos = _ScreenHeight*0.33f;
 			
-			int EntrCat = 5;
+			int VisibleRows = 5;
 			
 			// At most five kinds are shown starting at UpgradeLine. The break stops early when the
 			// list is shorter.
-			for(int i=UpgradeLine;i<UpgradeLine+EntrCat;i++){
+			for(int i=UpgradeLine;i<UpgradeLine+VisibleRows;i++){
 				if(i>=GetComponent<CustomizationScript>().AllAppearanceGender[Gender].ClothesPlaces[CurrentClothesPlace].ClothesKinds.Length){
 					break;
 				}
@@ -368,28 +368,27 @@ public partial class MenuScript : MonoBehaviour{
 		//General size divider
 		float YForHowTo = _ScreenHeight*0.11f+(_ScreenHeight*0.73f)*0.5f-(_ScreenWidth*0.68f)*0.25f;
 		float XForHowTo = _ScreenWidth*0.16f;
-		float WidthForHowTo = (_ScreenWidth*0.68f)*0.5f;
-		float HeightForHowTo = _ScreenWidth*0.68f;
+		float HeightForHowTo = (_ScreenWidth*0.68f)*0.5f;
+		float WidthForHowTo = _ScreenWidth*0.68f;
 		// The page image is laid out at a 2:1 width to height ratio, sized from 68% of screen
 		// width. On wide screens, where half of that would be taller than 68% of screen height, it
 		// is sized from height instead and centered. For example, at 1920x1080, 652.8 is greater
-		// than 734.4 is false, so the width-based layout is used. Note that the names are swapped:
-		// HeightForHowTo is passed as the rect width.
-		if(WidthForHowTo>_ScreenHeight*0.68f){
-			WidthForHowTo=_ScreenHeight*0.68f;
-			HeightForHowTo = (_ScreenHeight*0.68f)*2;
+		// than 734.4 is false, so the width-based layout is used.
+		if(HeightForHowTo>_ScreenHeight*0.68f){
+			HeightForHowTo=_ScreenHeight*0.68f;
+			WidthForHowTo = (_ScreenHeight*0.68f)*2;
 			YForHowTo = _ScreenHeight*0.14f;
 			XForHowTo = _ScreenWidth*0.5f - _ScreenHeight*0.68f;
 		}
 		
 		if(HowToPage==1)
-			GUI.DrawTexture(new Rect(XForHowTo,YForHowTo,HeightForHowTo,WidthForHowTo),HowToPages[0]);
+			GUI.DrawTexture(new Rect(XForHowTo,YForHowTo,WidthForHowTo,HeightForHowTo),HowToPages[0]);
 		if(HowToPage==2)
-			GUI.DrawTexture(new Rect(XForHowTo,YForHowTo,HeightForHowTo,WidthForHowTo),HowToPages[1]);
+			GUI.DrawTexture(new Rect(XForHowTo,YForHowTo,WidthForHowTo,HeightForHowTo),HowToPages[1]);
 		if(HowToPage==3)
-			GUI.DrawTexture(new Rect(XForHowTo,YForHowTo,HeightForHowTo,WidthForHowTo),HowToPages[2]);
+			GUI.DrawTexture(new Rect(XForHowTo,YForHowTo,WidthForHowTo,HeightForHowTo),HowToPages[2]);
 		if(HowToPage==4)
-			GUI.DrawTexture(new Rect(XForHowTo,YForHowTo,HeightForHowTo,WidthForHowTo),HowToPages[3]);
+			GUI.DrawTexture(new Rect(XForHowTo,YForHowTo,WidthForHowTo,HeightForHowTo),HowToPages[3]);
 	}
 	#endregion
 }

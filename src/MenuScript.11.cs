@@ -149,7 +149,7 @@ public partial class MenuScript : MonoBehaviour
 					return;
 				}
 				// AllColorTextures[0] is drawn behind the centre swatch as its frame.
-				GUI.DrawTexture (new Rect (_ScreenWidth*0.68071f,BoxHeight-_ScreenWidth*0.005f,_ScreenWidth*0.05857f,_ScreenWidth*0.05857f), ((GetComponent(typeof(CustomizationScript)) as CustomizationScript ).AllColorTextures[0] as Texture2D));
+				GUI.DrawTexture (new Rect (_ScreenWidth*0.68071f,BoxHeight-_ScreenWidth*0.005f,_ScreenWidth*0.05857f,_ScreenWidth*0.05857f), (GetComponent(typeof(CustomizationScript)) as CustomizationScript ).AllColorTextures[0]);
 				float NewX = _ScreenWidth*0.51f;
 				for ( int n=0;n<7;n++ )
 				{
@@ -170,7 +170,7 @@ public partial class MenuScript : MonoBehaviour
 						(GetComponent(typeof(CustomizationScript)) as CustomizationScript).ChangeItemColor (CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
 						CheckIfOwned ();
 					}
-					GUI.DrawTexture (new Rect (NewX,BoxHeight,Size,Size), ((GetComponent(typeof(CustomizationScript)) as CustomizationScript).AllColorTextures[FinalNumber] as Texture2D));
+					GUI.DrawTexture (new Rect (NewX,BoxHeight,Size,Size), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).AllColorTextures[FinalNumber]);
 					NewX+= Size+(_ScreenWidth*0.01f);
 				}
 				BoxHeight+=_ScreenHeight*0.13f;
@@ -197,7 +197,7 @@ public partial class MenuScript : MonoBehaviour
 					CheckIfOwned ();
 				}
 					
-				GUI.DrawTexture (new Rect (_ScreenWidth*0.68071f,BoxHeight-_ScreenWidth*0.005f,_ScreenWidth*0.05857f,_ScreenWidth*0.05857f), ((GetComponent(typeof(CustomizationScript)) as CustomizationScript).AllColorTextures[0] as Texture2D));
+				GUI.DrawTexture (new Rect (_ScreenWidth*0.68071f,BoxHeight-_ScreenWidth*0.005f,_ScreenWidth*0.05857f,_ScreenWidth*0.05857f), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).AllColorTextures[0]);
 				float NewX = _ScreenWidth*0.51f;
 				for ( int n=0;n<7;n++ )
 				{
@@ -211,7 +211,7 @@ public partial class MenuScript : MonoBehaviour
 						(GetComponent(typeof(CustomizationScript)) as CustomizationScript).ChangeLogo (CurrentClothesPlace, CurrentLogo);
 						CheckIfOwned ();
 					}
-					GUI.DrawTexture (new Rect (NewX,BoxHeight,Size,Size), ((GetComponent(typeof(CustomizationScript)) as CustomizationScript).ShirtLogoMiniatures[FinalNumber] as Texture2D));
+					GUI.DrawTexture (new Rect (NewX,BoxHeight,Size,Size), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).ShirtLogoMiniatures[FinalNumber]);
 					NewX+= Size+(_ScreenWidth*0.01f);
 				}
 				BoxHeight+=_ScreenHeight*0.13f;
@@ -339,22 +339,22 @@ public partial class MenuScript : MonoBehaviour
 	{
 		if ( SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money == -9999 ) return;
 		bool OldState = GUI.enabled;
-		GUISkin it = GUI.skin;
+		GUISkin OldSkin = GUI.skin;
 		ChangeSkin(GUIScript.Singleton.MyGUISkin,0.025f);
 		GUI.enabled = true;
 		if ( price > 0 )
 		{
 			ChangeSkin(GUIScript.Singleton.MyGUISkin3,0.025f);
-			Color co = GUI.color;
+			Color OldColor = GUI.color;
 			GUI.color = Color.red;
 			// The alignment is set on the shared skin's label style, so it has to be reset to
 			// UpperCenter here or other labels would inherit it.
 			GUI.skin.label.alignment = TextAnchor.UpperLeft;
 			GUI.Label (new Rect (_ScreenWidth*0.555f,_ScreenHeight*0.04f,_ScreenWidth*0.15f,_ScreenHeight*0.08f), "-"+price.ToString("n0"));
 			GUI.skin.label.alignment = TextAnchor.UpperCenter;
-			GUI.color = co;
+			GUI.color = OldColor;
 		}
-		GUI.skin = it;
+		GUI.skin = OldSkin;
 		GUI.enabled=OldState;
 	}
 	

@@ -30,10 +30,9 @@ public partial class MenuScript : MonoBehaviour
                 CurrentShownItem -= 1;
                 if (CurrentShownItem < 0)
                 {
-                    var allHairColorTextures = ((CustomizationScript) GetComponent(typeof(CustomizationScript)))
-                        .AllHairColorTextures;
                     // Stepping back past the first colour wraps to the last one.
-                    CurrentShownItem = allHairColorTextures.Length - 1;
+                    CurrentShownItem = ((CustomizationScript) GetComponent(typeof(CustomizationScript)))
+                        .AllHairColorTextures.Length - 1;
                 }
 
                 ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeHairColor(CurrentShownItem);
@@ -63,27 +62,27 @@ public partial class MenuScript : MonoBehaviour
         // the screen width.
         for (var i = 0; i < 7; i++)
         {
-            var num3 = _ScreenWidth * .04857f;
+            var tileSize = _ScreenWidth * .04857f;
             // Seven tiles centred on the current item: offsets run from -3 to +3 and wrap round
             // once. For example, with 10 colours and item 1 shown, i=0 gives -2, which becomes 8.
             // A single wrap is enough only while there are at least 3 colours.
-            var num4 = CurrentShownItem + i - 3;
-            if (num4 >= ((CustomizationScript) GetComponent(typeof(CustomizationScript))).AllHairColorTextures.Length)
-                num4 -=
+            var tileColor = CurrentShownItem + i - 3;
+            if (tileColor >= ((CustomizationScript) GetComponent(typeof(CustomizationScript))).AllHairColorTextures.Length)
+                tileColor -=
                     ((CustomizationScript) GetComponent(typeof(CustomizationScript))).AllHairColorTextures.Length;
-            else if (num4 < 0)
-                num4 +=
+            else if (tileColor < 0)
+                tileColor +=
                     ((CustomizationScript) GetComponent(typeof(CustomizationScript))).AllHairColorTextures.Length;
             // Clicking a tile in the strip jumps straight to the colour it shows.
-            if (GUI.Button(new Rect(x, _ScreenHeight * .5f, num3, num3), NothingString, GUIStyle.none))
+            if (GUI.Button(new Rect(x, _ScreenHeight * .5f, tileSize, tileSize), NothingString, GUIStyle.none))
             {
-                CurrentShownItem = num4;
+                CurrentShownItem = tileColor;
                 ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeHairColor(CurrentShownItem);
             }
 
-            GUI.DrawTexture(new Rect(x, _ScreenHeight * .5f, num3, num3),
-                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).AllHairColorTextures[num4]);
-            x += num3 + _ScreenWidth * .01f;
+            GUI.DrawTexture(new Rect(x, _ScreenHeight * .5f, tileSize, tileSize),
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).AllHairColorTextures[tileColor]);
+            x += tileSize + _ScreenWidth * .01f;
         }
 
         ChangeSkin(GUIScript.Singleton.MyGUISkin, .025f);
@@ -195,7 +194,7 @@ public partial class MenuScript : MonoBehaviour
         GUI.Box(new Rect(xp, _ScreenHeight * .51f, wdt, hgt), NothingString);
         GUI.Box(new Rect(xp, _ScreenHeight * .6f, wdt, hgt), NothingString);
         GUI.Box(new Rect(xp, _ScreenHeight * .69f, wdt, hgt), NothingString);
-        float num3;
+        float barWidth;
         // The pending (unbought) bars are drawn first. The saved bars are then drawn over them, so
         // only the queued increase shows in the pending skin.
         if (SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money != -9999)
@@ -203,54 +202,54 @@ public partial class MenuScript : MonoBehaviour
             ChangeSkin(GUIScript.Singleton.MyGUISkin6, .025f);
             // A full bar of 100 points spans 0.2 of the screen width. For example, on a
             // 1000-px-wide screen, a skill of 50 gives a 100-px bar.
-            num3 = _ScreenWidth * .2f / 100f * CurrentSkills[0];
+            barWidth = _ScreenWidth * .2f / 100f * CurrentSkills[0];
             // Empty bars are skipped so that no zero-width box is drawn.
-            if (!(num3 <= 0))
-                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .33f, num3, _ScreenHeight * .02f),
+            if (!(barWidth <= 0))
+                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .33f, barWidth, _ScreenHeight * .02f),
                     NothingString);
-            num3 = _ScreenWidth * .2f / 100f * CurrentSkills[1];
-            if (!(num3 <= 0))
-                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .42f, num3, _ScreenHeight * .02f),
+            barWidth = _ScreenWidth * .2f / 100f * CurrentSkills[1];
+            if (!(barWidth <= 0))
+                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .42f, barWidth, _ScreenHeight * .02f),
                     NothingString);
-            num3 = _ScreenWidth * .2f / 100f * CurrentSkills[2];
-            if (!(num3 <= 0))
-                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .51f, num3, _ScreenHeight * .02f),
+            barWidth = _ScreenWidth * .2f / 100f * CurrentSkills[2];
+            if (!(barWidth <= 0))
+                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .51f, barWidth, _ScreenHeight * .02f),
                     NothingString);
-            num3 = _ScreenWidth * .2f / 100f * CurrentSkills[3];
-            if (!(num3 <= 0))
-                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .6f, num3, _ScreenHeight * .02f),
+            barWidth = _ScreenWidth * .2f / 100f * CurrentSkills[3];
+            if (!(barWidth <= 0))
+                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .6f, barWidth, _ScreenHeight * .02f),
                     NothingString);
-            num3 = _ScreenWidth * .2f / 100f * CurrentSkills[4];
-            if (!(num3 <= 0))
-                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .69f, num3, _ScreenHeight * .02f),
+            barWidth = _ScreenWidth * .2f / 100f * CurrentSkills[4];
+            if (!(barWidth <= 0))
+                GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .69f, barWidth, _ScreenHeight * .02f),
                     NothingString);
         }
 
         ChangeSkin(GUIScript.Singleton.MyGUISkin3, .025f);
-        num3 = _ScreenWidth * .2f / 100f *
+        barWidth = _ScreenWidth * .2f / 100f *
                SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[0];
-        if (!(num3 <= 0))
-            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .33f, num3, _ScreenHeight * .02f),
+        if (!(barWidth <= 0))
+            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .33f, barWidth, _ScreenHeight * .02f),
                 NothingString);
-        num3 = _ScreenWidth * .2f / 100f *
+        barWidth = _ScreenWidth * .2f / 100f *
                SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[1];
-        if (!(num3 <= 0))
-            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .42f, num3, _ScreenHeight * .02f),
+        if (!(barWidth <= 0))
+            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .42f, barWidth, _ScreenHeight * .02f),
                 NothingString);
-        num3 = _ScreenWidth * .2f / 100f *
+        barWidth = _ScreenWidth * .2f / 100f *
                SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[2];
-        if (!(num3 <= 0))
-            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .51f, num3, _ScreenHeight * .02f),
+        if (!(barWidth <= 0))
+            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .51f, barWidth, _ScreenHeight * .02f),
                 NothingString);
-        num3 = _ScreenWidth * .2f / 100f *
+        barWidth = _ScreenWidth * .2f / 100f *
                SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[3];
-        if (!(num3 <= 0))
-            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .6f, num3, _ScreenHeight * .02f),
+        if (!(barWidth <= 0))
+            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .6f, barWidth, _ScreenHeight * .02f),
                 NothingString);
-        num3 = _ScreenWidth * .2f / 100f *
+        barWidth = _ScreenWidth * .2f / 100f *
                SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Skills[4];
-        if (!(num3 <= 0))
-            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .69f, num3, _ScreenHeight * .02f),
+        if (!(barWidth <= 0))
+            GUI.Box(new Rect(_ScreenWidth * .551f, _ScreenHeight * .69f, barWidth, _ScreenHeight * .02f),
                 NothingString);
         ChangeSkin(GUIScript.Singleton.MyGUISkin2, .025f);
         if (SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money == -9999)
@@ -447,9 +446,9 @@ public partial class MenuScript : MonoBehaviour
     /// </summary>
     public virtual void SpawnMenuToMap(int tutorial)
     {
-        var transform = Instantiate(MenuToMapPfb, this.transform.position, this.transform.rotation).transform;
+        var menuToMapTransform = Instantiate(MenuToMapPfb, this.transform.position, this.transform.rotation).transform;
         // Without DontDestroyOnLoad, this object would be destroyed together with the menu scene.
-        DontDestroyOnLoad(transform);
+        DontDestroyOnLoad(menuToMapTransform);
         // The order of the names follows whatever order FindGameObjectsWithTag returns.
         var gameObjectsWithTag = GameObject.FindGameObjectsWithTag("EnabledItem");
         int num;
@@ -457,16 +456,16 @@ public partial class MenuScript : MonoBehaviour
         // EnabledItem. Otherwise the copy throws IndexOutOfRangeException. NewChalVals below has
         // the same requirement relative to the saved challenges.
         for (num = 0; num < gameObjectsWithTag.Length; num++)
-            ((MenuToMap) transform.GetComponent(typeof(MenuToMap))).ItemNamesEnabled[num] =
+            ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).ItemNamesEnabled[num] =
                 gameObjectsWithTag[num].name;
-        ((MenuToMap) transform.GetComponent(typeof(MenuToMap))).GameMode = CurrentGameMode;
-        ((MenuToMap) transform.GetComponent(typeof(MenuToMap))).GUIPositions = PlayGUIPositions;
-        ((MenuToMap) transform.GetComponent(typeof(MenuToMap))).GUISizes = PlayGUISizes;
-        ((MenuToMap) transform.GetComponent(typeof(MenuToMap))).Tutorial = tutorial;
+        ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).GameMode = CurrentGameMode;
+        ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).GUIPositions = PlayGUIPositions;
+        ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).GUISizes = PlayGUISizes;
+        ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).Tutorial = tutorial;
         for (num = 0;
             num < SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Challenges.Length;
             num++)
-            ((MenuToMap) transform.GetComponent(typeof(MenuToMap))).NewChalVals[num] =
+            ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).NewChalVals[num] =
                 SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Challenges[num];
     }
 

@@ -176,12 +176,12 @@ public partial class MenuScript : MonoBehaviour {
 		if(GUI.Button(new Rect(_ScreenWidth*0.77f-_ScreenHeight*0.04f,_ScreenHeight*0.77f,_ScreenHeight*0.08f,_ScreenHeight*0.08f),GUIScript.Singleton.WhiteDown,GUIStyle.none))
 			if(UpgradeLine<((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts.Length-5)UpgradeLine++;
         ChangeSkin(GUIScript.Singleton.MyGUISkin5,0.025f);
-		float g=_ScreenHeight*0.33f;
+		float rowY=_ScreenHeight*0.33f;
 		// Five rows, each 0.08 of screen height tall, starting at 0.33. The loop stops early when
 		// the list runs out.
 		for(int a=UpgradeLine;a<UpgradeLine+5;a++){
 			if(a>=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts.Length)break;
-			if(GUI.Button(new Rect(_ScreenWidth*0.63f,g,_ScreenWidth*0.28f,_ScreenHeight*0.08f),((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[a].TypeName)){
+			if(GUI.Button(new Rect(_ScreenWidth*0.63f,rowY,_ScreenWidth*0.28f,_ScreenHeight*0.08f),((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[a].TypeName)){
 				LoadBoughtBikeParts(a.ToString());
 				// Appends the 1-based row to the current state, e.g. 21 and row a=1 give 212.
 				// GUIUpgradeMenu routes only 211, 212 and 213 to ShowBikeParts.
@@ -195,7 +195,7 @@ public partial class MenuScript : MonoBehaviour {
 				if(UpgradeLine<0)UpgradeLine=0;
 				CurrentClothesPlace=a;				
 			}
-			 g+=_ScreenHeight*0.08f;
+			 rowY+=_ScreenHeight*0.08f;
 		}
 		ChangeSkin(GUIScript.Singleton.MyGUISkin,0.025f);
 	}
@@ -212,16 +212,16 @@ public partial class MenuScript : MonoBehaviour {
 		if(GUI.Button(new Rect(_ScreenWidth*0.77f-_ScreenHeight*0.04f,_ScreenHeight*0.77f,_ScreenHeight*0.08f,_ScreenHeight*0.08f),GUIScript.Singleton.WhiteDown,GUIStyle.none))
 			if(UpgradeLine<((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].BikeObj.Length-5)UpgradeLine++;
         ChangeSkin(GUIScript.Singleton.MyGUISkin5,0.022f);
-		float g=_ScreenHeight*0.33f;
-		int maxA=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].BikeObj.Length;
+		float rowY=_ScreenHeight*0.33f;
+		int partCount=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].BikeObj.Length;
         for(int a=UpgradeLine;a<UpgradeLine+5;a++){
-			if(a>=maxA)break;
+			if(a>=partCount)break;
 			// Highlight skin for the selected row. Line 219 resets the skin every iteration so the
 			// highlight does not carry into the next row.
 			if(CurrentShownItem==a)ChangeSkin(GUIScript.Singleton.MyGUISkin4,0.022f);
-			string q=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].TypeName+" "+(a+1);
+			string partLabel=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].TypeName+" "+(a+1);
 			GUI.skin.button.alignment=TextAnchor.MiddleLeft;
-			if(GUI.Button(new Rect(_ScreenWidth*0.63f,g,_ScreenWidth*0.28f,_ScreenHeight*0.08f),q)){
+			if(GUI.Button(new Rect(_ScreenWidth*0.63f,rowY,_ScreenWidth*0.28f,_ScreenHeight*0.08f),partLabel)){
 				((CustomizationScript)GetComponent(typeof(CustomizationScript))).ChangeBikePart(CurrentClothesPlace,a);
 				CurrentShownItem=a;
 			}
@@ -231,24 +231,24 @@ public partial class MenuScript : MonoBehaviour {
 			if(!IsThisBought[a]){
 				if(CurrentShownItem==a){
 					ChangeSkin(GUIScript.Singleton.MyGUISkin,0.025f);
-					GUI.DrawTexture(new Rect(_ScreenWidth*0.92f-_ScreenHeight*0.073f,g+_ScreenHeight*0.01f,_ScreenHeight*0.06f,_ScreenHeight*0.06f),GUIScript.Singleton.YellowMoneyIcon);
-				}else GUI.DrawTexture(new Rect(_ScreenWidth*0.92f-_ScreenHeight*0.073f,g+_ScreenHeight*0.01f,_ScreenHeight*0.06f,_ScreenHeight*0.06f),GUIScript.Singleton.WhiteMoneyIcon);
-				GUI.Label(new Rect(_ScreenWidth*0.8f,g+_ScreenHeight*0.02f,_ScreenWidth*0.1f,_ScreenHeight*0.08f),((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].Prices[a].ToString());
+					GUI.DrawTexture(new Rect(_ScreenWidth*0.92f-_ScreenHeight*0.073f,rowY+_ScreenHeight*0.01f,_ScreenHeight*0.06f,_ScreenHeight*0.06f),GUIScript.Singleton.YellowMoneyIcon);
+				}else GUI.DrawTexture(new Rect(_ScreenWidth*0.92f-_ScreenHeight*0.073f,rowY+_ScreenHeight*0.01f,_ScreenHeight*0.06f,_ScreenHeight*0.06f),GUIScript.Singleton.WhiteMoneyIcon);
+				GUI.Label(new Rect(_ScreenWidth*0.8f,rowY+_ScreenHeight*0.02f,_ScreenWidth*0.1f,_ScreenHeight*0.08f),((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].Prices[a].ToString());
 			}else{
-				Texture2D t=null;
-				// b is the equipped index for the current type, with place 0 as the default. It
+				Texture2D checkMark=null;
+				// equippedPart is the equipped index for the current type, with place 0 as the default. It
 				// selects the check mark shown for an owned row.
-				int b=SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeSteer;
-				if(CurrentClothesPlace==1)b=SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeFrontTube;
-				if(CurrentClothesPlace==2)b=SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeMainTube;
+				int equippedPart=SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeSteer;
+				if(CurrentClothesPlace==1)equippedPart=SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeFrontTube;
+				if(CurrentClothesPlace==2)equippedPart=SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeMainTube;
 				// Yellow marks the selected row and white the others. Check means equipped, and
 				// Check2 means owned but not equipped.
-				if(CurrentShownItem==a)if(a==b)t=GUIScript.Singleton.YellowCheck; else t=GUIScript.Singleton.YellowCheck2;
-				else if(a==b)t=GUIScript.Singleton.WhiteCheck; else t=GUIScript.Singleton.WhiteCheck2;
-				GUI.DrawTexture(new Rect(_ScreenWidth*0.92f-_ScreenHeight*0.073f,g+_ScreenHeight*0.01f,_ScreenHeight*0.06f,_ScreenHeight*0.06f),t);
+				if(CurrentShownItem==a)if(a==equippedPart)checkMark=GUIScript.Singleton.YellowCheck; else checkMark=GUIScript.Singleton.YellowCheck2;
+				else if(a==equippedPart)checkMark=GUIScript.Singleton.WhiteCheck; else checkMark=GUIScript.Singleton.WhiteCheck2;
+				GUI.DrawTexture(new Rect(_ScreenWidth*0.92f-_ScreenHeight*0.073f,rowY+_ScreenHeight*0.01f,_ScreenHeight*0.06f,_ScreenHeight*0.06f),checkMark);
 			}
 			ChangeSkin(GUIScript.Singleton.MyGUISkin5,0.022f);
-			g+=_ScreenHeight*0.08f;
+			rowY+=_ScreenHeight*0.08f;
 		}
 		ChangeSkin(GUIScript.Singleton.MyGUISkin2,0.025f);
 		string d="Buy";
