@@ -45,36 +45,36 @@ public partial class PlayerScript : MonoBehaviour
 	{
 		// Slide is read once, so only one of the following ifs can match even when a branch sets
 		// another listed value. Manual 1 is tail, 2 is nose and 0 is none.
-		var s = Anim.GetInteger ("Slide");
-		if (s == 1) {
+		var slide = Anim.GetInteger ("Slide");
+		if (slide == 1) {
 			Anim.SetInteger ("Slide", 2);
 			Manual = 1;
 		} 
-		if (s == 3) {
+		if (slide == 3) {
 			Anim.SetInteger ("Slide", 1);
 			Manual = 0;
 		} 
-		if (s == 5) {
+		if (slide == 5) {
 			Anim.SetInteger ("Slide", 2);
 			Manual = 1;
 		} 
-		if (s == 6) {
+		if (slide == 6) {
 			Anim.SetInteger ("Slide", 2);
 			Manual = 1;
 		} 
-		if (s == 9) {
+		if (slide == 9) {
 			Anim.SetInteger ("Slide", 10);
 			Manual = 1;
 		} 
-		if (s == 11) {
+		if (slide == 11) {
 			Anim.SetInteger ("Slide", 9);
 			Manual = 0;
 		} 
-		if (s == 13) {
+		if (slide == 13) {
 			Anim.SetInteger ("Slide", 10);
 			Manual = 1;
 		} 
-		if (s == 14) {
+		if (slide == 14) {
 			Anim.SetInteger ("Slide", 10);
 			Manual = 1;
 		} 
@@ -82,36 +82,36 @@ public partial class PlayerScript : MonoBehaviour
 	
 	public virtual void NoseManSlide ()
 	{
-		var s = Anim.GetInteger ("Slide");
-		if (s == 1) {
+		var slide = Anim.GetInteger ("Slide");
+		if (slide == 1) {
 			Anim.SetInteger ("Slide", 3);
 			Manual = 2;
 		} 
-		if (s == 2) {
+		if (slide == 2) {
 			Anim.SetInteger ("Slide", 1);
 			Manual = 0;
 		} 
-		if (s == 7) {
+		if (slide == 7) {
 			Anim.SetInteger ("Slide", 3);
 			Manual = 2;
 		} 
-		if (s == 8) {
+		if (slide == 8) {
 			Anim.SetInteger ("Slide", 3);
 			Manual = 2;
 		} 
-		if (s == 9) {
+		if (slide == 9) {
 			Anim.SetInteger ("Slide", 11);
 			Manual = 2;
 		} 
-		if (s == 10) {
+		if (slide == 10) {
 			Anim.SetInteger ("Slide", 9);
 			Manual = 0;
 		} 
-		if (s == 15) {
+		if (slide == 15) {
 			Anim.SetInteger ("Slide", 11);
 			Manual = 2;
 		} 
-		if (s == 16) {
+		if (slide == 16) {
 			Anim.SetInteger ("Slide", 11);
 			Manual = 2;
 		} 
@@ -123,14 +123,14 @@ public partial class PlayerScript : MonoBehaviour
 		var ang = Vector3.Angle (transform.up, LandAngleObj.up);
 		{
 			if (ang > 2.0f) {
-				var q = LandAngleObj.rotation;
+				var savedLandRot = LandAngleObj.rotation;
 				var target = _transform.forward;
 				target.y = 0;
 				target = target.normalized;
 				var tRot = Quaternion.LookRotation (target);
 				_transform.rotation = Quaternion.Lerp (_transform.rotation, tRot, Time.deltaTime * RetOpILuftFart);
 				// Restored so the turn above leaves LandAngleObj's world rotation as it was.
-				LandAngleObj.rotation = q;
+				LandAngleObj.rotation = savedLandRot;
 			}
 		}
 	}
@@ -140,11 +140,11 @@ public partial class PlayerScript : MonoBehaviour
 		// When SaltoObj is turned against the body, keep the model's world rotation while SaltoObj
 		// is zeroed.
 		if (SaltoObj.right != _transform.right) {
-			var temp = Model.rotation;
+			var modelRot = Model.rotation;
 			
 			SaltoObj.localEulerAngles = Vector3.zero;
 			
-			Model.rotation = temp;
+			Model.rotation = modelRot;
 		}
 		SaltoObj.localEulerAngles = Vector3.zero;
 		SaltoDir = 0;
@@ -237,8 +237,7 @@ public partial class PlayerScript : MonoBehaviour
 				StartCoroutine (Fall (true));
 			} else {
 				ResetSalto ();
-				var rot = Model.localEulerAngles.y;
-				Anim.SetFloat ("ModelRotation", rot);
+				Anim.SetFloat ("ModelRotation", Model.localEulerAngles.y);
 				var angle = Model.localEulerAngles.y;
 				var landed = false;
 				var xRot = _transform.localEulerAngles.x;
@@ -260,8 +259,8 @@ public partial class PlayerScript : MonoBehaviour
 				var origAccAngle = AcceptAngle;
 				if (xRot > 10 || xRot < -10) {
 					if (Time.time > LastVertTime + 0.8f) {
-						var v = Mathf.Clamp (xRot, 20.0f, 30.0f);
-						AcceptAngle += v;
+						var pitchBonus = Mathf.Clamp (xRot, 20.0f, 30.0f);
+						AcceptAngle += pitchBonus;
 					}
 				}
 				// Airtime beyond 0.5 s, floored at 0.1 and doubled. For example, 1.2 s in the air
@@ -308,20 +307,20 @@ public partial class PlayerScript : MonoBehaviour
 				}
 				// Fold the model yaw into its distance from the board axis, 0..90. For example,
 				// 200 becomes 160 and then 20, and 350 becomes 10.
-				var tiltAngleMult = angle;
-				if (tiltAngleMult < 0) {
-					tiltAngleMult *= -1;
+				var offAxisAngle = angle;
+				if (offAxisAngle < 0) {
+					offAxisAngle *= -1;
 				}
-				if (tiltAngleMult >= 180.0f) {
-					tiltAngleMult = 360.0f - tiltAngleMult;
+				if (offAxisAngle >= 180.0f) {
+					offAxisAngle = 360.0f - offAxisAngle;
 				} 
-				if (tiltAngleMult > 90.0f) {
-					tiltAngleMult = 180.0f - tiltAngleMult;
+				if (offAxisAngle > 90.0f) {
+					offAxisAngle = 180.0f - offAxisAngle;
 				}
 				// Cut speed by that many percent: 20 degrees off the axis keeps 80% of the speed.
-				Speed = Speed / 100 * (100 - tiltAngleMult);
+				Speed = Speed / 100 * (100 - offAxisAngle);
 				// The margin left inside the accept window. Under 20 counts as a sketchy landing.
-				var accAngleTmp = AcceptAngle - tiltAngleMult;
+				var accAngleTmp = AcceptAngle - offAxisAngle;
 				// Within 0.3 s of a vert, the window is fixed at 40 and the margin at 21, so the
 				// landing is never sketchy.
 				if (LastVertTime > Time.time - 0.3f) {
@@ -374,7 +373,7 @@ public partial class PlayerScript : MonoBehaviour
 						EndTrickLine (true, false, 2);
 					}
 				}
-				// Apart from the vert case, AcceptAngle - accAngleTmp equals tiltAngleMult. So a
+				// Apart from the vert case, AcceptAngle - accAngleTmp equals offAxisAngle. So a
 				// landing is perfect when the model is within 10 degrees of the axis after more
 				// than 90 degrees of flip.
 				if (AcceptAngle - accAngleTmp < 10 && (FlippedThisJump > 90 || FlippedThisJump < -90)) {
@@ -433,8 +432,8 @@ public partial class PlayerScript : MonoBehaviour
 			// Snap down to the ground when it lies further than 1.2. For example, a hit at 1.5
 			// moves the board down by 0.3.
 			if (hit.distance > 1.2f) {
-				var th = hit.distance - 1.2f;
-				_transform.position = _transform.position + -_transform.up * th;
+				var excess = hit.distance - 1.2f;
+				_transform.position = _transform.position + -_transform.up * excess;
 			}
 		}
 	}

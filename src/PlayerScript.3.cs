@@ -142,8 +142,7 @@ public partial class PlayerScript : MonoBehaviour
   //Giving player extra skills
   GetExtraSkills();
   //Muting the game if needed
-  int MuteTemp = PlayerPrefs.GetInt("Mute");
-  if (MuteTemp == 1) AudioListener.volume = 0;
+  if (PlayerPrefs.GetInt("Mute") == 1) AudioListener.volume = 0;
   else AudioListener.volume = 1;
   i = 0;
   // Only active children with a skinned renderer are stored, packed from index 0.
@@ -191,12 +190,12 @@ public partial class PlayerScript : MonoBehaviour
   {
    // The shared label skin is changed for this label only. Alignment and font size are put back
    // right after, so later labels keep the default look.
-   var TempStyle = GUI.skin.label.alignment;
+   var oldAlignment = GUI.skin.label.alignment;
    GUI.skin.label.alignment = TextAnchor.UpperLeft;
    GUI.skin.label.fontSize = (int)(_ScreenWidth*0.025f);
    var s = "<color=#0076FFFF>" + TricksInLineText + "</color>";
    GUI.Label(new Rect(_ScreenWidth*GUIPositions[14].x,_ScreenHeight*GUIPositions[14].y,_ScreenWidth*GUISizes[14].x,_ScreenHeight*GUISizes[14].y),s);
-   GUI.skin.label.alignment = TempStyle;
+   GUI.skin.label.alignment = oldAlignment;
    GUI.skin.label.fontSize = (int)(_ScreenWidth*0.035f);
   }
   

@@ -7,22 +7,22 @@ using Object = UnityEngine.Object;
 
 public partial class PlayerScript : MonoBehaviour
 {
-	internal sealed partial class cp : GenericGenerator<object>
+	internal sealed partial class CalcLandingGenerator : GenericGenerator<object>
 	{
 		internal PlayerScript owner;
 
-		public cp(PlayerScript self_)
+		public CalcLandingGenerator(PlayerScript self_)
 		{
 			owner = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new cq(owner);
+			return new CalcLandingEnumerator(owner);
 		}
 
 		[Serializable]
-		internal sealed class cq : GenericGeneratorEnumerator<object>, IEnumerator
+		internal sealed class CalcLandingEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
 			internal Vector3 origin;
 
@@ -72,11 +72,9 @@ public partial class PlayerScript : MonoBehaviour
 
 			internal float turnTime;
 
-			internal Quaternion turnTarget;
-
 			internal PlayerScript owner;
 
-			public cq(PlayerScript self_)
+			public CalcLandingEnumerator(PlayerScript self_)
             {
 				owner = self_;
 			}
@@ -268,8 +266,7 @@ public partial class PlayerScript : MonoBehaviour
                                 else
                                 {
                                     owner.IsCalcLandingRunning = true;
-                                    turnTarget = landRotation;
-                                    owner.StartCoroutine(owner.SlowTurn(turnTarget, turnTime));
+                                    owner.StartCoroutine(owner.SlowTurn(landRotation, turnTime));
                                 }
                                 break;
                             }
@@ -288,7 +285,7 @@ public partial class PlayerScript : MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class cr : GenericGenerator<object>
+	internal sealed class SlowTurnGenerator : GenericGenerator<object>
 	{
 		internal Quaternion targetAngle;
 
@@ -296,7 +293,7 @@ public partial class PlayerScript : MonoBehaviour
 
 		internal PlayerScript owner;
 
-		public cr(Quaternion toAngle, float inTime, PlayerScript self_)
+		public SlowTurnGenerator(Quaternion toAngle, float inTime, PlayerScript self_)
         {
 			targetAngle = toAngle;
 			duration = inTime;
@@ -305,11 +302,11 @@ public partial class PlayerScript : MonoBehaviour
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new cs(targetAngle, duration, owner);
+			return new SlowTurnEnumerator(targetAngle, duration, owner);
 		}
 
 		[Serializable]
-		internal sealed class cs : GenericGeneratorEnumerator<object>, IEnumerator
+		internal sealed class SlowTurnEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
 			internal Quaternion startRotation;
 
@@ -321,7 +318,7 @@ public partial class PlayerScript : MonoBehaviour
 
 			internal PlayerScript owner;
 
-			public cs(Quaternion toAngle, float inTime, PlayerScript self_)
+			public SlowTurnEnumerator(Quaternion toAngle, float inTime, PlayerScript self_)
             {
 				targetAngle = toAngle;
 				duration = inTime;

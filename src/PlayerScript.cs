@@ -71,36 +71,35 @@ public partial class PlayerScript : MonoBehaviour{
 		bool isRotationComplete = false;
 		// Angles are compared as truncated ints, and 360 is folded to 0 because localEulerAngles.y
 		// lies in [0,360).
-		int rotx = (int)Model.localEulerAngles.y;
-		int rotw = LockWantedRot;
-		if(rotw == 360) rotw = 0;
-		if(LockForMove != 2 && rotx != rotw){
+		int currentRot = (int)Model.localEulerAngles.y;
+		int wantedRot = LockWantedRot;
+		if(wantedRot == 360) wantedRot = 0;
+		if(LockForMove != 2 && currentRot != wantedRot){
 			
-			var val = Model.localEulerAngles.y - LockWantedRot;
-			if(val <0) val*=-1;
+			var rotDiff = Model.localEulerAngles.y - LockWantedRot;
+			if(rotDiff <0) rotDiff*=-1;
 			var timespeed = Time.deltaTime*300;
 			// More than 30 degrees off doubles the turn rate from 300 to 600 deg/s. The clamp
 			// stops at the remaining difference.
-			if(val > 30) timespeed *=2;
-			var mvspeed = Mathf.Clamp(timespeed, 0, val);
-			float dirin = 1f;
+			if(rotDiff > 30) timespeed *=2;
+			var mvspeed = Mathf.Clamp(timespeed, 0, rotDiff);
+			float turnSign = 1f;
 			
 			// A direction is chosen only for targets 0/360 and 180. Any other target always turns
 			// positive.
 			if(LockWantedRot == 0 || LockWantedRot == 360) {
 				if(Model.localEulerAngles.y < 180) 
-					dirin =-1f;
+					turnSign =-1f;
 			}
 			if(LockWantedRot == 180){
 				if(Model.localEulerAngles.y > 180){
-					dirin =-1f;
+					turnSign =-1f;
 				}
 			}
 			
-			mvspeed *= dirin;
+			mvspeed *= turnSign;
 			
-			float valtmp = Model.localEulerAngles.y + mvspeed;
-			Model.localEulerAngles = new Vector3(0,valtmp,0);
+			Model.localEulerAngles = new Vector3(0,Model.localEulerAngles.y + mvspeed,0);
 			
 		}else{
 			isRotationComplete = true;	
@@ -273,13 +272,13 @@ public partial class PlayerScript : MonoBehaviour{
 			startpos-=forw*0.5f;
 		}
 		
-		Vector3 halfsecondpos = startpos;
+		Vector3 predictedPos = startpos;
 		
-		float time = 0.075f;
+		float timeStep = 0.075f;
 		
 		float fakespeed = Speed;
-		float fakecurgrav = _rigidbody.velocity.y;
-		_rigidbody.velocity = new Vector3(0, fakecurgrav, 0);
+		float verticalSpeed = _rigidbody.velocity.y;
+		_rigidbody.velocity = new Vector3(0, verticalSpeed, 0);
 		_rigidbody.angularVelocity = Vector3.zero;
 		
 	
@@ -289,8 +288,8 @@ public partial class PlayerScript : MonoBehaviour{
 		lookat = lookat.normalized;
 		Quaternion rot = Quaternion.LookRotation(lookat);
 		
-		GameObject tmptrans = new GameObject();
-		tmptrans.transform.rotation = _transform.rotation;
+		GameObject directionHelper = new GameObject();
+		directionHelper.transform.rotation = _transform.rotation;
 		
 		bool GonnaWallRide = false;
 		
@@ -301,24 +300,24 @@ public partial class PlayerScript : MonoBehaviour{
 		for(int i=0; i < 75;i++){
 			// Each step above speed 1 loses 0.131. Above speed 15 it loses another 0.09.
 			if(fakespeed > 1f)
-				fakespeed -= time*1.75f;
+				fakespeed -= timeStep*1.75f;
 			if(fakespeed > 15f)
-				fakespeed -= time* 1.2f;
+				fakespeed -= timeStep* 1.2f;
 			
 			
 			
 			
-			halfsecondpos +=  forw*fakespeed*time;
+			predictedPos +=  forw*fakespeed*timeStep;
 			
-			tmptrans.transform.rotation = Quaternion.Lerp(tmptrans.transform.rotation, rot, time*RetOpILuftFart);
-			forw = tmptrans.transform.forward;
-			fakecurgrav += time*Physics.gravity.y;
+			directionHelper.transform.rotation = Quaternion.Lerp(directionHelper.transform.rotation, rot, timeStep*RetOpILuftFart);
+			forw = directionHelper.transform.forward;
+			verticalSpeed += timeStep*Physics.gravity.y;
 			
-			halfsecondpos.y += time * fakecurgrav;
+			predictedPos.y += timeStep * verticalSpeed;
 			
 			if(i > 0){
 				RaycastHit hit = new RaycastHit();
-				if(Physics.Linecast(lastpos, halfsecondpos, out hit, (int)LandMask)){
+				if(Physics.Linecast(lastpos, predictedPos, out hit, (int)LandMask)){
 					Vector3 up = hit.normal;
 					// The normal is folded upward and rounded to two decimals, so any surface with
 					// |normal.y| under 0.005 counts as a vertical wall below.
@@ -362,11 +361,11 @@ public partial class PlayerScript : MonoBehaviour{
 								
 								GonnaWallRide = true;
 							}else{
-								Destroy(tmptrans);
+								Destroy(directionHelper);
 								yield break;	
 							}
 						}else{
-							Destroy(tmptrans);
+							Destroy(directionHelper);
 							yield break;	
 						}
 					}
@@ -403,7 +402,7 @@ public partial class PlayerScript : MonoBehaviour{
 					// Turn time is the predicted time to impact minus a lead. A hit at step 9
 					// gives 0.75 s, minus 0.4 leaves 0.35 s to turn. At 0.1 s or less the angle is
 					// set at once.
-					float InTime = time*(i+1);
+					float InTime = timeStep*(i+1);
 					
 					if(GonnaWallRide == false) InTime-=0.4f;
 					else InTime-=0.2f;
@@ -411,18 +410,17 @@ public partial class PlayerScript : MonoBehaviour{
 					if(InTime <= 0.1f) LandAngleObj.rotation = landAngle;
 					else{
 						IsCalcLandingRunning = true;
-						Quaternion toAngle = landAngle;
-						StartCoroutine(SlowTurn(toAngle, InTime));
+						StartCoroutine(SlowTurn(landAngle, InTime));
 					}
 
 					break;
 				}
 			}
-			lastpos = halfsecondpos;
+			lastpos = predictedPos;
 			
 		}
 		
-		Destroy(tmptrans);
+		Destroy(directionHelper);
 	}
 	
 	
@@ -947,14 +945,14 @@ public partial class PlayerScript : MonoBehaviour{
 		CheckForTricks();
 		
 		if(SaltoDir != 0){
-			var by = 1f;
-			by += (SaltoTimes-1)* 0.2f;
+			var saltoSpeedMult = 1f;
+			saltoSpeedMult += (SaltoTimes-1)* 0.2f;
 			
-			if(by > 2) by = 2f;
+			if(saltoSpeedMult > 2) saltoSpeedMult = 2f;
 			
-			SaltoRotated += Time.deltaTime* SaltoSpeed * by;
+			SaltoRotated += Time.deltaTime* SaltoSpeed * saltoSpeedMult;
 			if(SaltoRotated < 360f)
-				SaltoObj.Rotate(Vector3.right * Time.deltaTime * SaltoSpeed * by * SaltoDir);
+				SaltoObj.Rotate(Vector3.right * Time.deltaTime * SaltoSpeed * saltoSpeedMult * SaltoDir);
 			else
 			if(SaltoDouble == true){
 				SaltoRotated = 0;
