@@ -9,7 +9,7 @@ public class GuiTextScript : UnityEngine.MonoBehaviour
 
 	public float alpha;
 
-	private int Do;
+	private int Mode;
 
 	private float Size;
 
@@ -32,19 +32,19 @@ public class GuiTextScript : UnityEngine.MonoBehaviour
 
 	public virtual void StartMoving() /* virtual */
 	{
-		this.Do = 1;
+		this.Mode = 1;
 	}
 
 	public virtual void SizeUp() /* virtual */
 	{
-		this.Do = 2;
+		this.Mode = 2;
 	}
 
 	public virtual void Update() /* virtual */
 	{
-		// A Do of 0 leaves the text idle until StartMoving or SizeUp sets it.
-		if (this.Do == 0) return;
-		if (this.Do == 1)
+		// A Mode of 0 leaves the text idle until StartMoving or SizeUp sets it.
+		if (this.Mode == 0) return;
+		if (this.Mode == 1)
 		{
 			if (!(alpha <= 0))
 			{
@@ -55,9 +55,8 @@ public class GuiTextScript : UnityEngine.MonoBehaviour
 				// Alpha falls to zero over duration seconds; with 1.5 it drops about 0.67 per
 				// second, then the object is destroyed.
 				alpha -= UnityEngine.Time.deltaTime / duration;
-				float b = alpha;
 				UnityEngine.Color c = this.GetComponent<UnityEngine.GUIText>().material.color;
-				c.a = b;
+				c.a = alpha;
 				this.GetComponent<UnityEngine.GUIText>().material.color = c;
 			}
 			else
@@ -65,7 +64,7 @@ public class GuiTextScript : UnityEngine.MonoBehaviour
 				UnityEngine.Object.Destroy(base.gameObject);
 			}
 		}
-		if (this.Do == 2)
+		if (this.Mode == 2)
 		{
 			if (!SizeTurned)
 			{
@@ -86,10 +85,9 @@ public class GuiTextScript : UnityEngine.MonoBehaviour
 					Size -= (UnityEngine.Time.deltaTime * 50f);
 					this.GetComponent<UnityEngine.GUIText>().fontSize = (int)Size;
 					alpha -= (UnityEngine.Time.deltaTime * 3f);
-					float y = alpha;
-					UnityEngine.Color p = this.GetComponent<UnityEngine.GUIText>().material.color;
-					p.a = y;
-					this.GetComponent<UnityEngine.GUIText>().material.color = p;
+					UnityEngine.Color c = this.GetComponent<UnityEngine.GUIText>().material.color;
+					c.a = alpha;
+					this.GetComponent<UnityEngine.GUIText>().material.color = c;
 				}
 				else
 				{

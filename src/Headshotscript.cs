@@ -7,12 +7,12 @@ public class Headshotscript : UnityEngine.MonoBehaviour
 	{
 		if (col.name.Contains("GoHere")) return;
 		if (col.name.Contains("Tranny")) return;
-		PlayerScript sc = (PlayerScript)this.transform.root.GetComponent(typeof(PlayerScript));
+		PlayerScript player = (PlayerScript)this.transform.root.GetComponent(typeof(PlayerScript));
 		// Only a speed above 1 makes the player fall; the trigger's root must carry a
 		// PlayerScript.
-		if (!(sc.Speed <= 1f))
+		if (!(player.Speed <= 1f))
 		{
-			StartCoroutine(sc.Fall(true));
+			StartCoroutine(player.Fall(true));
 		}
 	}
 

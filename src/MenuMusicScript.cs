@@ -36,9 +36,8 @@ public class MenuMusicScript : UnityEngine.MonoBehaviour
 		yield return null;
 		this.audioSource = (UnityEngine.AudioSource)this.GetComponent(typeof(UnityEngine.AudioSource));
 		this.audioSource.volume = 0f;
-		int x = UnityEngine.Random.Range(0, this.AllSongs.Length);
-		Playing = x;
-		this.audioSource.clip = this.AllSongs[x];
+		Playing = UnityEngine.Random.Range(0, this.AllSongs.Length);
+		this.audioSource.clip = this.AllSongs[Playing];
 		this.audioSource.Play();
 		this.StartCoroutine(FadeIn());
 		PlayUntill = (UnityEngine.Time.time + PlaySongFor);

@@ -101,21 +101,20 @@ public class MusicScript : MonoBehaviour
 	public virtual void PlayRandom()
 	{
 		audioSource.Stop();
-		int num = 0;
-		num = UnityEngine.Random.Range(0, AllMusic.Length);
-		int num2 = 0;
+		int song = UnityEngine.Random.Range(0, AllMusic.Length);
+		int tries = 0;
 		// Retries at most five times to avoid repeating the last song; with a single clip this
 		// would otherwise never end.
-		while (num == LastPlayed)
+		while (song == LastPlayed)
 		{
-			num = UnityEngine.Random.Range(0, AllMusic.Length);
-			num2++;
-			if (num2 >= 5)
+			song = UnityEngine.Random.Range(0, AllMusic.Length);
+			tries++;
+			if (tries >= 5)
 			{
 				break;
 			}
 		}
-		LastPlayed = num;
+		LastPlayed = song;
 		PlaySong(LastPlayed);
 	}
 
@@ -223,7 +222,7 @@ public class MusicScript : MonoBehaviour
 	{
 		// The title is shown only in the three seconds after a song starts, and never while time
 		// is frozen or music is disabled.
-		return ((!(Time.time >= ShowTime) && !(Time.timeScale <= 0)) && !MusicDisabled) ? (String)AllNames[LastPlayed] : string.Empty;
+		return ((!(Time.time >= ShowTime) && !(Time.timeScale <= 0)) && !MusicDisabled) ? AllNames[LastPlayed] : string.Empty;
 	}
 
 	public virtual void Main()

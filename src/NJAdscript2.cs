@@ -83,17 +83,17 @@ public class NJAdscript2 : MonoBehaviour
 			if (Advertisement.IsReady("rewardedVideo"))
 			{
 				ShowOptions showOptions = new ShowOptions();
-				showOptions.resultCallback = (global::System.Action<ShowResult>)HandleShowResult;
+				showOptions.resultCallback = HandleShowResult;
 				Advertisement.Show("rewardedVideo", showOptions);
 			}
 			else
 			{
-				((MenuScript)((GameObject)GameObject.Find("Main Camera")).GetComponent(typeof(MenuScript))).RewardAdFailed();
+				((MenuScript)GameObject.Find("Main Camera").GetComponent(typeof(MenuScript))).RewardAdFailed();
 			}
 		}
 		catch (Exception)
 		{
-			((MenuScript)((GameObject)GameObject.Find("Main Camera")).GetComponent(typeof(MenuScript))).RewardAdFailed();
+			((MenuScript)GameObject.Find("Main Camera").GetComponent(typeof(MenuScript))).RewardAdFailed();
 		}
 	}
 
@@ -103,19 +103,19 @@ public class NJAdscript2 : MonoBehaviour
 	/// </summary>
 	public virtual void HandleShowResult(ShowResult result)
 	{
-		GameObject gameObject = default(GameObject);
+		GameObject mainCamera = default(GameObject);
 		try
 		{
-			gameObject = GameObject.Find("Main Camera");
+			mainCamera = GameObject.Find("Main Camera");
 			if (result == ShowResult.Finished)
 			{
-				((MenuScript)gameObject.GetComponent(typeof(MenuScript))).RewardAdSuccess();
+				((MenuScript)mainCamera.GetComponent(typeof(MenuScript))).RewardAdSuccess();
 			}
 			else
 			{
 				if (result == ShowResult.Skipped)
 				{
-					((MenuScript)gameObject.GetComponent(typeof(MenuScript))).RewardAdSkipped();
+					((MenuScript)mainCamera.GetComponent(typeof(MenuScript))).RewardAdSkipped();
 				}
 				else
 				{
@@ -125,15 +125,15 @@ public class NJAdscript2 : MonoBehaviour
 					{
 						return;
 					}
-					((MenuScript)gameObject.GetComponent(typeof(MenuScript))).RewardAdFailed();
+					((MenuScript)mainCamera.GetComponent(typeof(MenuScript))).RewardAdFailed();
 				}
 			}
 		}
 		catch (Exception)
 		{
 			// With the menu gone there is no one left to tell.
-			if ((bool) gameObject)
-				((MenuScript)gameObject.GetComponent(typeof(MenuScript))).RewardAdFailed();
+			if (mainCamera)
+				((MenuScript)mainCamera.GetComponent(typeof(MenuScript))).RewardAdFailed();
 		}
 	}
 
@@ -149,17 +149,17 @@ public class NJAdscript2 : MonoBehaviour
 			if (Advertisement.IsReady("rewardedVideo"))
 			{
 				ShowOptions showOptions = new ShowOptions();
-				showOptions.resultCallback = (global::System.Action<ShowResult>)HandleShowResultDouble;
+				showOptions.resultCallback = HandleShowResultDouble;
 				Advertisement.Show("rewardedVideo", showOptions);
 			}
 			else
 			{
-				((MenuToMap)((GameObject)GameObject.Find("MenuToMapPfb(Clone)")).GetComponent(typeof(MenuToMap))).RewardAdFailed();
+				((MenuToMap)GameObject.Find("MenuToMapPfb(Clone)").GetComponent(typeof(MenuToMap))).RewardAdFailed();
 			}
 		}
 		catch (Exception)
 		{
-			((MenuToMap)((GameObject)GameObject.Find("MenuToMapPfb(Clone)")).GetComponent(typeof(MenuToMap))).RewardAdFailed();
+			((MenuToMap)GameObject.Find("MenuToMapPfb(Clone)").GetComponent(typeof(MenuToMap))).RewardAdFailed();
 		}
 	}
 
@@ -169,19 +169,19 @@ public class NJAdscript2 : MonoBehaviour
 	/// </summary>
 	public virtual void HandleShowResultDouble(ShowResult result)
 	{
-		GameObject gameObject = default(GameObject);
+		GameObject menuToMap = default(GameObject);
 		try
 		{
-			gameObject = GameObject.Find("MenuToMapPfb(Clone)");
+			menuToMap = GameObject.Find("MenuToMapPfb(Clone)");
 			if (result == ShowResult.Finished)
 			{
-				((MenuToMap)gameObject.GetComponent(typeof(MenuToMap))).RewardAdSuccess();
+				((MenuToMap)menuToMap.GetComponent(typeof(MenuToMap))).RewardAdSuccess();
 			}
 			else
 			{
 				if (result == ShowResult.Skipped)
 				{
-					((MenuToMap)gameObject.GetComponent(typeof(MenuToMap))).RewardAdSkipped();
+					((MenuToMap)menuToMap.GetComponent(typeof(MenuToMap))).RewardAdSkipped();
 				}
 				else
 				{
@@ -189,14 +189,14 @@ public class NJAdscript2 : MonoBehaviour
 					{
 						return;
 					}
-					((MenuToMap)gameObject.GetComponent(typeof(MenuToMap))).RewardAdFailed();
+					((MenuToMap)menuToMap.GetComponent(typeof(MenuToMap))).RewardAdFailed();
 				}
 			}
 		}
 		catch (Exception)
 		{
-			if ((bool) gameObject)
-				((MenuToMap)gameObject.GetComponent(typeof(MenuToMap))).RewardAdFailed();
+			if (menuToMap)
+				((MenuToMap)menuToMap.GetComponent(typeof(MenuToMap))).RewardAdFailed();
 		}
 	}
 

@@ -69,24 +69,24 @@ public class NewMoveScript : MonoBehaviour
 	{
 		RaycastHit raycastHit = default(RaycastHit);
 		Debug.DrawRay(transform.position, -dir.up * 0.85f);
-		int result;
+		bool result;
 		// Checks straight down first, then along dir's local down to catch slopes; a hit aligns
 		// dir with the surface normal.
 		if (Physics.Raycast(transform.position, -Vector3.up, out raycastHit, 0.85f, GroundMask))
 		{
 			dir.up = raycastHit.normal;
-			result = 1;
+			result = true;
 		}
 		else if (Physics.Raycast(transform.position, -dir.up, out raycastHit, 0.85f, GroundMask))
 		{
 			dir.up = raycastHit.normal;
-			result = 1;
+			result = true;
 		}
 		else
 		{
-			result = 0;
+			result = false;
 		}
-		return result != 0;
+		return result;
 	}
 
 	public virtual void Main()

@@ -36,15 +36,12 @@ public class SaveScript : MonoBehaviour
                 BinaryFormatter binaryFormatter = new BinaryFormatter();
                 binaryFormatter.Binder = new SaveBinder();
                 fileStream = File.Open(RuntimeServices.op_Addition(Application.persistentDataPath, "/PlayerData.dat"), FileMode.Open);
-                AllSaved allSaved = new AllSaved();
-                allSaved = binaryFormatter.Deserialize(fileStream) as AllSaved;
-                TempData = allSaved;
+                TempData = binaryFormatter.Deserialize(fileStream) as AllSaved;
                 fileStream.Close();
             }
             else
             {
-                var havesave = PlayerPrefs.GetInt("HaveSaveInPlayerPrefs");
-                if (havesave == 1)
+                if (PlayerPrefs.GetInt("HaveSaveInPlayerPrefs") == 1)
                 {
                     InitializeArraySizes();
                     LoadAllFromPlayerPrefs();
@@ -63,8 +60,7 @@ public class SaveScript : MonoBehaviour
             {
                 fileStream.Close();
             }
-            var havesave = PlayerPrefs.GetInt("HaveSaveInPlayerPrefs");
-            if (havesave == 1)
+            if (PlayerPrefs.GetInt("HaveSaveInPlayerPrefs") == 1)
             {
                 InitializeArraySizes();
                 LoadAllFromPlayerPrefs();
@@ -85,9 +81,7 @@ public class SaveScript : MonoBehaviour
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             fileStream = File.Create(RuntimeServices.op_Addition(Application.persistentDataPath, "/PlayerData.dat"));
-            AllSaved allSaved = new AllSaved();
-            allSaved = TempData;
-            binaryFormatter.Serialize(fileStream, allSaved);
+            binaryFormatter.Serialize(fileStream, TempData);
             fileStream.Close();
             if (savetoplayerprefstoo)
             {
@@ -153,8 +147,7 @@ public class SaveScript : MonoBehaviour
         LoadToTempData();
         if (TempData.AllSavedCharacters[0].Name == null || TempData.AllSavedCharacters[0].Name == String.Empty || TempData.AllSavedCharacters[0].Name.Length < 1)
         {
-            var havesave = PlayerPrefs.GetInt("HaveSaveInPlayerPrefs");
-            if (havesave == 1)
+            if (PlayerPrefs.GetInt("HaveSaveInPlayerPrefs") == 1)
             {
                 Debug.Log("Has save, but not in playerdata");
                 return true;

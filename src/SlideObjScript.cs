@@ -30,7 +30,7 @@ public class SlideObjScript : MonoBehaviour
     public virtual void OnTriggerEnter(Collider col)
     {
         // The player is found on the collider's root, so child colliders still count.
-        if ((bool) ((PlayerScript) col.transform.root.GetComponent(typeof(PlayerScript))))
+        if ((PlayerScript) col.transform.root.GetComponent(typeof(PlayerScript)))
             ((PlayerScript) col.transform.root.GetComponent(typeof(PlayerScript))).Slide(transform, RailWidth,
                 RightSideOnly);
         else if (col.transform.root != transform.root && Application.loadedLevelName.Equals("CustomMap"))
@@ -41,7 +41,7 @@ public class SlideObjScript : MonoBehaviour
 
     public virtual void OnTriggerExit(Collider col)
     {
-        if ((bool) ((PlayerScript) col.transform.root.GetComponent(typeof(PlayerScript))))
+        if ((PlayerScript) col.transform.root.GetComponent(typeof(PlayerScript)))
             ((PlayerScript) col.transform.root.GetComponent(typeof(PlayerScript))).StopSlide(transform);
 
         return;

@@ -40,7 +40,7 @@ public class SmoothFollow : MonoBehaviour
         if (Freeze)
             return;
 
-        if (!((bool) target))
+        if (!target)
             return;
 
         float wantedRotationAngle = target.eulerAngles.y;

@@ -14,9 +14,9 @@ public class TriggerScript : MonoBehaviour
     {
         // The root of whatever enters is moved to the object named SpawnPos. Its Fall coroutine
         // runs on this trigger.
-        Transform transform = GameObject.Find("SpawnPos").transform;
-        col.transform.root.position = transform.position;
-        col.transform.root.rotation = transform.rotation;
+        Transform spawn = GameObject.Find("SpawnPos").transform;
+        col.transform.root.position = spawn.position;
+        col.transform.root.rotation = spawn.rotation;
         StartCoroutine(((PlayerScript) col.transform.root.GetComponent(typeof(PlayerScript))).Fall(false));
         return;
     }
