@@ -4,7 +4,6 @@ using UnityEngine;
 using Boo.Lang.Runtime.DynamicDispatching;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Builtins;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;

@@ -3,7 +3,6 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Boo.Lang.Runtime.DynamicDispatching;
-using Boo.Lang.Builtins;
 using UnityEngine.SceneManagement;
 using System.Runtime.CompilerServices;
 

@@ -3,7 +3,6 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.Events;
 using Boo.Lang.Runtime.DynamicDispatching;
-using Boo.Lang.Builtins;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;

@@ -26,11 +26,6 @@ namespace Boo.Lang
 	}
 }
 
-namespace Boo.Lang.Builtins
-{
-	internal static class NamespaceHolder { }
-}
-
 namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
