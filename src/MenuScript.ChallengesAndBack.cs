@@ -201,7 +201,7 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                 // sitting animation.
                 Model.position = MenuPosition.position;
                 Model.rotation = MenuPosition.rotation;
-                ((UnityEngine.Animator) ((UnityEngine.Component) Model).GetComponent(typeof(UnityEngine.Animator))).Play("Sit");
+                ((UnityEngine.Animator) Model.GetComponent(typeof(UnityEngine.Animator))).Play("Sit");
                 if (((UpgradeMenu == 3) && (SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Money == -9999)))
                 {
                     SaveScript.Singleton.SaveFromTempData(true);
@@ -221,7 +221,7 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                 UpgradeLine = 0;
                 Model.position = CustCharacterPosition.position;
                 Model.rotation = CustCharacterPosition.rotation;
-                ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).SaveAppearance();
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).SaveAppearance();
                 UpgradeMenu = 11;
             }
             else if ((((((UpgradeMenu == 1111) || (UpgradeMenu == 1121)) || (UpgradeMenu == 1131)) || (UpgradeMenu == 1141))))
@@ -235,8 +235,8 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                     CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.Hat;
                     CurrentClothesKind = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.HatKind;
                     CurrentColorString = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.HatColors;
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
                     CurrentShownColor = 0;
                     FreeClothingReward = false;
                     LoadBoughtClothingAll(CurrentClothesPlace);
@@ -249,9 +249,9 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                     CurrentColorString = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.ShirtColors;
                     // Only the shirt has a logo, so this branch alone restores and reapplies it.
                     CurrentLogo = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.ShirtLogo;
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeLogo(CurrentClothesPlace, CurrentLogo);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeLogo(CurrentClothesPlace, CurrentLogo);
                     CurrentShownColor = 0;
                     FreeClothingReward = false;
                     LoadBoughtClothingAll(CurrentClothesPlace);
@@ -262,8 +262,8 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                     CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.Pants;
                     CurrentClothesKind = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.PantsKind;
                     CurrentColorString = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.PantsColors;
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
                     CurrentShownColor = 0;
                     FreeClothingReward = false;
                     LoadBoughtClothingAll(CurrentClothesPlace);
@@ -274,8 +274,8 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                     CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.Shoes;
                     CurrentClothesKind = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.ShoesKind;
                     CurrentColorString = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.ShoesColors;
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItem(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItemColor(CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
                     CurrentShownColor = 0;
                     FreeClothingReward = false;
                     LoadBoughtClothingAll(CurrentClothesPlace);
@@ -288,9 +288,9 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                 // for the hair color. This puts back both saved hair choices before the hair
                 // screen is left.
                 CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.HairCut;
-                ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeHairCut(CurrentShownItem);
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeHairCut(CurrentShownItem);
                 CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.HairColor;
-                ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeHairColor(CurrentShownItem);
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeHairColor(CurrentShownItem);
                 UpgradeMenu = 12;
                 UpgradeLine = 0;
                 CurrentShownColor = 0;
@@ -306,12 +306,12 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                 // must be read before line 264 clears it.
                 CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.AccessoriesEnabled[CurrentClothesKind];
                 CurrentColorString = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.AccessoriesColors[CurrentClothesKind];
-                ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItem(4, CurrentClothesKind, CurrentShownItem);
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItem(4, CurrentClothesKind, CurrentShownItem);
                 // A saved value of 0 skips the color call, so no color is applied when the saved
                 // value is 0.
                 if (CurrentShownItem != 0)
                 {
-                    ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeItemColor(4, CurrentClothesKind, CurrentShownItem, CurrentColorString);
+                    ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItemColor(4, CurrentClothesKind, CurrentShownItem, CurrentColorString);
                 }
                 CurrentClothesKind = 0;
                 Model.position = CustCharacterPosition.position;
@@ -332,19 +332,19 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                 // Leaving a bike-part picker puts back the saved part for that slot, discarding
                 // the preview. Slot 0 is the steer, 1 the front tube and 2 the main tube.
                 CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeSteer;
-                ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeBikePart(0, CurrentShownItem);
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeBikePart(0, CurrentShownItem);
                 UpgradeMenu = 21;
             }
             else if (UpgradeMenu == 212)
             {
                 CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeFrontTube;
-                ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeBikePart(1, CurrentShownItem);
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeBikePart(1, CurrentShownItem);
                 UpgradeMenu = 21;
             }
             else if (UpgradeMenu == 213)
             {
                 CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeMainTube;
-                ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeBikePart(2, CurrentShownItem);
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeBikePart(2, CurrentShownItem);
                 UpgradeMenu = 21;
             }
             else if (UpgradeMenu == 220)
@@ -393,7 +393,7 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
                 {
                     CurrentShownColor = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentBike.BikeMainMatsColors[7];
                 }
-                ((CustomizationScript) ((UnityEngine.Component) this).GetComponent(typeof(CustomizationScript))).ChangeBikeColor(CurrentClothesPlace, CurrentShownColor);
+                ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeBikeColor(CurrentClothesPlace, CurrentShownColor);
                 CurrentShownColor = 0;
                 CurrentClothesPlace = 0;
             }

@@ -28,8 +28,8 @@ public partial class MenuScript : MonoBehaviour
 		// With nothing owned in the category the outer arrows are greyed out; GUI.enabled is put
 		// back only when neither of them was pressed.
 		if ( OwnedInCategoryAmount == 0 ) GUI.enabled = false;
-		if ( GUI.Button (new Rect (_ScreenWidth*0.01f,_ScreenHeight*0.5f,_ScreenWidth*0.08f,_ScreenWidth*0.08f), (GUIScript.Singleton.WhiteSmallerThan as Texture), GUIStyle.none)) ChangeToNext(-1); 
-		else if ( GUI.Button (new Rect (_ScreenWidth*0.37f,_ScreenHeight*0.5f,_ScreenWidth*0.08f,_ScreenWidth*0.08f), (GUIScript.Singleton.WhiteBiggerThan as Texture), GUIStyle.none)) ChangeToNext(1); 
+		if ( GUI.Button (new Rect (_ScreenWidth*0.01f,_ScreenHeight*0.5f,_ScreenWidth*0.08f,_ScreenWidth*0.08f), GUIScript.Singleton.WhiteSmallerThan, GUIStyle.none)) ChangeToNext(-1); 
+		else if ( GUI.Button (new Rect (_ScreenWidth*0.37f,_ScreenHeight*0.5f,_ScreenWidth*0.08f,_ScreenWidth*0.08f), GUIScript.Singleton.WhiteBiggerThan, GUIStyle.none)) ChangeToNext(1); 
 		else
 		{
 			GUI.enabled = OldState;
@@ -65,7 +65,7 @@ public partial class MenuScript : MonoBehaviour
 				ChangeSkin(GUIScript.Singleton.MyGUISkin5,0.03f);
 				GUI.Label (new Rect (_ScreenWidth*0.53f,_ScreenHeight*0.23f,_ScreenWidth*0.36f,_ScreenHeight*0.08f), CurKind.TypeNames[CurrentShownItem]);
 				ChangeSkin(GUIScript.Singleton.MyGUISkin,0.03f);
-				if ( GUI.Button (new Rect (_ScreenWidth*0.53f,_ScreenHeight*0.23f,_ScreenWidth*0.05f,_ScreenWidth*0.05f), (GUIScript.Singleton.WhiteSmallerThan as Texture), GUIStyle.none)) 
+				if ( GUI.Button (new Rect (_ScreenWidth*0.53f,_ScreenHeight*0.23f,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteSmallerThan, GUIStyle.none)) 
 				{
 					int StartNr = 0;
 					if ( CurrentClothesPlace == 4 ) StartNr = 1;
@@ -91,7 +91,7 @@ public partial class MenuScript : MonoBehaviour
 					CheckIfOwned ();
 					return;
 				}
-				else if ( GUI.Button (new Rect (_ScreenWidth*0.84f,_ScreenHeight*0.23f,_ScreenWidth*0.05f,_ScreenWidth*0.05f), (GUIScript.Singleton.WhiteBiggerThan as Texture), GUIStyle.none)) 
+				else if ( GUI.Button (new Rect (_ScreenWidth*0.84f,_ScreenHeight*0.23f,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteBiggerThan, GUIStyle.none)) 
 				{
 					int HowMany;
 					if ( CurrentClothesPlace != 4 ) HowMany = ( GetComponent(typeof(CustomizationScript)) as CustomizationScript ).AllAppearanceGender[Gender].ClothesPlaces[CurrentClothesPlace].ClothesKinds[CurrentClothesKind].TextureTypes.Length-1;
@@ -126,7 +126,7 @@ public partial class MenuScript : MonoBehaviour
 			{
 				// RepeatButton fires on every event while it is held. The 0.2 s gap from
 				// LastChangeTime limits a held arrow to about five steps a second.
-				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.45f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), (GUIScript.Singleton.WhiteSmallerThan as Texture), GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
+				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.45f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteSmallerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
 				{
 					LastChangeTime = Time.time;
 					ShowColorNumber[i]=ShowColorNumber[i]-1;
@@ -138,7 +138,7 @@ public partial class MenuScript : MonoBehaviour
 					CheckIfOwned ();
 					return;
 				}
-				else if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.92f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), (GUIScript.Singleton.WhiteBiggerThan as Texture), GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
+				else if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.92f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteBiggerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
 				{
 					LastChangeTime = Time.time;
 					ShowColorNumber[i]=ShowColorNumber[i]+1;
@@ -178,7 +178,7 @@ public partial class MenuScript : MonoBehaviour
 			
 			if ( CurKind.CanHaveLogo[CurrentShownItem] )
 			{
-				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.45f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), (GUIScript.Singleton.WhiteSmallerThan as Texture), GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
+				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.45f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteSmallerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
 				{
 					LastChangeTime = Time.time;
 					CurrentLogo-=1;
@@ -188,7 +188,7 @@ public partial class MenuScript : MonoBehaviour
 					(GetComponent(typeof(CustomizationScript)) as CustomizationScript).ChangeLogo (CurrentClothesPlace, CurrentLogo);
 					CheckIfOwned ();
 				}
-				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.92f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), (GUIScript.Singleton.WhiteBiggerThan as Texture), GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
+				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.92f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteBiggerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
 				{
 					LastChangeTime = Time.time;
 					CurrentLogo+=1;
@@ -411,7 +411,7 @@ public partial class MenuScript : MonoBehaviour
 			} 
 			ChangeSkin(GUIScript.Singleton.MyGUISkin4,0.021f);
 			GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-			GUI.DrawTexture (new Rect (_ScreenWidth*0.29f,_ScreenHeight*0.69f,_ScreenHeight*0.1f,_ScreenHeight*0.1f), (GUIScript.Singleton.IAP as Texture));
+			GUI.DrawTexture (new Rect (_ScreenWidth*0.29f,_ScreenHeight*0.69f,_ScreenHeight*0.1f,_ScreenHeight*0.1f), GUIScript.Singleton.IAP);
 			GUI.Label (new Rect (_ScreenWidth*0.29f+_ScreenHeight*0.09f,_ScreenHeight*0.69f,_ScreenWidth*0.2f-_ScreenHeight*0.09f,_ScreenHeight*0.1f), DrawString);
 			GUI.enabled = true;
 			
@@ -425,7 +425,7 @@ public partial class MenuScript : MonoBehaviour
 			}
 			ChangeSkin(GUIScript.Singleton.MyGUISkin4,0.021f);
 			GUI.skin.label.alignment = TextAnchor.MiddleLeft;
-			GUI.DrawTexture (new Rect (_ScreenWidth*0.51f+_ScreenHeight*0.01f,_ScreenHeight*0.69f,_ScreenHeight*0.1f,_ScreenHeight*0.1f), (GUIScript.Singleton.RewardDoubleIcon as Texture));
+			GUI.DrawTexture (new Rect (_ScreenWidth*0.51f+_ScreenHeight*0.01f,_ScreenHeight*0.69f,_ScreenHeight*0.1f,_ScreenHeight*0.1f), GUIScript.Singleton.RewardDoubleIcon);
 			GUI.Label (new Rect (_ScreenWidth*0.51f+_ScreenHeight*0.11f,_ScreenHeight*0.69f,_ScreenWidth*0.2f,_ScreenHeight*0.1f), " + 60 coins");
 			
 			ChangeSkin(GUIScript.Singleton.MyGUISkin,0.025f);
@@ -448,7 +448,7 @@ public partial class MenuScript : MonoBehaviour
 		GUI.enabled = true;
 		ChangeSkin(GUIScript.Singleton.MyGUISkin5,0.025f);
 		GUI.Box (new Rect (_ScreenWidth*0.35f,_ScreenHeight*0.3f,_ScreenWidth*0.3f,_ScreenHeight*0.5f), NothingString );
-		if ( GUI.Button(new Rect(_ScreenWidth*0.62f,_ScreenHeight*0.27f,_ScreenHeight*0.09f,_ScreenHeight*0.09f), (GUIScript.Singleton.BlackClose as Texture), GUIStyle.none))
+		if ( GUI.Button(new Rect(_ScreenWidth*0.62f,_ScreenHeight*0.27f,_ScreenHeight*0.09f,_ScreenHeight*0.09f), GUIScript.Singleton.BlackClose, GUIStyle.none))
 		{
 			ShowPlayTutorial = 0;
 		}

@@ -187,7 +187,7 @@ public partial class MenuScript : MonoBehaviour
     public IEnumerator Start()
     {
         // -1 is Unity's never-sleep value, so the screen stays on while the menu is open.
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         menuMusicScript = (MenuMusicScript)GameObject.Find("MenuMusic").GetComponent(typeof(MenuMusicScript));
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's object model and player loop: Object, GameObject, Component, Transform,
-// MonoBehaviour, coroutines, Time, scenes, Application, Screen, PlayerPrefs, Debug, Resources. Plain: nothing is rendered.
+// MonoBehaviour, coroutines, Time, scenes, Application, Screen and SleepTimeout, PlayerPrefs, Debug, Resources. Plain: nothing is rendered.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -255,6 +255,11 @@ namespace UnityEngine
 		public static int width { get { return EngineLoop.ScreenWidth; } }
 		public static int height { get { return EngineLoop.ScreenHeight; } }
 		public static int sleepTimeout;
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
 	}
 
 
