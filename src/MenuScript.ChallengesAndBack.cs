@@ -303,7 +303,7 @@ public partial class MenuScript : UnityEngine.MonoBehaviour
             else if ((((UpgradeMenu == 1151))))
             {
                 // CurrentClothesKind still indexes the accessory being edited at this point. It
-                // must be read before line 264 clears it.
+                // must be read before CurrentClothesKind = 0 below clears it.
                 CurrentShownItem = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.AccessoriesEnabled[CurrentClothesKind];
                 CurrentColorString = SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].CurrentAppearance.AccessoriesColors[CurrentClothesKind];
                 ((CustomizationScript) GetComponent(typeof(CustomizationScript))).ChangeItem(4, CurrentClothesKind, CurrentShownItem);

@@ -451,22 +451,22 @@ public partial class MenuScript : MonoBehaviour
         DontDestroyOnLoad(menuToMapTransform);
         // The order of the names follows whatever order FindGameObjectsWithTag returns.
         var gameObjectsWithTag = GameObject.FindGameObjectsWithTag("EnabledItem");
-        int num;
+        int i;
         // ItemNamesEnabled must hold at least as many entries as there are objects tagged
         // EnabledItem. Otherwise the copy throws IndexOutOfRangeException. NewChalVals below has
         // the same requirement relative to the saved challenges.
-        for (num = 0; num < gameObjectsWithTag.Length; num++)
-            ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).ItemNamesEnabled[num] =
-                gameObjectsWithTag[num].name;
+        for (i = 0; i < gameObjectsWithTag.Length; i++)
+            ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).ItemNamesEnabled[i] =
+                gameObjectsWithTag[i].name;
         ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).GameMode = CurrentGameMode;
         ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).GUIPositions = PlayGUIPositions;
         ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).GUISizes = PlayGUISizes;
         ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).Tutorial = tutorial;
-        for (num = 0;
-            num < SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Challenges.Length;
-            num++)
-            ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).NewChalVals[num] =
-                SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Challenges[num];
+        for (i = 0;
+            i < SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Challenges.Length;
+            i++)
+            ((MenuToMap) menuToMapTransform.GetComponent(typeof(MenuToMap))).NewChalVals[i] =
+                SaveScript.Singleton.TempData.AllSavedCharacters[CurrentCharSave].Challenges[i];
     }
 
     /// <summary>

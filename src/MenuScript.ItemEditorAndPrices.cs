@@ -42,14 +42,14 @@ public partial class MenuScript : MonoBehaviour
 				// appear only when there are at least two types from 1 on.
 				ClothingTypesLength--;
 			}
-			float BoxHeight = _ScreenHeight*0.32f;
-			float BoxHeightHeight = _ScreenHeight*0.04f;
+			float BoxY = _ScreenHeight*0.32f;
+			float BoxHeight = _ScreenHeight*0.04f;
 			// The panel starts higher and gets an extra 0.1 screen height to leave room for the
 			// style row.
 			if ( ClothingTypesLength > 1 )	
 			{
-				BoxHeight = _ScreenHeight*0.22f;
-				BoxHeightHeight+=_ScreenHeight*0.1f;
+				BoxY = _ScreenHeight*0.22f;
+				BoxHeight+=_ScreenHeight*0.1f;
 			}
 			
 			int ShowColorAmount = CurrentColorAmounts;
@@ -57,9 +57,9 @@ public partial class MenuScript : MonoBehaviour
 			
 			// Each colour row, and the logo row, takes 0.13 screen height. For example two colours
 			// plus a logo add 0.39.
-			BoxHeightHeight+=(_ScreenHeight*0.13f)*ShowColorAmount;
-			BoxHeightHeight-=_ScreenHeight*0.03f;
-			GUI.Box (new Rect (_ScreenWidth*0.45f,BoxHeight,_ScreenWidth*0.52f,BoxHeightHeight), NothingString);
+			BoxHeight+=(_ScreenHeight*0.13f)*ShowColorAmount;
+			BoxHeight-=_ScreenHeight*0.03f;
+			GUI.Box (new Rect (_ScreenWidth*0.45f,BoxY,_ScreenWidth*0.52f,BoxHeight), NothingString);
 			if ( ClothingTypesLength > 1 )	
 			{
 				ChangeSkin(GUIScript.Singleton.MyGUISkin5,0.03f);
@@ -120,13 +120,13 @@ public partial class MenuScript : MonoBehaviour
 			// An owned item costs 0, so no price is shown and Buy records a zero price.
 			if ( OwnThisItem > 0 ) Cost = 0; else if ( CurrentClothesPlace != 4 ) Cost = (GetComponent(typeof(CustomizationScript)) as CustomizationScript ).AllAppearanceGender[Gender].ClothesPlaces[CurrentClothesPlace].ClothesKinds[CurrentClothesKind].Price; else Cost = (GetComponent(typeof(CustomizationScript)) as CustomizationScript ).AllAppearanceGender[Gender].AccessoriesPlaces[CurrentClothesKind].Price;
 			ChangeSkin(GUIScript.Singleton.MyGUISkin5,0.03f);
-			BoxHeight = _ScreenHeight*0.35f;
+			BoxY = _ScreenHeight*0.35f;
 			
 			for ( int i=0; i<CurrentColorAmounts; i++ )
 			{
 				// RepeatButton fires on every event while it is held. The 0.2 s gap from
 				// LastChangeTime limits a held arrow to about five steps a second.
-				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.45f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteSmallerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
+				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.45f,BoxY,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteSmallerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
 				{
 					LastChangeTime = Time.time;
 					ShowColorNumber[i]=ShowColorNumber[i]-1;
@@ -138,7 +138,7 @@ public partial class MenuScript : MonoBehaviour
 					CheckIfOwned ();
 					return;
 				}
-				else if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.92f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteBiggerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
+				else if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.92f,BoxY,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteBiggerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
 				{
 					LastChangeTime = Time.time;
 					ShowColorNumber[i]=ShowColorNumber[i]+1;
@@ -149,7 +149,7 @@ public partial class MenuScript : MonoBehaviour
 					return;
 				}
 				// AllColorTextures[0] is drawn behind the centre swatch as its frame.
-				GUI.DrawTexture (new Rect (_ScreenWidth*0.68071f,BoxHeight-_ScreenWidth*0.005f,_ScreenWidth*0.05857f,_ScreenWidth*0.05857f), (GetComponent(typeof(CustomizationScript)) as CustomizationScript ).AllColorTextures[0]);
+				GUI.DrawTexture (new Rect (_ScreenWidth*0.68071f,BoxY-_ScreenWidth*0.005f,_ScreenWidth*0.05857f,_ScreenWidth*0.05857f), (GetComponent(typeof(CustomizationScript)) as CustomizationScript ).AllColorTextures[0]);
 				float NewX = _ScreenWidth*0.51f;
 				for ( int n=0;n<7;n++ )
 				{
@@ -163,22 +163,22 @@ public partial class MenuScript : MonoBehaviour
 					// An invisible button over each swatch picks that colour directly. There is no
 					// return here, so the rest of the frame still draws with the old
 					// ShowColorNumber.
-					if ( GUI.Button (new Rect (NewX,BoxHeight,Size,Size), NothingString, GUIStyle.none)) 
+					if ( GUI.Button (new Rect (NewX,BoxY,Size,Size), NothingString, GUIStyle.none)) 
 					{
 						ShowColorNumber[i]=FinalNumber;
 						ChangeColorString(i,ShowColorNumber[i]);
 						(GetComponent(typeof(CustomizationScript)) as CustomizationScript).ChangeItemColor (CurrentClothesPlace, CurrentClothesKind, CurrentShownItem, CurrentColorString);
 						CheckIfOwned ();
 					}
-					GUI.DrawTexture (new Rect (NewX,BoxHeight,Size,Size), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).AllColorTextures[FinalNumber]);
+					GUI.DrawTexture (new Rect (NewX,BoxY,Size,Size), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).AllColorTextures[FinalNumber]);
 					NewX+= Size+(_ScreenWidth*0.01f);
 				}
-				BoxHeight+=_ScreenHeight*0.13f;
+				BoxY+=_ScreenHeight*0.13f;
 			}
 			
 			if ( CurKind.CanHaveLogo[CurrentShownItem] )
 			{
-				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.45f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteSmallerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
+				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.45f,BoxY,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteSmallerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
 				{
 					LastChangeTime = Time.time;
 					CurrentLogo-=1;
@@ -188,7 +188,7 @@ public partial class MenuScript : MonoBehaviour
 					(GetComponent(typeof(CustomizationScript)) as CustomizationScript).ChangeLogo (CurrentClothesPlace, CurrentLogo);
 					CheckIfOwned ();
 				}
-				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.92f,BoxHeight,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteBiggerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
+				if ( GUI.RepeatButton (new Rect (_ScreenWidth*0.92f,BoxY,_ScreenWidth*0.05f,_ScreenWidth*0.05f), GUIScript.Singleton.WhiteBiggerThan, GUIStyle.none) && ( Time.time > ( LastChangeTime + 0.2f ) ) )
 				{
 					LastChangeTime = Time.time;
 					CurrentLogo+=1;
@@ -197,7 +197,7 @@ public partial class MenuScript : MonoBehaviour
 					CheckIfOwned ();
 				}
 					
-				GUI.DrawTexture (new Rect (_ScreenWidth*0.68071f,BoxHeight-_ScreenWidth*0.005f,_ScreenWidth*0.05857f,_ScreenWidth*0.05857f), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).AllColorTextures[0]);
+				GUI.DrawTexture (new Rect (_ScreenWidth*0.68071f,BoxY-_ScreenWidth*0.005f,_ScreenWidth*0.05857f,_ScreenWidth*0.05857f), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).AllColorTextures[0]);
 				float NewX = _ScreenWidth*0.51f;
 				for ( int n=0;n<7;n++ )
 				{
@@ -205,16 +205,16 @@ public partial class MenuScript : MonoBehaviour
 					int FinalNumber = CurrentLogo+n-3;
 					if ( FinalNumber >= (GetComponent(typeof(CustomizationScript)) as CustomizationScript ).ShirtLogoMiniatures.Length ) FinalNumber-=(GetComponent(typeof(CustomizationScript)) as CustomizationScript ).ShirtLogoMiniatures.Length;
 					else if ( FinalNumber < 0 ) FinalNumber+=(GetComponent(typeof(CustomizationScript)) as CustomizationScript ).ShirtLogoMiniatures.Length;
-					if ( GUI.Button (new Rect (NewX,BoxHeight,Size,Size), NothingString, GUIStyle.none)) 
+					if ( GUI.Button (new Rect (NewX,BoxY,Size,Size), NothingString, GUIStyle.none)) 
 					{
 						CurrentLogo = FinalNumber;
 						(GetComponent(typeof(CustomizationScript)) as CustomizationScript).ChangeLogo (CurrentClothesPlace, CurrentLogo);
 						CheckIfOwned ();
 					}
-					GUI.DrawTexture (new Rect (NewX,BoxHeight,Size,Size), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).ShirtLogoMiniatures[FinalNumber]);
+					GUI.DrawTexture (new Rect (NewX,BoxY,Size,Size), (GetComponent(typeof(CustomizationScript)) as CustomizationScript).ShirtLogoMiniatures[FinalNumber]);
 					NewX+= Size+(_ScreenWidth*0.01f);
 				}
-				BoxHeight+=_ScreenHeight*0.13f;
+				BoxY+=_ScreenHeight*0.13f;
 			}
 				
 			ChangeSkin(GUIScript.Singleton.MyGUISkin2,0.025f);

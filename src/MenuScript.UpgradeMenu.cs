@@ -216,8 +216,8 @@ public partial class MenuScript : MonoBehaviour {
 		int partCount=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].BikeObj.Length;
         for(int a=UpgradeLine;a<UpgradeLine+5;a++){
 			if(a>=partCount)break;
-			// Highlight skin for the selected row. Line 219 resets the skin every iteration so the
-			// highlight does not carry into the next row.
+			// Highlight skin for the selected row. The ChangeSkin call at the end of the loop resets it
+			// every iteration, so the highlight does not carry into the next row.
 			if(CurrentShownItem==a)ChangeSkin(GUIScript.Singleton.MyGUISkin4,0.022f);
 			string partLabel=((CustomizationScript)GetComponent(typeof(CustomizationScript))).AllBikeParts.BikeParts[CurrentClothesPlace].TypeName+" "+(a+1);
 			GUI.skin.button.alignment=TextAnchor.MiddleLeft;

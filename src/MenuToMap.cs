@@ -163,12 +163,12 @@ public class MenuToMap : MonoBehaviour
 			{
 				Camera.main.renderingPath = RenderingPath.VertexLit;
 			}
-			this.Sounds = ((SoundScript) ((Component) player.Find("Sounds")).GetComponent(typeof(SoundScript)));
+			this.Sounds = ((SoundScript) player.Find("Sounds").GetComponent(typeof(SoundScript)));
 			Transform Model = player.Find(ModelName);
 			int i = 0;
 			// Enables the named model parts in order and stops at the first empty name, so names
 			// after an empty entry are ignored.
-			for (; i < this.ItemNamesEnabled.Length; ((Component) Model.Find(this.ItemNamesEnabled[i])).gameObject.SetActive(true), i++)
+			for (; i < this.ItemNamesEnabled.Length; Model.Find(this.ItemNamesEnabled[i]).gameObject.SetActive(true), i++)
 			{
 				if (this.ItemNamesEnabled[i] == string.Empty)
 				{
@@ -213,25 +213,25 @@ public class MenuToMap : MonoBehaviour
 		this.SongNameLabel = this.MenuToMapCanvas.transform.Find("MusicNameBG/SongTitle").transform;
 		// The four music buttons are joined to their handlers whatever the setting; with music off they
 		// start hidden, and turning music on from the pause menu shows them again.
-		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPrevious")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PrevSongBtn);
-		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicNext")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.NextSongBtn);
-		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPause")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PlayPauseBtn);
-		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("MusicPlay")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.PlayPauseBtn);
+		((UnityEngine.UI.Button) this.MenuToMapCanvas.transform.Find("MusicPrevious").GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener(this.PrevSongBtn);
+		((UnityEngine.UI.Button) this.MenuToMapCanvas.transform.Find("MusicNext").GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener(this.NextSongBtn);
+		((UnityEngine.UI.Button) this.MenuToMapCanvas.transform.Find("MusicPause").GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener(this.PlayPauseBtn);
+		((UnityEngine.UI.Button) this.MenuToMapCanvas.transform.Find("MusicPlay").GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener(this.PlayPauseBtn);
 		if (IsMusicOff)
 			DisableOrEnableMusicButtons(false);
 		
-		((UnityEngine.UI.Button) ((Component) this.MenuToMapCanvas.transform.Find("Exit")).GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener((UnityEngine.Events.UnityAction) this.ExitBtn);
-		this.TimeLabel = (Text) ((Component) this.MenuToMapCanvas.transform.Find("TimeLabel")).GetComponent(typeof(Text));
+		((UnityEngine.UI.Button) this.MenuToMapCanvas.transform.Find("Exit").GetComponent(typeof(UnityEngine.UI.Button))).onClick.AddListener(this.ExitBtn);
+		this.TimeLabel = (Text) this.MenuToMapCanvas.transform.Find("TimeLabel").GetComponent(typeof(Text));
 		// Modes 1 and 2 have no countdown, and mode 1 shows progress in IMGUI instead of a score
 		// label.
 		if (this.GameMode == 1 || this.GameMode == 2)
 		{
-			((Component) this.TimeLabel.transform).gameObject.SetActive(false);
+			this.TimeLabel.transform.gameObject.SetActive(false);
 		}
-		this.ScoreLabel = (Text) ((Component) this.MenuToMapCanvas.transform.Find("ScoreLabel")).GetComponent(typeof(Text));
+		this.ScoreLabel = (Text) this.MenuToMapCanvas.transform.Find("ScoreLabel").GetComponent(typeof(Text));
 		if (this.GameMode == 1)
 		{
-			((Component) this.ScoreLabel.transform).gameObject.SetActive(false);
+			this.ScoreLabel.transform.gameObject.SetActive(false);
 		}
 		float width = Screen.width;
 		float height = Screen.height;
@@ -245,13 +245,13 @@ public class MenuToMap : MonoBehaviour
 	/// </summary>
 	public virtual void DisableOrEnableMusicButtons(bool on)
 	{
-		((Component) this.MenuToMapCanvas.transform.Find("MusicPrevious")).gameObject.SetActive(on);
-		((Component) this.MenuToMapCanvas.transform.Find("MusicNext")).gameObject.SetActive(on);
-		((Component) this.MenuToMapCanvas.transform.Find("MusicPause")).gameObject.SetActive(on);
-		((Component) this.MenuToMapCanvas.transform.Find("MusicPlay")).gameObject.SetActive(on);
+		this.MenuToMapCanvas.transform.Find("MusicPrevious").gameObject.SetActive(on);
+		this.MenuToMapCanvas.transform.Find("MusicNext").gameObject.SetActive(on);
+		this.MenuToMapCanvas.transform.Find("MusicPause").gameObject.SetActive(on);
+		this.MenuToMapCanvas.transform.Find("MusicPlay").gameObject.SetActive(on);
 		if (on)
 		{
-			((Component) this.MenuToMapCanvas.transform.Find("MusicPlay")).gameObject.SetActive(false);
+			this.MenuToMapCanvas.transform.Find("MusicPlay").gameObject.SetActive(false);
 		}
 	}
 
@@ -289,13 +289,13 @@ public class MenuToMap : MonoBehaviour
 		// Swaps Play and Pause so that only the button for the opposite action is visible.
 		if (this.musicScript.Paused)
 		{
-			((Component) this.MenuToMapCanvas.transform.Find("MusicPlay")).gameObject.SetActive(true);
-			((Component) this.MenuToMapCanvas.transform.Find("MusicPause")).gameObject.SetActive(false);
+			this.MenuToMapCanvas.transform.Find("MusicPlay").gameObject.SetActive(true);
+			this.MenuToMapCanvas.transform.Find("MusicPause").gameObject.SetActive(false);
 		}
 		else
 		{
-			((Component) this.MenuToMapCanvas.transform.Find("MusicPlay")).gameObject.SetActive(false);
-			((Component) this.MenuToMapCanvas.transform.Find("MusicPause")).gameObject.SetActive(true);
+			this.MenuToMapCanvas.transform.Find("MusicPlay").gameObject.SetActive(false);
+			this.MenuToMapCanvas.transform.Find("MusicPause").gameObject.SetActive(true);
 		}
 	}
 
@@ -423,18 +423,18 @@ public class MenuToMap : MonoBehaviour
 		this.musicScript.FadeOutAndDie();
 		((Behaviour) (PlayerScript) this.player.GetComponent(typeof(PlayerScript))).enabled = false;
 		this.player.GetComponent<Rigidbody>().isKinematic = true;
-		((Animator) ((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model).GetComponent(typeof(Animator))).speed = ((float)0);
-		((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).TrickCam).gameObject.SetActive(false);
+		((Animator) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model.GetComponent(typeof(Animator))).speed = 0f;
+		((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).TrickCam.gameObject.SetActive(false);
 		yield return new WaitForSeconds(2.0f);
 		NJAdscript2.Singleton.ShowInterstitial();
 		yield return null;
 		this.TimeSinceLastAd = 0;
 		this.PausedForAd = false;
-		((Animator) ((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model).GetComponent(typeof(Animator))).speed = 1.0f;
+		((Animator) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model.GetComponent(typeof(Animator))).speed = 1.0f;
 		this.Sounds.GamePaused(false);
 		((Behaviour) (PlayerScript) this.player.GetComponent(typeof(PlayerScript))).enabled = true;
 		this.player.GetComponent<Rigidbody>().isKinematic = false;
-		((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).TrickCam).gameObject.SetActive(true);
+		((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).TrickCam.gameObject.SetActive(true);
 		this.musicScript.FadeBackIn();
 	}
 
@@ -459,7 +459,7 @@ public class MenuToMap : MonoBehaviour
 			DoubleCoinButtonState = -1;
 		((Behaviour) (PlayerScript) this.player.GetComponent(typeof(PlayerScript))).enabled = false;
 		this.player.GetComponent<Rigidbody>().isKinematic = true;
-		((Animator) ((Component) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model).GetComponent(typeof(Animator))).speed = ((float)0);
+		((Animator) ((PlayerScript) this.player.GetComponent(typeof(PlayerScript))).Model.GetComponent(typeof(Animator))).speed = 0f;
 		string scoretag;
 		// High-score keys are the tag plus build index, with slot 0 using no number, e.g. slot 2
 		// on map 3 gives "HighScore2Map3".
@@ -587,7 +587,7 @@ public class MenuToMap : MonoBehaviour
 	{
 		yield return new WaitForSeconds(wait);
 		((Behaviour) (PlayerScript) this.player.GetComponent(typeof(PlayerScript))).enabled = false;
-		Time.timeScale = ((float)0);
+		Time.timeScale = 0f;
 	}
 
 	/// <summary>
@@ -695,7 +695,7 @@ public class MenuToMap : MonoBehaviour
 				if (this.ShowQuit)
 				{
 					// Pausing sets timeScale to 0, which also blocks the canvas buttons.
-					Time.timeScale = ((float)0);
+					Time.timeScale = 0f;
 					this.musicScript.PauseMusic();
 				}
 				else
@@ -832,7 +832,7 @@ public class MenuToMap : MonoBehaviour
 	/// </summary>
 	public virtual void LoadSkateTrickText()
 	{
-		this.SkateCurrentTrickArray = ((SKATEScript) ((Component) ((SkateParentScript) this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt]).GetComponent(typeof(SKATEScript))).AllTricks[this.SkateCurrentTrickInt];
+		this.SkateCurrentTrickArray = ((SKATEScript) ((SkateParentScript) this.SkateParent.GetComponent(typeof(SkateParentScript))).SkateSpots[this.SkateCurrentSpotInt].GetComponent(typeof(SKATEScript))).AllTricks[this.SkateCurrentTrickInt];
 		this.SkateTrickLength = 1;
 		this.SkateCurrentTrickText = this.SkateCurrentTrickArray[0];
 		if (this.SkateCurrentTrickArray[0].Length > 27)
@@ -1001,7 +1001,7 @@ public class MenuToMap : MonoBehaviour
 	public virtual void ShowAdBreak()
 	{
 		ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.03f);
-		GUI.DrawTexture(new Rect((float)0, (float)0, Screen.width, Screen.height), GUIScript.Singleton.GrayOverlay);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), GUIScript.Singleton.GrayOverlay);
 		GUI.Box(new Rect(Screen.width * 0.3f, Screen.height * 0.2f, Screen.width * 0.4f, Screen.height * 0.6f), string.Empty);
 		GUI.DrawTexture(new Rect(Screen.width * 0.5f - Screen.height * 0.15f, Screen.height * 0.25f, Screen.height * 0.3f, Screen.height * 0.3f), GUIScript.Singleton.Exclamation);
 		ChangeSkin(GUIScript.Singleton.MyGUISkin5, 0.03f);
@@ -1064,7 +1064,7 @@ public class MenuToMap : MonoBehaviour
 		}
 		if (this.Exitting)
 		{
-			GUI.DrawTexture(new Rect((float)0, (float)0, Screen.width, Screen.height), GUIScript.Singleton.DarkGray);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), GUIScript.Singleton.DarkGray);
 			GUI.Label(new Rect(Screen.width * 0.3f, Screen.height * 0.4f, Screen.width * 0.4f, Screen.height * 0.2f), "Loading main menu...");
 		}
 		else
@@ -1140,7 +1140,7 @@ public class MenuToMap : MonoBehaviour
 			{
 				return;
 			}
-			GUI.Box(new Rect((float)0, Screen.height * 0.04f, Screen.width * 0.305f, Screen.height * 0.03f + Screen.height * 0.04f * this.SkateTrickLength), string.Empty);
+			GUI.Box(new Rect(0, Screen.height * 0.04f, Screen.width * 0.305f, Screen.height * 0.03f + Screen.height * 0.04f * this.SkateTrickLength), string.Empty);
 			ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.025f);
 			GUI.Label(new Rect(Screen.width * GUIPositions[16].x, Screen.height * GUIPositions[16].y, Screen.width * GUISizes[16].x, Screen.width * GUISizes[16].y), RuntimeServices.op_Addition(RuntimeServices.op_Addition("Trick To Do: ", "\r\n"), this.SkateCurrentTrickText));
 			ChangeSkin(GUIScript.Singleton.MyGUISkin, 0.032f);
@@ -1347,7 +1347,7 @@ public class MenuToMap : MonoBehaviour
 		string[] arr = ChallengesCompleted[NextChallenge].Split(new char[]{";"[0]});
 		string txt = arr[0];
 		string val = arr[1];
-		GUI.DrawTexture(new Rect((float)0, (float)0, Screen.width, Screen.height), GUIScript.Singleton.GrayOverlay);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), GUIScript.Singleton.GrayOverlay);
 		ChangeSkin(GUIScript.Singleton.MyGUISkin5, 0.035f);
 		GUI.Box(new Rect(Screen.width * 0.3f, Screen.height * 0.3f, Screen.width * 0.4f, Screen.height * 0.5f), string.Empty);
 		if (GUI.Button(new Rect(Screen.width * 0.67f, Screen.height * 0.27f, Screen.height * 0.09f, Screen.height * 0.09f), GUIScript.Singleton.BlackClose, GUIStyle.none))
@@ -1742,7 +1742,7 @@ public class MenuToMap : MonoBehaviour
 				GUIScript.Singleton.MyGUISkin5.horizontalSlider.fixedHeight = Screen.height * 0.04f;
 				if (IsMusicOff)
 					GUI.enabled = false;
-				MusicVolume = GUI.HorizontalSlider(new Rect(Screen.width * 0.38f, Screen.height * 0.61f, Screen.width * 0.24f, Screen.height * 0.1f), MusicVolume, (float)0, 1.0f);
+				MusicVolume = GUI.HorizontalSlider(new Rect(Screen.width * 0.38f, Screen.height * 0.61f, Screen.width * 0.24f, Screen.height * 0.1f), MusicVolume, 0f, 1.0f);
 				GUI.enabled = true;
 				if (MusicVolume != WasMusicVolume)
 				{
