@@ -190,7 +190,7 @@ public class MenuToMap : MonoBehaviour
 		// Tutorial 1 shows the control selection; 2 spawns the tutorial without it.
 		if (this.Tutorial > 0)
 		{
-			GameObject tutorial = (GameObject) UnityEngine.Object.Instantiate(this.TutorialPfb, Vector3.zero, Quaternion.identity);
+			GameObject tutorial = UnityEngine.Object.Instantiate(this.TutorialPfb, Vector3.zero, Quaternion.identity);
 			if (this.Tutorial == 2)
 			{
 				((TutorialPlayer) tutorial.GetComponent(typeof(TutorialPlayer))).ShowControlSelect = false;
@@ -209,7 +209,7 @@ public class MenuToMap : MonoBehaviour
 		else
 			IsMusicOff = false;
 
-		this.MenuToMapCanvas = (GameObject) GameObject.Instantiate(this.MenuToMapCanvasPfb, transform.position, transform.rotation);
+		this.MenuToMapCanvas = GameObject.Instantiate(this.MenuToMapCanvasPfb, transform.position, transform.rotation);
 		this.SongNameLabel = this.MenuToMapCanvas.transform.Find("MusicNameBG/SongTitle").transform;
 		// The four music buttons are joined to their handlers whatever the setting; with music off they
 		// start hidden, and turning music on from the pause menu shows them again.

@@ -102,7 +102,7 @@ public class NJAdscript2 : MonoBehaviour
 	/// </summary>
 	public virtual void HandleShowResult(ShowResult result)
 	{
-		GameObject mainCamera = default(GameObject);
+		GameObject mainCamera = null;
 		try
 		{
 			mainCamera = GameObject.Find("Main Camera");
@@ -168,7 +168,7 @@ public class NJAdscript2 : MonoBehaviour
 	/// </summary>
 	public virtual void HandleShowResultDouble(ShowResult result)
 	{
-		GameObject menuToMap = default(GameObject);
+		GameObject menuToMap = null;
 		try
 		{
 			menuToMap = GameObject.Find("MenuToMapPfb(Clone)");
