@@ -3,7 +3,7 @@ using System;
 [System.Serializable]
 public class DropInScript : UnityEngine.MonoBehaviour
 {
-	public virtual void OnTriggerEnter(UnityEngine.Collider col) /* virtual */
+	public virtual void OnTriggerEnter(UnityEngine.Collider col)
 	{
 		UnityEngine.Debug.Log("Collided");
 		UnityEngine.Transform trans = col.transform.root;
@@ -12,11 +12,11 @@ public class DropInScript : UnityEngine.MonoBehaviour
 		trans.LookAt((trans.position + (UnityEngine.Vector3.up * -10f)), (UnityEngine.Vector3.forward * 10f));
 	}
 
-	public virtual void Update() /* virtual */
+	public virtual void Update()
 	{
 	}
 
-	public virtual void Main() /* virtual */
+	public virtual void Main()
 	{
 	}
 }

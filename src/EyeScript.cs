@@ -6,7 +6,7 @@ public class EyeScript : UnityEngine.MonoBehaviour
 	/// <summary>
 	/// Empty entry point; this component adds no behaviour of its own.
 	/// </summary>
-	public virtual void Main() /* virtual */
+	public virtual void Main()
 	{
 	}
 }

@@ -24,23 +24,23 @@ public class GuiTextScript : UnityEngine.MonoBehaviour
 		this.Size = 39f;
 	}
 
-	public virtual void Start() /* virtual */
+	public virtual void Start()
 	{
 		this.alpha = 1f;
 		this._transform = base.transform;
 	}
 
-	public virtual void StartMoving() /* virtual */
+	public virtual void StartMoving()
 	{
 		this.Mode = 1;
 	}
 
-	public virtual void SizeUp() /* virtual */
+	public virtual void SizeUp()
 	{
 		this.Mode = 2;
 	}
 
-	public virtual void Update() /* virtual */
+	public virtual void Update()
 	{
 		// A Mode of 0 leaves the text idle until StartMoving or SizeUp sets it.
 		if (this.Mode == 0) return;
@@ -98,7 +98,7 @@ public class GuiTextScript : UnityEngine.MonoBehaviour
 		}
 	}
 
-	public virtual void Main() /* virtual */
+	public virtual void Main()
 	{
 	}
 }

@@ -3,7 +3,7 @@ using System;
 [System.Serializable]
 public class Headshotscript : UnityEngine.MonoBehaviour
 {
-	public virtual void OnTriggerEnter(UnityEngine.Collider col) /* virtual */
+	public virtual void OnTriggerEnter(UnityEngine.Collider col)
 	{
 		if (col.name.Contains("GoHere")) return;
 		if (col.name.Contains("Tranny")) return;
@@ -16,7 +16,7 @@ public class Headshotscript : UnityEngine.MonoBehaviour
 		}
 	}
 
-	public virtual void Main() /* virtual */
+	public virtual void Main()
 	{
 	}
 }

@@ -30,7 +30,7 @@ public class MenuMusicScript : UnityEngine.MonoBehaviour
 		this.PlaySongFor = 180f;
 	}
 
-	public virtual System.Collections.IEnumerator Start() /* virtual */
+	public virtual System.Collections.IEnumerator Start()
 	{
 		// Waits one frame before fetching the AudioSource and picking the first song.
 		yield return null;
@@ -44,7 +44,7 @@ public class MenuMusicScript : UnityEngine.MonoBehaviour
 		ShowNameUntill = (UnityEngine.Time.time + 4f);
 	}
 
-	public virtual void Update() /* virtual */
+	public virtual void Update()
 	{
 		// Setting PlayUntill to zero means each song's fade-out is started only once.
 		if (!(PlayUntill <= 0))
@@ -86,7 +86,7 @@ public class MenuMusicScript : UnityEngine.MonoBehaviour
 		}
 	}
 
-	public virtual System.Collections.IEnumerator FadeIn() /* virtual */
+	public virtual System.Collections.IEnumerator FadeIn()
 	{
 		while (this.audioSource.volume < 0.4f)
 		{
@@ -98,7 +98,7 @@ public class MenuMusicScript : UnityEngine.MonoBehaviour
 		this.audioSource.volume = 0.4f;
 	}
 
-	public virtual System.Collections.IEnumerator FadeOut() /* virtual */
+	public virtual System.Collections.IEnumerator FadeOut()
 	{
 		while (this.audioSource.volume > 0f)
 		{
@@ -109,13 +109,13 @@ public class MenuMusicScript : UnityEngine.MonoBehaviour
 		FadeOutDone = true;
 	}
 
-	public virtual string ShowName() /* virtual */
+	public virtual string ShowName()
 	{
 		// Returns an empty string once the 4 seconds after a song starts have passed.
 		return (((ShowNameUntill <= 0)) || (UnityEngine.Time.time >= ShowNameUntill) ? string.Empty : Boo.Lang.Runtime.RuntimeServices.op_Addition("Music: ", AllNames[Playing]));
 	}
 
-	public virtual void Main() /* virtual */
+	public virtual void Main()
 	{
 	}
 }

@@ -763,8 +763,7 @@ public partial class MenuScript : MonoBehaviour
 
             if (loadedVersion < 1.11f)//Changed points to times 1.2
             {
-                int hiScore = 0;
-                hiScore = PlayerPrefs.GetInt("HighScoreMap1");
+                int hiScore = PlayerPrefs.GetInt("HighScoreMap1");
                 // Scores are divided by 1.2 and truncated. For example, 1000 becomes 833.
                 hiScore = (int)(hiScore / 1.2f);
                 PlayerPrefs.SetInt("HighScoreMap1", hiScore);
